@@ -1,0 +1,13 @@
+#region
+
+#endregion
+
+namespace ThermalConsole.Utilities.Fan
+{
+    /// <summary>
+    /// Raised on a button click, not on a committed change.
+    /// </summary>
+    public delegate void FanPositionButtonClickedEventHandler(
+        object sender,
+        FanPositionEventArgs e);
+}
