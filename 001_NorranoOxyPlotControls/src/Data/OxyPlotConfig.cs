@@ -1006,7 +1006,7 @@ namespace Norrano.OxyPlotControls.Data
                             }
                             break;
                         case SensorTypes.Voltage:
-                            bFindResult = (axis.Unit.IndexOf("HZ", StringComparison.InvariantCultureIgnoreCase) != -1) ? true : false;
+                            bFindResult = (string.Compare(axis.Unit, "V", true) == 0);
                             break;
                         default:
                             // WaterFlow, Power and other types never match, so for them the result

@@ -4429,8 +4429,8 @@ namespace Norrano.OxyPlotControls.Fan
         {
             #region Variables
             // Writes the slider value after a prefix character made by Convert.ToChar(177). In
-            // Fahrenheit the value goes through TemperatureUnitConverter.CelsiusToFahrenheit
-            // first. Returns true when the text was written, false only when the text block does
+            // Fahrenheit the Celsius interval is scaled by 9/5 first (a difference, so no 32
+            // offset). Returns true when the text was written, false only when the text block does
             // not exist.
             bool bAvailable = false;
             #endregion
@@ -4446,7 +4446,7 @@ namespace Norrano.OxyPlotControls.Fan
                             #region Update ShowDeltaTemperatureIntervalTextBlock
                             if (this.deltaTemperatureIntervalTextBlock != null)
                             {
-                                this.deltaTemperatureIntervalTextBlock.Text = string.Format("{0} {1}", Convert.ToChar(177), TemperatureUnitConverter.CelsiusToFahrenheit(newValue));
+                                this.deltaTemperatureIntervalTextBlock.Text = string.Format("{0} {1}", Convert.ToChar(177), newValue * 9 / 5);
 
                                 bAvailable = true;
                             }

@@ -3618,8 +3618,8 @@ namespace Norrano.OxyPlotControls.Fan
 
         /// <summary>
         /// Writes the Δ-interval label as the character from Convert.ToChar(177), a space, and the
-        /// value. In Fahrenheit mode the value is first passed through CelsiusToFahrenheit. Returns
-        /// true when the text block exists and was written.
+        /// value. In Fahrenheit mode the Celsius interval is scaled by 9/5, with no 32 offset as it
+        /// is a difference. Returns true when the text block exists and was written.
         /// </summary>
         private bool ShowDeltaTemperatureIntervalTextBlock(double newValue)
         {
@@ -3630,7 +3630,7 @@ namespace Norrano.OxyPlotControls.Fan
                 case TemperatureUnits.FahrenheitUnit:
                     if (!(this.deltaTemperatureIntervalTextBlock is null))
                     {
-                        this.deltaTemperatureIntervalTextBlock.Text = $"{Convert.ToChar(177)} {TemperatureUnitConverter.CelsiusToFahrenheit(newValue)}";
+                        this.deltaTemperatureIntervalTextBlock.Text = $"{Convert.ToChar(177)} {newValue * 9 / 5}";
                         bResult = true;
                     }
                     break;

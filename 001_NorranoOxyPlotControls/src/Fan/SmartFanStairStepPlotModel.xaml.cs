@@ -3767,7 +3767,7 @@ namespace Norrano.OxyPlotControls.Fan
             bool bRet = false;
 
             // Writes a character built from code 177, a space, then the value. In Fahrenheit the
-            // value goes through CelsiusToFahrenheit, so the slider value is read as Celsius;
+            // slider value is read as a Celsius interval and scaled by 9/5 (no 32 offset);
             // other units show it as is. Returns false only when the text block does not exist,
             // which keeps the caller from raising Changed.
             switch (this.TemperatureUnit)
@@ -3778,7 +3778,7 @@ namespace Norrano.OxyPlotControls.Fan
                     {
                         this.deltaTemperatureIntervalTextBlock.Text = string.Format("{0} {1}",
                             Convert.ToChar(177),
-                            TemperatureUnitConverter.CelsiusToFahrenheit(newValue));
+                            newValue * 9 / 5);
 
                         bRet = true;
                     }

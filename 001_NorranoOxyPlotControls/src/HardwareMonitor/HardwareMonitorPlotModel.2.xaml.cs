@@ -20,7 +20,6 @@ using OxyPlot.Axes;
 using OxyPlot.Annotations;
 using OxyPlot.Series;
 
-using Norrano.OxyPlotControls.Render;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.OxyPlotControls.Data;
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Norrano.SkinColor;
 using OxyPlot;
 using OxyPlot.Axes;
-using Norrano.OxyPlotControls.Render;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.OxyPlotControls.Data;
 

@@ -22,7 +22,7 @@ namespace Norrano.OxyPlotControls.Data.Chart
         /// yellow 255,238,0, falls back to the electric blue. Example: the green 0,200,0 becomes
         /// 0,110,255, and the blue 0,110,255 becomes 255,0,0.
         /// </summary>
-        public static OxyColor To(WinColor sourceColor)
+        public static OxyColor To(this WinColor sourceColor)
         {
             WinColor StrikeRed = WinColor.FromArgb(0xFF, 0xFF, 0x00, 0x00);
             WinColor BlazeOrange = WinColor.FromArgb(0xFF, 0xFF, 0x20, 0x00);
