@@ -14,7 +14,7 @@ namespace HwmConsole {
     using Microsoft.Win32;
     
     
-    public partial class MainWindow {
+    public partial class MainWindow : IDisposable {
         
         /// <summary>
         /// System.Timers.Timer takes milliseconds, so 16000 means monitoring restarts 16 seconds
@@ -96,6 +96,7 @@ namespace HwmConsole {
         
         private void InitEventObjects() {
             Loaded += MainWindow_Loaded;
+            Unloaded += MainWindow_Unloaded;
             SystemEvents.PowerModeChanged += SystemEvents_PowerModeChanged;
             Dispatcher.ShutdownStarted += Dispatcher_ShutdownStarted;
         }
@@ -216,6 +217,7 @@ namespace HwmConsole {
                 if (m_themeMgr == null) {
                     m_themeMgr = new GuiSkinInfo();
                     m_themeMgr.GuiAccentColorChanged += MainWindow_GuiSkinColorChanged;
+                    m_themeMgr.GuiAppThemeChanged += MainWindow_GuiAppThemeChanged;
                 }
                 m_themeMgr.GetColor(out pAccentColor);
                 m_themeMgr.GetAppTheme(out pAppTheme);

@@ -4,14 +4,13 @@ using Norrano.Engine;
 using Norrano.Engine.EnvironmentControl;
 using Norrano.Engine.EnvironmentControl.CoolingDevice.Fan;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor;
-using Norrano.Engine.ServiceProcess;
+using Norrano.Engine.Utilities;
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.MultiLanguage;
 using Norrano.SIV.Profile.CoolingDevice.Fan.Depositary;
 using Norrano.SIV.Profile.CoolingDevice.Fan.MultiCurveDepositary;
 using Norrano.SIV.Profile.CoolingDevice.Liquid.Preferences;
-using Norrano.SIV.Profile.HardwareMonitor.Alert.Depositary;
 using Norrano.SIV.Profile.HardwareMonitor.Alert.Service;
 using Norrano.SIV.Profile.Preferences;
 using Norrano.SIV.UnifiedManagement.CoolingDevice.Fan;
@@ -204,6 +203,8 @@ namespace thermald
 		private void Dispatcher_ShutdownStarted(object sender, EventArgs e)
 		{
 			StopHardwareMonitorTimer();
+			FreeSystemAlertTaskbarNotifier();
+			FreeEngineObjects();
 			FreeObjects();
 		}
 

@@ -9,5 +9,11 @@ namespace Norrano.EnvironmentControl.Common.CoolingDevice.Fan.CoordinateSystem
         public List<SmartFanDataPoint> DataPoints { get; set; } = new List<SmartFanDataPoint>();
 
         public FanConfigMode Mode { get; set; }
+
+        // The curve's hysteresis in degrees (its delta-temperature interval).
+        public int DeltaTemperature { get; set; }
+
+        // The speed in RPM that a fixed-speed set was chosen for.
+        public int FanSpeed { get; set; }
     }
 }

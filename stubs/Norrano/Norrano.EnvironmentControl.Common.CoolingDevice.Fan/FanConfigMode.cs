@@ -8,13 +8,17 @@ namespace Norrano.EnvironmentControl.Common.CoolingDevice.Fan
         // Temperature curve: Smart; SmartMode (2nd generation); SmartFanIII (005 advanced .2); SystemDefault
         // (005 advanced .3, whose profile writer must accept the curve mode); NormalAdjustMode (3rd-generation
         // calibration returns a fixed fan to it, as the 2nd generation returns RpmFixedMode to SmartMode);
-        // RPMCustomized (001: the mode a converted curve gets).
+        // RPMCustomized (001: the mode a converted curve gets); LevelControl (3rd-generation Smart Fan Auto page: it sets
+        // this set on the board for every header but VRM and tachometer ones, as the 2nd-generation page sets the curve).
         Smart = 1,
         SmartMode = 1,
         SmartFanIII = 1,
         SystemDefault = 1,
         NormalAdjustMode = 1,
         RPMCustomized = 1,
+        LevelControl = 1,
+        // Manual: 005 advanced .4 syncs the curve chart with it after saving the curve, where its main file passes Smart.
+        Manual = 1,
 
         // Fixed speed.
         FixedRpm = 2,
@@ -32,9 +36,7 @@ namespace Norrano.EnvironmentControl.Common.CoolingDevice.Fan
         StairStepping = 3,
         StepByStep = 3,
 
-        // Manual. The older dialogs drive Manuel/Manually fans with the fixed setting, while 005 advanced .4
-        // passes Manual where its main file passes Smart; kept as one value of its own.
-        Manual = 4,
+        // Manual: the older dialogs drive Manuel/Manually fans with their fixed setting.
         Manually = 4,
         Manuel = 4,
 
@@ -50,7 +52,6 @@ namespace Norrano.EnvironmentControl.Common.CoolingDevice.Fan
         Generic = 7,
         Silent = 8,
         Level5 = 9,
-        LevelControl = 10,
         PWM = 11,
         VrmControl = 12,
         FullSpeed = 13,

@@ -89,11 +89,43 @@ namespace Norrano.Simulation
         {
             string path = DataFolder.File(fileName);
             FileSystemWatcher watcher = new FileSystemWatcher(Path.GetDirectoryName(path), Path.GetFileName(path));
-            watcher.Changed += (sender, e) => changed();
-            watcher.Created += (sender, e) => changed();
-            watcher.Deleted += (sender, e) => changed();
+            FileSystemEventHandler handler = (sender, e) =>
+            {
+                try
+                {
+                    changed();
+                }
+                catch (Exception ex)
+                {
+                    // A file edited by hand may not parse; the change is skipped rather than ending the program.
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
+            };
+            watcher.Changed += handler;
+            watcher.Created += handler;
+            watcher.Deleted += handler;
             watcher.EnableRaisingEvents = true;
             return watcher;
+        }
+
+        // Calls changed (on a worker thread) when the value read gives is another than before, whichever process wrote.
+        public static FileSystemWatcher WatchValue(string fileName, Func<string> read, Action changed)
+        {
+            object gate = new object();
+            string last = read();
+            return Watch(fileName, () =>
+            {
+                lock (gate)
+                {
+                    string value = read();
+                    if (value == last)
+                    {
+                        return;
+                    }
+                    last = value;
+                }
+                changed();
+            });
         }
 
         private static string ReadText(string fileName)

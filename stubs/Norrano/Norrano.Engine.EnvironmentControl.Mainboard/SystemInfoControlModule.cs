@@ -1,0 +1,84 @@
+// Stand-in for the maker's engine (Norrano.Engine.EnvironmentControl.Mainboard): the system information of the simulated
+// board (Norrano.Simulation.SimulatedBoard): its model, BIOS, processor and two memory modules, and the clocks it reads.
+using System;
+using System.Globalization;
+
+using Norrano.EnvironmentControl.Common.HardwareMonitor;
+using Norrano.EnvironmentControl.Common.Mainboard;
+using Norrano.Simulation;
+
+namespace Norrano.Engine.EnvironmentControl.Mainboard
+{
+    public class SystemInfoControlModule : IDisposable
+    {
+        // The simulated board's base clock in MHz.
+        private const double BusClock = 100;
+
+        // "0.00 MHZ" texts, with the multiplier "0.00", while no clock can be read.
+        public void GetCurrentProcessorFrequency(out string pCurrentClock, out string pBusSpeed, out string pCoreMultiplier, out string pDramFrequency)
+        {
+            double cpuClock = 0;
+            double memoryClock = 0;
+            foreach (HardwareMonitoredData data in SimulatedBoard.Instance.ReadAll(true))
+            {
+                // Clock 0 is the processor's, clock 1 the memory's.
+                if (data.Type == SensorTypes.Clock && (data.DeviceUUID & 0xFF) == 0)
+                {
+                    cpuClock = data.Value;
+                }
+                else if (data.Type == SensorTypes.Clock)
+                {
+                    memoryClock = data.Value;
+                }
+            }
+            pCurrentClock = ToMegahertz(cpuClock);
+            pBusSpeed = ToMegahertz(cpuClock > 0 ? BusClock : 0);
+            pCoreMultiplier = (cpuClock / BusClock).ToString("F2", CultureInfo.InvariantCulture);
+            pDramFrequency = ToMegahertz(memoryClock);
+        }
+
+        public void GetMotherboardInfo(ref MotherboardInfo pInfo)
+        {
+            pInfo.Model = string.Format(CultureInfo.InvariantCulture, "Simulated board {0:X8}", SimulatedBoard.Instance.GroupNumber);
+            pInfo.BiosVersion = "F1";
+        }
+
+        public void GetProcessorInfo(ref ProcessorInfo pInfo)
+        {
+            pInfo.Name = "Intel Core i7 (simulated)";
+            pInfo.CodeName = "Coffee Lake";
+            pInfo.Socket = "LGA1151";
+            pInfo.Technology = "14 nm";
+            pInfo.Specification = "Intel Core i7 @ 3.60GHz (simulated)";
+            pInfo.CoreCount = 6;
+            pInfo.ThreadCount = 12;
+        }
+
+        public void GetMemoryInfos(ref MemoryInfoCollection pInfos)
+        {
+            pInfos.Clear();
+            for (int slot = 1; slot <= 2; slot++)
+            {
+                pInfos.Add(new MemoryInfo
+                {
+                    Title = "DIMM " + slot.ToString(CultureInfo.InvariantCulture),
+                    SerialNumber = slot.ToString("X8", CultureInfo.InvariantCulture),
+                    Type = "DDR4",
+                    Capacity = "8 GB",
+                    MaxFrequency = "1600 MHz",
+                    Manufacture = "Simulated",
+                    Date = "2018/W12",
+                });
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+
+        private static string ToMegahertz(double value)
+        {
+            return value.ToString("F2", CultureInfo.InvariantCulture) + " MHZ";
+        }
+    }
+}

@@ -1,0 +1,72 @@
+// Stand-in for the maker's framework (Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage): the high-amperage
+// fan header of a third-generation board (ControlHighAmperageFanHeaderManagementBase): its data-point curves are lifted
+// to the minimum duty.
+using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
+using Norrano.EnvironmentControl.Common.CoolingDevice.Fan.CoordinateSystem;
+using Norrano.SIV.Profile.CoolingDevice.Fan;
+using Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary;
+
+namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage
+{
+    public class ControlHighAmperageFanHeader3rdGenerationManagement : ControlHighAmperageFanHeaderManagementBase
+    {
+        private static readonly ControlHighAmperageFanHeader3rdGenerationManagement s_instance = new ControlHighAmperageFanHeader3rdGenerationManagement();
+
+        public ControlHighAmperageFanHeader3rdGenerationManagement() : base(FanControlGenerations.ThirdGeneration)
+        {
+        }
+
+        public static ControlHighAmperageFanHeader3rdGenerationManagement Instance
+        {
+            get { return s_instance; }
+        }
+
+        // No curve of the profile runs below the minimum duty (any profile of another header qualifies).
+        public bool IsQualify(SmartFanDataPointConfig config)
+        {
+            if (!IsHighAmperageFanTitle(config.Title))
+            {
+                return true;
+            }
+            foreach (SmartFanDataPointSet set in config.ModeSettings)
+            {
+                if (set.DataPoints.Exists(point => point.Y < MinimumPwm))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        // The header's profile for a preset level: its curves lifted to the minimum duty.
+        public bool WriteProfile(int fanControlIndex, SmartFanLevels level, ref SmartFanDataPointConfig pConfig, out bool pbModifyContent)
+        {
+            return ModifyProfile(fanControlIndex, level, ref pConfig, out pbModifyContent);
+        }
+
+        public bool ModifyProfile(int fanControlIndex, SmartFanLevels level, ref SmartFanDataPointConfig pConfig, out bool pbModifyContent)
+        {
+            pbModifyContent = false;
+            if (pConfig == null)
+            {
+                return false;
+            }
+            if (!IsHighAmperageFanTitle(pConfig.Title))
+            {
+                return true;
+            }
+            foreach (SmartFanDataPointSet set in pConfig.ModeSettings)
+            {
+                foreach (SmartFanDataPoint point in set.DataPoints)
+                {
+                    if (point.Y < MinimumPwm)
+                    {
+                        point.Y = MinimumPwm;
+                        pbModifyContent = true;
+                    }
+                }
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,40 @@
+// Stand-in for the maker's framework (Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.VRM): the VRM MOS fan header of a
+// third-generation board (ControlVrmMosFanHeaderManagementBase).
+using Norrano.EnvironmentControl.Common.CoolingDevice.Fan.CoordinateSystem;
+using Norrano.SIV.Profile.CoolingDevice.Fan;
+using Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary;
+
+namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.VRM
+{
+    public class ControlVrmMosFanHeader3rdGenerationManagement : ControlVrmMosFanHeaderManagementBase
+    {
+        // The header's profile for a preset level: on the VRM MOS input, its curves lifted to the fan's lowest duty.
+        public bool WriteProfile(ulong groupNumber, int fanControlIndex, SmartFanLevels level, FanSpeedDataCollection calibration,
+                                 ref SmartFanDataPointConfig pConfig, out bool pbModifyContent)
+        {
+            pbModifyContent = false;
+            if (pConfig == null || !IsFanControlTitle(groupNumber, pConfig.Title))
+            {
+                return pConfig != null;
+            }
+            if (pConfig.TemperatureInputSelection != TemperatureInputSelection)
+            {
+                pConfig.TemperatureInputSelection = TemperatureInputSelection;
+                pbModifyContent = true;
+            }
+            double minimumPwm = MinimumPwm(calibration);
+            foreach (SmartFanDataPointSet set in pConfig.ModeSettings)
+            {
+                foreach (SmartFanDataPoint point in set.DataPoints)
+                {
+                    if (point.Y < minimumPwm)
+                    {
+                        point.Y = minimumPwm;
+                        pbModifyContent = true;
+                    }
+                }
+            }
+            return true;
+        }
+    }
+}

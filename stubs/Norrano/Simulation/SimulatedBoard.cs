@@ -1,0 +1,292 @@
+// Stand-in for the hardware: the one simulated motherboard that every engine, fan and sensor stand-in of this process
+// talks to. Its group number comes from THERMALCONSOLE_BOARD_GROUP (hex; default 0x3008090A). What several programs
+// must share (the duty or curve set on each fan header, the external temperature inputs that sensord writes, the
+// embedded fan control switch, the graphics driver state) lives in Board.json in the data folder, so the board of
+// every program sees it. Readings move a little over time.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+using Norrano.EnvironmentControl.Common.HardwareMonitor;
+
+namespace Norrano.Simulation
+{
+    internal sealed class SimulatedBoard
+    {
+        public const string GroupVariable = "THERMALCONSOLE_BOARD_GROUP";
+        public const ulong DefaultGroupNumber = 0x3008090A;
+
+        // Temperature input index of external slot 0 (the graphics card input that sensord feeds); slot n is index 16 + n.
+        public const int ExternalInputBase = 16;
+
+        private const string StateFileName = "Board.json";
+
+        // The last header carries a coolant flow meter: its reading follows the pump's duty, not its own.
+        public static readonly string[] FanTitles = { "CPU", "CPU OPT", "SYS_FAN1", "SYS_FAN2", "PUMP", "W_FLOW" };
+        private static readonly double[] FanMaximumRpm = { 2200, 2200, 1600, 1600, 3000, 0 };
+        private const int PumpHeader = 4;
+        private const int FlowMeterHeader = 5;
+
+        public static readonly string[] TemperatureTitles = { "CPU", "System 1", "System 2", "PCH", "VRM MOS" };
+        private static readonly double[] TemperatureBase = { 45, 34, 36, 48, 52 };
+
+        private static readonly string[] VoltageTitles = { "CPU Vcore", "DRAM", "+3.3V", "+5V", "+12V" };
+        private static readonly double[] VoltageBase = { 1.2, 1.35, 3.3, 5.0, 12.0 };
+
+        private static readonly SimulatedBoard s_instance = new SimulatedBoard();
+
+        private readonly Random m_random = new Random();
+        private readonly DateTime m_start = DateTime.Now;
+        private BoardState m_state;
+        private DateTime m_stateTime;
+
+        private SimulatedBoard()
+        {
+            ulong group;
+            string text = Environment.GetEnvironmentVariable(GroupVariable);
+            if (string.IsNullOrWhiteSpace(text)
+                || !ulong.TryParse(text.Trim().Replace("0x", string.Empty).Replace("0X", string.Empty), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out group))
+            {
+                group = DefaultGroupNumber;
+            }
+            GroupNumber = group;
+        }
+
+        public static SimulatedBoard Instance
+        {
+            get { return s_instance; }
+        }
+
+        public ulong GroupNumber { get; private set; }
+
+        // The fan-control generation of a group number: the top hex digit of its low 32 bits, 1 for the first (GNxxxx),
+        // 2 for the second (A4Axx) and 3 for the third (WLCPXX) generation; anything else has none (0).
+        public static int GenerationOf(ulong groupNumber)
+        {
+            int digit = (int)((groupNumber >> 28) & 0xF);
+            return digit >= 1 && digit <= 3 ? digit : 0;
+        }
+
+        public int Generation
+        {
+            get { return GenerationOf(GroupNumber); }
+        }
+
+        public int FanCount
+        {
+            get { return FanTitles.Length; }
+        }
+
+        public bool EmbeddedControl
+        {
+            get { return State.EmbeddedControl; }
+            set { Change(s => s.EmbeddedControl = value); }
+        }
+
+        public bool GraphicsDriverAvailable
+        {
+            get { return State.GraphicsDriverAvailable; }
+        }
+
+        // Celsius of a board input (0..4) or an external input (16 + slot; 0 until a value is written).
+        public double ReadTemperature(int input)
+        {
+            if (input >= ExternalInputBase)
+            {
+                double value;
+                return State.ExternalTemperatures.TryGetValue(input - ExternalInputBase, out value) ? value : 0;
+            }
+            if (input < 0 || input >= TemperatureTitles.Length)
+            {
+                return 0;
+            }
+            return Wave(TemperatureBase[input], 4, 90, input) + Jitter(0.3);
+        }
+
+        public void WriteExternalTemperature(int slot, double celsius)
+        {
+            Change(s => s.ExternalTemperatures[slot] = celsius);
+        }
+
+        // A fixed duty in percent (also what calibration sets); it replaces a curve set before.
+        public void SetDuty(int fan, double percent)
+        {
+            Change(s => s.Fans[fan] = new FanState { Duty = Clamp(percent) });
+        }
+
+        // A curve run by the board itself: duty in percent at each temperature (ascending) of the given input.
+        public void SetCurve(int fan, int input, IList<double> temperatures, IList<double> duties)
+        {
+            Change(s => s.Fans[fan] = new FanState
+            {
+                Input = input,
+                CurveTemperatures = new List<double>(temperatures),
+                CurveDuties = new List<double>(duties),
+            });
+        }
+
+        // The duty the fan runs at now: the fixed one, or its curve at the input's temperature (full speed while the
+        // embedded fan control is switched off).
+        public double ReadDuty(int fan)
+        {
+            FanState fanState = State.Fans[fan];
+            if (fanState.Input < 0 || fanState.CurveTemperatures.Count == 0)
+            {
+                return fanState.Duty;
+            }
+            if (!State.EmbeddedControl)
+            {
+                return 100;
+            }
+            return Interpolate(fanState.CurveTemperatures, fanState.CurveDuties, ReadTemperature(fanState.Input));
+        }
+
+        public double ReadFanRpm(int fan)
+        {
+            if (fan == FlowMeterHeader)
+            {
+                return Math.Round((150 + 4 * ReadDuty(PumpHeader)) * (1 + Jitter(0.02)));
+            }
+            double duty = ReadDuty(fan);
+            return duty <= 0 ? 0 : Math.Round(FanMaximumRpm[fan] * duty / 100 * (1 + Jitter(0.01)));
+        }
+
+        // Linear between the points, flat before the first and after the last.
+        public static double Interpolate(IList<double> xs, IList<double> ys, double x)
+        {
+            if (x <= xs[0])
+            {
+                return ys[0];
+            }
+            for (int i = 1; i < xs.Count; i++)
+            {
+                if (x <= xs[i])
+                {
+                    return ys[i - 1] + (ys[i] - ys[i - 1]) * (x - xs[i - 1]) / Math.Max(xs[i] - xs[i - 1], 1e-9);
+                }
+            }
+            return ys[ys.Count - 1];
+        }
+
+        // Every reading, each with a device id of its type number (high byte) and its index (low byte); clock readings
+        // only when asked for.
+        public List<HardwareMonitoredData> ReadAll(bool withClocks)
+        {
+            List<HardwareMonitoredData> readings = new List<HardwareMonitoredData>();
+            for (int i = 0; i < VoltageTitles.Length; i++)
+            {
+                Add(readings, SensorTypes.Voltage, i, VoltageTitles[i], Math.Round(VoltageBase[i] * (1 + Jitter(0.005)), 3), "V");
+            }
+            for (int i = 0; i < TemperatureTitles.Length; i++)
+            {
+                Add(readings, SensorTypes.Temperature, i, TemperatureTitles[i], Math.Round(ReadTemperature(i), 1), "℃");
+            }
+            double rpmSum = 0;
+            for (int i = 0; i < FanTitles.Length; i++)
+            {
+                double rpm = ReadFanRpm(i);
+                rpmSum += rpm;
+                Add(readings, SensorTypes.Fan, i, FanTitles[i], rpm, "RPM");
+            }
+            Add(readings, SensorTypes.Sound, 0, "Noise Level", Math.Round(20 + 10 * Math.Log10(1 + rpmSum / 300) + Jitter(0.5), 1), "dBA");
+            if (withClocks)
+            {
+                Add(readings, SensorTypes.Clock, 0, "CPU Clock", Math.Round(Wave(3600, 600, 20, 0)), "MHz");
+                Add(readings, SensorTypes.Clock, 1, "Memory Clock", 1600, "MHz");
+            }
+            return readings;
+        }
+
+        private static void Add(List<HardwareMonitoredData> readings, SensorTypes type, int index, string title, double value, string unit)
+        {
+            readings.Add(new HardwareMonitoredData
+            {
+                Type = type,
+                Title = title,
+                DeviceUUID = (ushort)(((int)type << 8) | index),
+                Value = value,
+                Unit = unit,
+                DetectionTime = DateTime.Now,
+                DisplayItem = true,
+            });
+        }
+
+        // The shared state, read again whenever another process has written it.
+        private BoardState State
+        {
+            get
+            {
+                lock (this)
+                {
+                    DateTime time = StoredFile.LastWriteTime(StateFileName);
+                    if (m_state == null || time != m_stateTime)
+                    {
+                        m_state = StoredFile.Load<BoardState>(StateFileName);
+                        m_stateTime = time;
+                    }
+                    return m_state;
+                }
+            }
+        }
+
+        private void Change(Action<BoardState> change)
+        {
+            StoredFile.Change<BoardState>(StateFileName, change);
+            lock (this)
+            {
+                m_state = null;
+            }
+        }
+
+        private double Wave(double center, double amplitude, double periodSeconds, int phase)
+        {
+            return center + amplitude * Math.Sin(2 * Math.PI * (DateTime.Now - m_start).TotalSeconds / periodSeconds + phase);
+        }
+
+        private double Jitter(double size)
+        {
+            lock (m_random)
+            {
+                return (m_random.NextDouble() * 2 - 1) * size;
+            }
+        }
+
+        private static double Clamp(double percent)
+        {
+            return Math.Max(0, Math.Min(100, percent));
+        }
+
+        // Board.json: one entry per fan header (a fixed duty, or a curve on an input), the external inputs, two switches.
+        public class BoardState
+        {
+            public List<FanState> Fans { get; set; } = CreateFans();
+
+            public Dictionary<int, double> ExternalTemperatures { get; set; } = new Dictionary<int, double>();
+
+            public bool EmbeddedControl { get; set; } = true;
+
+            public bool GraphicsDriverAvailable { get; set; } = true;
+
+            private static List<FanState> CreateFans()
+            {
+                List<FanState> fans = new List<FanState>();
+                foreach (string title in FanTitles)
+                {
+                    fans.Add(new FanState());
+                }
+                return fans;
+            }
+        }
+
+        public class FanState
+        {
+            public double Duty { get; set; } = 50;
+
+            public int Input { get; set; } = -1;
+
+            public List<double> CurveTemperatures { get; set; } = new List<double>();
+
+            public List<double> CurveDuties { get; set; } = new List<double>();
+        }
+    }
+}
