@@ -1,12 +1,7 @@
-using Norrano.Common.Extensions;
 using Norrano.Diagnostics;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
-using Norrano.Framework;
-using Norrano.Windows.Extensions;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor.Log;
-using Norrano.ResourceManager;
-using MahApps.Metro.Controls;
 using Microsoft.Win32;
 using OxyPlot;
 using OxyPlot.Axes;
@@ -21,11 +16,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
-using Norrano.Win32.Native;
 using System.Windows.Controls.Primitives;
 using Norrano.SkinColor;
-using Norrano.Framework.UI.WPF.Control;
-using ThermalConsole.UserControls.HardwareMonitor.AdditionalData;
 using System.Timers;
 using DispatcherTimer = System.Windows.Threading.DispatcherTimer;
 using System.IO;
@@ -449,7 +441,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
         {
             this.RecordState = newRecordState;
 
-            if (null == this.p)
+            if (null == this.RecordStateChanged)
             {
                 return;
             }
@@ -458,7 +450,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
             eventArgs.NewState = newRecordState;
             eventArgs.BeginTime = this.RecordStartTime;
             eventArgs.EndTime = DateTime.Now;
-            this.p(this, eventArgs);
+            this.RecordStateChanged(this, eventArgs);
         }
 
         /// <summary>
@@ -982,6 +974,49 @@ namespace ThermalConsole.UserControls.HardwareMonitor
             RemoveRecordLogFile(itemString, itemfilePath);
         }
 
+        // The zoom buttons act on the chart shown: the history, or else the real-time chart.
+        private void XZoomInButton_Click(object sender, RoutedEventArgs e)
+        {
+            HardwareMonitorTimePeriods timePeriod = (RecordTimePeriod == HardwareMonitorTimePeriods.History) ? RecordTimePeriod : HardwareMonitorTimePeriods.RealTime;
+            int viewPortX = 0;
+
+            RetrieveMaximumViewPort4XAxes(timePeriod, out viewPortX);
+            xZoom(timePeriod, Math.Max(1, viewPortX / 2));
+        }
+
+        private void XZoomOutButton_Click(object sender, RoutedEventArgs e)
+        {
+            HardwareMonitorTimePeriods timePeriod = (RecordTimePeriod == HardwareMonitorTimePeriods.History) ? RecordTimePeriod : HardwareMonitorTimePeriods.RealTime;
+            int viewPortX = 0;
+
+            // The longest recording is VAL_DEFAULT_RECORD_DURATION_MAX hours.
+            RetrieveMaximumViewPort4XAxes(timePeriod, out viewPortX);
+            xZoom(timePeriod, Math.Min(viewPortX * 2, VAL_DEFAULT_RECORD_DURATION_MAX * 60));
+        }
+
+        private void YZoomInButton_Click(object sender, RoutedEventArgs e)
+        {
+            yZoom(2);
+        }
+
+        private void YZoomOutButton_Click(object sender, RoutedEventArgs e)
+        {
+            yZoom(0.5);
+        }
+
+        private void ResetZoomButton_Click(object sender, RoutedEventArgs e)
+        {
+            _oxyPlotControl.Model.ResetAllAxes();
+            if (RecordTimePeriod == HardwareMonitorTimePeriods.History)
+            {
+                SetupTimeBoundary4PlotModle(ref m_recordPlotModel);
+            }
+            else
+            {
+                xZoom(HardwareMonitorTimePeriods.RealTime, 1);
+            }
+        }
+
         private void RecordDate_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ComboBox comboxRecordDate = null;
@@ -1086,7 +1121,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
             }
             catch
             {
-                this.RecordInterval = 1;
+                this.RecordDuration = 1;
             }
         }
         #endregion

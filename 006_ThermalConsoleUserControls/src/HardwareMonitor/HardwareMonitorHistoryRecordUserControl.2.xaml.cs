@@ -5,7 +5,6 @@ using Norrano.EnvironmentControl;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.Maths;
 using Norrano.Resources.EasyTune;
-using Norrano.ServicePrev.EnvironmentControl;
 using Microsoft.Win32;
 using OxyPlot;
 using OxyPlot.Annotations;
@@ -28,6 +27,7 @@ using System.Windows.Threading;
 using System.Xml.Linq;
 using ThermalConsole.UserControls.Utilities;
 using DataPoint = OxyPlot.DataPoint;
+using OxyPlotFind = Norrano.OxyPlotControls.Data.OxyPlotFind;
 
 namespace ThermalConsole.UserControls.HardwareMonitor
 {
@@ -208,7 +208,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
         {
             // A history view is opened only while recording is stopped and the live chart is
             // showing.
-            if (RecordState != HistoryRecordStates.Stop)
+            if (RecordState != HistoryRecordStates.NoRecord)
             {
                 return;
             }
@@ -506,8 +506,8 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                     var hmDataLst = devGroupItem.ToList<HardwareMonitoredData>();
                     foreach (var hwItem in hmDataLst)
                     {
-                        // Device entries are skipped and never get a series.
-                        if (hwItem.Type == SensorTypes.Device)
+                        // Types without a value axis, such as devices, clocks or sound, get no series.
+                        if (!pYLinearAxes.ContainsKey(hwItem.Type))
                         {
                             break;
                         }
@@ -525,7 +525,6 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                         // Only series of the selected sensor type start visible.
                         lnSeries.IsVisible = hwItem.Type == sensorType;
                         lnSeries.Tag = hwItem.Type;
-                        // This throws if pYLinearAxes has no axis for the item's type.
                         lnSeries.YAxisKey = pYLinearAxes[hwItem.Type].Key;
                         lnSeries.BrokenLineColor = OxyColors.Gray;
                         // Style None hides the connector across NaN gaps, so broken segments show
@@ -616,7 +615,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                     // The series is found by title and type. It must have been created from the
                     // same data in LoadHistoryData4PlotPanel.
                     idxOflineSeries = OxyPlotFind.IndexOf(ref serieses, hwItem.Title, hwItem.Type);
-                    if (serieses[idxOflineSeries] is LineSeries lnSeries)
+                    if (idxOflineSeries != -1 && serieses[idxOflineSeries] is LineSeries lnSeries)
                     {
                         //Sync Visible from loaded data.
                         st = (SensorTypes)lnSeries.Tag;
@@ -678,6 +677,166 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                 }//#End looping all group item.
             }//#End looping all group.
             //#End Step 3.
+        }
+
+        /// <summary>
+        /// Fits the time axis of a history model to its samples, from the first to the last and at least
+        /// VAL_TIMESPANAXIS_DEFAULT_MAXIMUM seconds, and shows all of it; the gap markers (NaN) are left out. The
+        /// span, in minutes, becomes the X view port of the history.
+        /// </summary>
+        private void SetupTimeBoundary4PlotModle(ref PlotModel pPlotModel)
+        {
+            List<double> sampleTimes = RetrieveSampleTimes(pPlotModel);
+            if (sampleTimes.Count == 0)
+            {
+                return;
+            }
+
+            var dateTimeAxisIdx = OxyPlotFind.IndexOfAxes(SensorTypes.Default, true, ref pPlotModel);
+            if (dateTimeAxisIdx == -1)
+            {
+                return;
+            }
+
+            Axis dateTimeAxis = pPlotModel.Axes[dateTimeAxisIdx];
+            DateTime beginTime = DateTimeAxis.ToDateTime(sampleTimes.Min());
+            TimeSpan span = DateTimeAxis.ToDateTime(sampleTimes.Max()) - beginTime;
+            if (span < TimeSpan.FromSeconds(VAL_TIMESPANAXIS_DEFAULT_MAXIMUM))
+            {
+                span = TimeSpan.FromSeconds(VAL_TIMESPANAXIS_DEFAULT_MAXIMUM);
+            }
+
+            dateTimeAxis.Minimum = DateTimeAxis.ToDouble(beginTime);
+            dateTimeAxis.AbsoluteMinimum = dateTimeAxis.Minimum;
+            dateTimeAxis.Maximum = DateTimeAxis.ToDouble(beginTime + span);
+            dateTimeAxis.AbsoluteMaximum = dateTimeAxis.Maximum;
+            dateTimeAxis.Reset();
+            m_plotViewPortMgr.HistoryMaximumViewPortX = Convert.ToInt32(Math.Ceiling(span.TotalMinutes));
+        }
+
+        /// <summary>
+        /// The X values of all the points of a model, gap markers (NaN) left out.
+        /// </summary>
+        private List<double> RetrieveSampleTimes(PlotModel pPlotModel)
+        {
+            return pPlotModel.Series.OfType<LineSeries>().SelectMany(s => s.Points).Select(p => p.X).Where(x => !double.IsNaN(x)).ToList();
+        }
+
+        /// <summary>
+        /// The X view port, in minutes, of the history or the real-time chart.
+        /// </summary>
+        private void RetrieveMaximumViewPort4XAxes(HardwareMonitorTimePeriods timePeriod, out int pMaximumViewPort)
+        {
+            if (timePeriod == HardwareMonitorTimePeriods.History)
+            {
+                pMaximumViewPort = m_plotViewPortMgr.HistoryMaximumViewPortX;
+            }
+            else
+            {
+                pMaximumViewPort = m_plotViewPortMgr.RealTimeMaximumViewPortX;
+            }
+        }
+
+        /// <summary>
+        /// Shows viewPortX minutes of the time axis of the history or the real-time chart, ending at its newest sample
+        /// (starting at the axis minimum while the samples fill less), and keeps that view port for the chart.
+        /// </summary>
+        private void xZoom(HardwareMonitorTimePeriods timePeriod, int viewPortX)
+        {
+            PlotModel plotModel = (timePeriod == HardwareMonitorTimePeriods.History) ? m_recordPlotModel : m_realtimePlotModel;
+            if (plotModel == null || viewPortX < 1)
+            {
+                return;
+            }
+
+            var dateTimeAxisIdx = OxyPlotFind.IndexOfAxes(SensorTypes.Default, true, ref plotModel);
+            if (dateTimeAxisIdx == -1)
+            {
+                return;
+            }
+
+            if (timePeriod == HardwareMonitorTimePeriods.History)
+            {
+                m_plotViewPortMgr.HistoryMaximumViewPortX = viewPortX;
+            }
+            else
+            {
+                m_plotViewPortMgr.RealTimeMaximumViewPortX = viewPortX;
+            }
+
+            Axis dateTimeAxis = plotModel.Axes[dateTimeAxisIdx];
+            // DateTimeAxis values are days.
+            double span = TimeSpan.FromMinutes(viewPortX).TotalDays;
+            double newestTime = RetrieveSampleTimes(plotModel).DefaultIfEmpty(dateTimeAxis.Minimum).Max();
+            double beginTime = Math.Max(dateTimeAxis.Minimum, newestTime - span);
+            dateTimeAxis.Zoom(beginTime, beginTime + span);
+            plotModel.InvalidatePlot(false);
+        }
+
+        /// <summary>
+        /// Zooms the value axis of the shown sensor type about its centre: a factor of 2 shows half the range.
+        /// </summary>
+        private void yZoom(double factor)
+        {
+            PlotModel plotModel = _oxyPlotControl.Model;
+            var valueAxisIdx = OxyPlotFind.IndexOfAxes(SensorType, false, ref plotModel);
+            if (valueAxisIdx == -1)
+            {
+                return;
+            }
+
+            Axis valueAxis = plotModel.Axes[valueAxisIdx];
+            double centre = (valueAxis.ActualMinimum + valueAxis.ActualMaximum) / 2;
+            double halfRange = (valueAxis.ActualMaximum - valueAxis.ActualMinimum) / 2 / factor;
+            valueAxis.Zoom(centre - halfRange, centre + halfRange);
+            plotModel.InvalidatePlot(false);
+        }
+
+        /// <summary>
+        /// Copies element by element only when both lists are non-empty and equally long. Otherwise the destination
+        /// is left unchanged.
+        /// </summary>
+        private void SyncLineSeriesVisibleList(ref List<bool> sourceVisibleList, ref List<bool> destinationVisibleList)
+        {
+            if (sourceVisibleList.Count == 0 || sourceVisibleList.Count != destinationVisibleList.Count)
+            {
+                return;
+            }
+
+            for (int i = 0; i < sourceVisibleList.Count; ++i)
+            {
+                destinationVisibleList[i] = sourceVisibleList[i];
+            }
+        }
+
+        /// <summary>
+        /// The sample times that follow a pause in the recording: a gap longer than the log's record interval plus
+        /// 20 %, rounded up to whole seconds. The record interval is the most common spacing of the samples, so a log
+        /// is drawn the same whatever interval is chosen now. For 5 s samples the tolerance is 6 s.
+        /// </summary>
+        private void RetrieveBrokenLineTimeTable(List<IGrouping<SensorTypes, HardwareMonitoredData>> hmDataGroups, ref List<DateTime> pBrokenLineTimeTable)
+        {
+            List<DateTime> sampleTimes = hmDataGroups.SelectMany(g => g).Select(d => d.DetectionTime).Distinct().OrderBy(t => t).ToList();
+            if (sampleTimes.Count < 2)
+            {
+                return;
+            }
+
+            List<double> spacings = new List<double>();
+            for (int i = 1; i < sampleTimes.Count; i++)
+            {
+                spacings.Add(Math.Round((sampleTimes[i] - sampleTimes[i - 1]).TotalSeconds));
+            }
+
+            double recordInterval = spacings.GroupBy(x => x).OrderByDescending(g => g.Count()).First().Key;
+            double tolerance = recordInterval + Math.Ceiling(recordInterval * 0.2);
+            for (int i = 1; i < sampleTimes.Count; i++)
+            {
+                if ((sampleTimes[i] - sampleTimes[i - 1]).TotalSeconds > tolerance)
+                {
+                    pBrokenLineTimeTable.Add(sampleTimes[i]);
+                }
+            }
         }
     }
 }

@@ -21,14 +21,12 @@ using Timers = System.Timers;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Legends;
 
-using Norrano.Utilities.Constants;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor.Log;
+using Norrano.OxyPlotControls.Data;
 
-using NorranoResources = Norrano.Resources.EasyTune.Properties.Resources;
 using Norrano.SkinColor;
 using Norrano.MultiLanguage;
 
@@ -45,6 +43,41 @@ namespace ThermalConsole.UserControls.HardwareMonitor
         private const double VAL_TIMESPANAXIS_DEFAULT_MAXIMUM = 60;
 
         private const int VAL_MAX_RETRY_GET_HWMDATAS = 3;
+
+        // The language file of the host program, and the node that holds the chart's sensor titles.
+        private const string STR_LANGUAGE_FILE_NAME = "ThermalConsole.xml";
+        private const string STR_LANGUAGE_PROVIDER = "languageXmlDataProvider";
+        private const string STR_NODE_RECORD_ROOT_PATH = "ThermalConsole/HwMonitorHistoryRecordPanel";
+
+        #region Dependency Properties
+        public static readonly DependencyProperty AccentColorProperty =
+            DependencyProperty.Register("AccentColor", typeof(GuiAccentColors), typeof(HardwareMonitorHistoryRecordUserControl),
+                                        new UIPropertyMetadata(OnAccentColorChanged));
+
+        public static readonly DependencyProperty AppThemeProperty =
+            DependencyProperty.Register("AppTheme", typeof(AppThemeTypes), typeof(HardwareMonitorHistoryRecordUserControl),
+                                        new UIPropertyMetadata(OnAppThemeChanged));
+
+        public static readonly DependencyProperty AppLanguageProperty =
+            DependencyProperty.Register("AppLanguage", typeof(string), typeof(HardwareMonitorHistoryRecordUserControl),
+                                        new UIPropertyMetadata(OnAppLanguageChanged));
+
+        public static readonly DependencyProperty RecordIntervalProperty =
+            DependencyProperty.Register("RecordInterval", typeof(int), typeof(HardwareMonitorHistoryRecordUserControl),
+                                        new UIPropertyMetadata(VAL_DEFAULT_RECORD_INTERVAL, OnRecordIntervalChanged));
+
+        public static readonly DependencyProperty RecordDurationProperty =
+            DependencyProperty.Register("RecordDuration", typeof(int), typeof(HardwareMonitorHistoryRecordUserControl),
+                                        new UIPropertyMetadata(VAL_DEFAULT_RECORD_DURATION, OnRecordDurationChanged));
+
+        public static readonly DependencyProperty SensorTypeProperty =
+            DependencyProperty.Register("SensorType", typeof(SensorTypes), typeof(HardwareMonitorHistoryRecordUserControl),
+                                        new UIPropertyMetadata(SensorTypes.Voltage, OnSensorTypeChanged));
+
+        public static readonly DependencyProperty CelsiusDegreeEnabledProperty =
+            DependencyProperty.Register("CelsiusDegreeEnabled", typeof(bool), typeof(HardwareMonitorHistoryRecordUserControl),
+                                        new UIPropertyMetadata(true, OnCelsiusDegreeEnabledChanged));
+        #endregion
 
         #region Public Event
         public event RecordStateChangedEventHandler RecordStateChanged;
@@ -111,29 +144,6 @@ namespace ThermalConsole.UserControls.HardwareMonitor
         #region misc members
         private UniformGrid m_newLegendGrid;
         #endregion
-        #endregion
-
-        #region Control Objects
-        internal Grid _grdMainPanel;
-        internal ToggleButton _btnTypeVoltage;
-        internal ToggleButton _btnTypeTemperature;
-        internal ToggleButton _btnTypeFanSpeed;
-        internal StackPanel _stkConfigPanel;
-        internal TextBlock _txtRecordDateTitle;
-        internal ComboBox _cmbRecordDate;
-        internal Button _btnRemoveRecordDate;
-        internal TextBlock _txtRecordIntervalTitle;
-        internal ComboBox _cmbRecordInterval;
-        internal TextBlock _txtRecordDurationTitle;
-        internal ComboBox _cmbRecordDuration;
-        internal ToggleButton _btnRecordSwitch;
-        internal TextBlock _txtTimeConsuming;
-        internal OxyPlot.Wpf.PlotView _oxyPlotControl;
-        internal Button resetZoomButton;
-        internal Button xZoomInButton;
-        internal Button xZoomOutButton;
-        internal Button yZoomInButton;
-        internal Button yZoomOutButton;
         #endregion
 
         #region Public Constructor
@@ -733,6 +743,122 @@ namespace ThermalConsole.UserControls.HardwareMonitor
             catch (Exception ex)
             {
                 DebugConsole.WriteLine(ex.ToString(), EventLogEntryType.Error);
+            }
+        }
+        #endregion
+
+        #region Skin and Language Methods
+        private void InitAccentColorChangedEventHandler(out GuiAccentColors pAccentColor, out AppThemeTypes pAppTheme)
+        {
+            pAccentColor = GuiAccentColors.Unknown;
+            pAppTheme = AppThemeTypes.Dark;
+
+            try
+            {
+                if (m_themeMgr == null)
+                {
+                    m_themeMgr = new GuiSkinInfo();
+                    m_themeMgr.GuiAccentColorChanged += GuiSkinInfo_GuiAccentColorChanged;
+                    m_themeMgr.GuiAppThemeChanged += GuiSkinInfo_GuiAppThemeChanged;
+                }
+
+                m_themeMgr.GetColor(out pAccentColor);
+                m_themeMgr.GetAppTheme(out pAppTheme);
+            }
+            catch (Exception ex)
+            {
+                DebugConsole.WriteLine(ex.ToString());
+            }
+        }
+
+        // The skin settings change on a worker thread; the properties are set on the dispatcher, and their callbacks
+        // recolour the control.
+        private void GuiSkinInfo_GuiAccentColorChanged(object sender, GuiAccentColorChangedEventArgs e)
+        {
+            this.Dispatcher.BeginInvoke(new Action(() => { AccentColor = e.AccentColor; }));
+        }
+
+        private void GuiSkinInfo_GuiAppThemeChanged(object sender, GuiAppThemeChangedEventArgs e)
+        {
+            this.Dispatcher.BeginInvoke(new Action(() => { AppTheme = e.AppTheme; }));
+        }
+
+        /// <summary>
+        /// The charts have been recoloured by ChangeColor4ControlObjects; the elapsed-time counter takes the accent.
+        /// </summary>
+        private void ChangeSkin(GuiAccentColors newAccentColor)
+        {
+            SolidColorBrush accentForeground;
+
+            m_refPlotPanelConfig.Convert4ContentForeground(newAccentColor, out accentForeground);
+            _txtTimeConsuming.Foreground = accentForeground;
+        }
+
+        /// <summary>
+        /// The chart is drawn in accent and grey colours on a transparent background, which read on either base
+        /// theme, so it is only drawn again over the new one.
+        /// </summary>
+        private void ChangeAppTheme(AppThemeTypes newAppTheme)
+        {
+            _oxyPlotControl.InvalidatePlot(false);
+        }
+
+        private void InitLanguageResource()
+        {
+            string language = string.Empty;
+
+            if (m_cultureMgr != null)
+            {
+                return;
+            }
+
+            try
+            {
+                m_cultureMgr = new MultiLanguagePath();
+                m_cultureMgr.MultiLanguageChanged += MultiLanguagePath_MultiLanguageChanged;
+                m_cultureMgr.GetLanguage(out language);
+                // OnAppLanguageChanged loads the texts of this language.
+                AppLanguage = language;
+            }
+            catch (Exception ex)
+            {
+                DebugConsole.WriteLine(ex.ToString());
+            }
+        }
+
+        private void MultiLanguagePath_MultiLanguageChanged(object sender, MultiLanguageChangedEventArgs e)
+        {
+            this.Dispatcher.BeginInvoke(new Action(() => { AppLanguage = e.LanguageCode; }));
+        }
+
+        private void LoadLanguageResource()
+        {
+            try
+            {
+                MultiLanguageResource languageResource = new MultiLanguageResource(this, STR_LANGUAGE_PROVIDER, STR_LANGUAGE_FILE_NAME);
+                languageResource.LoadResource(AppLanguage, true);
+            }
+            catch (Exception ex)
+            {
+                DebugConsole.WriteLine(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The title of a sensor type's axis: its node in the host program's language file, or the type's name.
+        /// </summary>
+        private void RetrieveDisplayText4MultiLanguage(SensorTypes sensorType, ref string pDisplayText)
+        {
+            string typeString = sensorType.ToString();
+
+            try
+            {
+                MultiLanguageResource languageResource = new MultiLanguageResource(this, STR_LANGUAGE_PROVIDER, STR_LANGUAGE_FILE_NAME);
+                languageResource.GetString(string.Format(@"{0}/{1}", STR_NODE_RECORD_ROOT_PATH, typeString), typeString, out pDisplayText);
+            }
+            catch
+            {
+                pDisplayText = typeString;
             }
         }
         #endregion

@@ -559,7 +559,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                 bState = (bool)p1.IsChecked;
             }           
             OxyPlot.ElementCollection<OxyPlot.Series.Series> pSeries = pPlotModel.Series;
-            nProductinfoIndex = ThermalConsole.UserControls.Utilities.OxyPlotFind.IndexOf(
+            nProductinfoIndex = Norrano.OxyPlotControls.Data.OxyPlotFind.IndexOf(
                                 ref pSeries,
                                 strSeriesTitle, 
                                 nSensorType);

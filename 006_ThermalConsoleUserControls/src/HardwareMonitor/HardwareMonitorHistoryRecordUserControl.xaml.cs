@@ -10,7 +10,6 @@ using System.Windows.Media;
 using System.Xml.Linq;
 
 using Norrano.Maths;
-using Norrano.Resources.Log;
 using Norrano.Resources.EasyTune;
 using Norrano.EnvironmentControl;
 using Norrano.EnvironmentControl.Common;
@@ -23,8 +22,7 @@ using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
 
-using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
+using OxyPlotFind = Norrano.OxyPlotControls.Data.OxyPlotFind;
 
 namespace ThermalConsole.UserControls.HardwareMonitor
 {
@@ -68,9 +66,9 @@ namespace ThermalConsole.UserControls.HardwareMonitor
 
                 foreach (HardwareMonitoredData hwData in item.ToList())
                 {
-                    // Every item in a group has the same type, so break skips the whole Voltage
-                    // group and no Voltage line is ever created.
-                    if (hwData.Type == SensorTypes.Voltage)
+                    // Every item in a group has the same type, so break skips the whole group of
+                    // a type that has no value axis, such as clocks or sound.
+                    if (!pYLinearAxes.ContainsKey(hwData.Type))
                     {
                         break;
                     }
@@ -144,11 +142,6 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                     var modeList = item.ToList();
                     foreach (HardwareMonitoredData hwData in modeList)
                     {
-                        if (hwData.Type == SensorTypes.Voltage)
-                        {
-                            break;
-                        }
-
                         iPlotSeriesIndex = 0;
 
                         // A series is matched by both title and type. When nothing matches, -1
@@ -745,23 +738,6 @@ namespace ThermalConsole.UserControls.HardwareMonitor
         private void SwitchSensorType4PlotModel(SensorTypes sensorType)
         {
             if (sensorType == SensorTypes.Unknown) { return; }
-
-            // In real-time mode the type is always forced to Fan and the method returns before any
-            // axis or series visibility changes.
-            if (RecordTimePeriod == HardwareMonitorTimePeriods.RealTime)
-            {
-                /*
-                 * There are two {"High_Speed_Heat_Dissipation", "Heat_Dissipation"} fan sensor type in real time GPU tab.
-                 * If GPU fan change High_Speed_Heat_Dissipation sensor type to Fan sensor type.
-                 * Only Fan sensor is shown in plot model.              
-                 */ 
-                SensorType = SensorTypes.Fan;
-                // Only the button state follows the forced Fan type. The plot model is not touched
-                // on this path.
-                SwitchSensorTypeButton(SensorType);
-
-                return;
-            }
 
             try
             {

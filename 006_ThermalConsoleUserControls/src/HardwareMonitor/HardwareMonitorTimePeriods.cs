@@ -9,6 +9,10 @@ namespace ThermalConsole.UserControls.HardwareMonitor
         /// First member, so an unset field reads as Unknown.
         /// </summary>
         Unknown,
+        /// <summary>
+        /// Another name of Unknown: no chart has been shown yet.
+        /// </summary>
+        None = Unknown,
         History,
         RealTime
     }

@@ -2,7 +2,6 @@ using Norrano.Diagnostics;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.SkinColor;
-using MahApps.Metro.Controls.Dialogs;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
@@ -17,6 +16,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
 using ThermalConsole.UserControls.Utilities;
+using OxyPlotFind = Norrano.OxyPlotControls.Data.OxyPlotFind;
 
 namespace ThermalConsole.UserControls.HardwareMonitor
 {
@@ -1153,7 +1153,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                     targetLineSeries.CanTrackerInterpolatePoints = false;
 
                     targetLineSeries.Title = hwMonitorData.Title;
-                    targetLineSeries.Smooth = true;
+                    targetLineSeries.InterpolationAlgorithm = InterpolationAlgorithms.CanonicalSpline;
                     targetLineSeries.Color = lineSeriesColor;
                     // OxyPlotFind.IndexOf and the axis trimming cast Tag back to SensorTypes, so
                     // every series must carry its sensor type here.
