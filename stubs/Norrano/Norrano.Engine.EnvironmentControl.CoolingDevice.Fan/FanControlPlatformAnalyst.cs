@@ -1,6 +1,6 @@
 // Stand-in for the maker's framework (Norrano.Engine.EnvironmentControl.CoolingDevice.Fan): the fan-control generation
-// of a board group number: the top hex digit of its low 32 bits, 1 first (GNxxxx), 2 second (A4Axx), 3 third (WLCPXX),
-// any other none (see Norrano.Simulation.SimulatedBoard.GenerationOf).
+// of a board group number: the hex digit above its low 32 bits, 1 first (GNxxxx), 2 second (A4Axx), 0 or 3 third
+// (WLCPXX), any other none (see Norrano.Simulation.SimulatedBoard.GenerationOf).
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
 using Norrano.Simulation;
 

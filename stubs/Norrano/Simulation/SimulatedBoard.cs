@@ -1,5 +1,5 @@
 // Stand-in for the hardware: the one simulated motherboard that every engine, fan and sensor stand-in of this process
-// talks to. Its group number comes from THERMALCONSOLE_BOARD_GROUP (hex; default 0x3008090A). What several programs
+// talks to. Its group number comes from THERMALCONSOLE_BOARD_GROUP (hex; default 0x4008090A). What several programs
 // must share (the duty or curve set on each fan header, the external temperature inputs that sensord writes, the
 // embedded fan control switch, the graphics driver state) lives in Board.json in the data folder, so the board of
 // every program sees it. Readings move a little over time.
@@ -14,7 +14,7 @@ namespace Norrano.Simulation
     internal sealed class SimulatedBoard
     {
         public const string GroupVariable = "THERMALCONSOLE_BOARD_GROUP";
-        public const ulong DefaultGroupNumber = 0x3008090A;
+        public const ulong DefaultGroupNumber = 0x4008090A;
 
         // Temperature input index of external slot 0 (the graphics card input that sensord feeds); slot n is index 16 + n.
         public const int ExternalInputBase = 16;
@@ -59,12 +59,13 @@ namespace Norrano.Simulation
 
         public ulong GroupNumber { get; private set; }
 
-        // The fan-control generation of a group number: the top hex digit of its low 32 bits, 1 for the first (GNxxxx),
-        // 2 for the second (A4Axx) and 3 for the third (WLCPXX) generation; anything else has none (0).
+        // The fan-control generation of a group number: the hex digit above its low 32 bits, which hold the board's own
+        // identification (platform, temperature inputs ...). 1 is the first (GNxxxx), 2 the second (A4Axx), 0 or 3 the
+        // third (WLCPXX) generation, so the group numbers the code names are third-generation boards; any other has none.
         public static int GenerationOf(ulong groupNumber)
         {
-            int digit = (int)((groupNumber >> 28) & 0xF);
-            return digit >= 1 && digit <= 3 ? digit : 0;
+            int digit = (int)((groupNumber >> 32) & 0xF);
+            return digit == 0 ? 3 : (digit <= 3 ? digit : 0);
         }
 
         public int Generation
