@@ -10,7 +10,6 @@ using System.Windows.Documents;
 using System.Windows.Threading;
 using Microsoft.Win32;
 
-using Norrano;
 using Norrano.SkinColor;
 using Norrano.Globalization;
 using Norrano.Globalization.Temperature;
@@ -837,7 +836,7 @@ namespace ThermalConsole
                 return;
 
             pbDecibelValueExist         = true;
-            pCurrentDecibelValue        = newHardwareMonitoredData.Value;
+            pCurrentDecibelValue        = (float)newHardwareMonitoredData.Value;
 
             if (m_soundHardwareMonitoredDataQueueManager == null)
                 m_soundHardwareMonitoredDataQueueManager    = new HardwareMonitoredDataQueue();
@@ -849,7 +848,7 @@ namespace ThermalConsole
                 m_soundHardwareMonitoredDataQueueManager.Enqueue(newHardwareMonitoredData, out oPendingHardwareMonitoredData);
                 if (oPendingHardwareMonitoredData != null)
                 {
-                    pCurrentDecibelValue    = oPendingHardwareMonitoredData.Value;
+                    pCurrentDecibelValue    = (float)oPendingHardwareMonitoredData.Value;
                 }
             }
         }

@@ -161,9 +161,9 @@ namespace ThermalConsole
 
                 if (null == m_hwmHistoryRecordPanel)
                 {
-                    m_hwmHistoryRecordPanel = new HwMonitorHistoryRecordPanelEx(oHardwareMonitorManager);
+                    m_hwmHistoryRecordPanel = new HwMonitorHistoryRecordPanel(oHardwareMonitorManager);
 
-                    m_hwmHistoryRecordPanel.RecordStateChanged += new HwMonitorHistoryRecordPanelEx.RecordStateChangedEventHandler(HistoryRecordPanel_RecordStateChanged);
+                    m_hwmHistoryRecordPanel.RecordStateChanged += new HwMonitorHistoryRecordPanel.RecordStateChangedEventHandler(HistoryRecordPanel_RecordStateChanged);
 
                     // The skin is applied only here, after the panel exists, because ChangeSkin
                     // does nothing while the panel is null. If InitSkinResource failed, tc is
@@ -349,7 +349,7 @@ namespace ThermalConsole
 
         #region Member Variables
 
-        private HwMonitorHistoryRecordPanelEx m_hwmHistoryRecordPanel = null;
+        private HwMonitorHistoryRecordPanel m_hwmHistoryRecordPanel = null;
 
         private ThemeColorManager m_themeMgr = null;
 

@@ -1,7 +1,8 @@
 namespace ThermalConsole
 {
     using Norrano.EnvironmentControl.CoolingDevice.Fan;
-    using Norrano.EnvironmentControl.LowPinCount;
+    using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
+    using Norrano.SIV.Profile.CoolingDevice.Fan;
     using Norrano.UserControls;
     using Norrano.UserControls.ControlHelper;
     using Norrano.UserControls.Diagnostics;
@@ -320,7 +321,7 @@ namespace ThermalConsole
             // zero fans.
             for (int index = 0; index < this.m_fanControlMgr.FanControlCount; index++)
             {
-                Norrano.EnvironmentControl.LowPinCount.SmartFanConfig FanConfig = new Norrano.EnvironmentControl.LowPinCount.SmartFanConfig();
+                SmartFanConfig FanConfig = new SmartFanConfig();
                 this.m_fanControlMgr.ReadFanConfigFromProfile(index, ref FanConfig);
 
                 if (FanConfig.Mode == FanConfigMode.QuietMode)
@@ -415,13 +416,13 @@ namespace ThermalConsole
         /// <param name="bUsingValibrateFile">using calibrate file or not. true : using file, false : not.</param>
         /// <param name="pFanConfig">not calibrate fan data</param>
         /// <returns>true : same profile, false : different profile.</returns>
-        private bool CheckSameProfile(SmartFanLevels fanLevel, int fanControlIndex, bool bUsingValibrateFile, ref Norrano.EnvironmentControl.LowPinCount.SmartFanConfig pFanConfig)
+        private bool CheckSameProfile(SmartFanLevels fanLevel, int fanControlIndex, bool bUsingValibrateFile, ref SmartFanConfig pFanConfig)
         {
             bool bResult = false;
 
             FanControlProfileModulatorEx FanProfileModulatorEx = new FanControlProfileModulatorEx();
             FanSpeedDataCollection CurrentFanData = new FanSpeedDataCollection();
-            Norrano.EnvironmentControl.LowPinCount.SmartGuardianFanConfigCollection oLevelFanData = new Norrano.EnvironmentControl.LowPinCount.SmartGuardianFanConfigCollection();
+            SmartGuardianFanConfigCollection oLevelFanData = new SmartGuardianFanConfigCollection();
 
             // if not same mode, then return.
             if (pFanConfig.Mode == FanConfigMode.QuietMode)
@@ -578,8 +579,8 @@ namespace ThermalConsole
             // Runs on the worker thread, so nothing in this loop may touch WPF controls.
             for (int index = 0; index < this.m_fanControlMgr.FanControlCount; index++)
             {
-                Norrano.EnvironmentControl.LowPinCount.SmartFanConfig oFanConfig = new Norrano.EnvironmentControl.LowPinCount.SmartFanConfig();
-                Norrano.EnvironmentControl.LowPinCount.SmartGuardianFanConfigCollection oLevelFanData = new Norrano.EnvironmentControl.LowPinCount.SmartGuardianFanConfigCollection();
+                SmartFanConfig oFanConfig = new SmartFanConfig();
+                SmartGuardianFanConfigCollection oLevelFanData = new SmartGuardianFanConfigCollection();
 
                 // read current fan data
                 try
@@ -629,7 +630,7 @@ namespace ThermalConsole
 
                 this.m_fanControlMgr.WriteFanConfigInProfile(index, ref oFanConfig);
                 {
-                    Norrano.EnvironmentControl.LowPinCount.SmartGuardianFanConfigCollection oFanProtectValues = oLevelFanData;
+                    SmartGuardianFanConfigCollection oFanProtectValues = oLevelFanData;
                     // The protect values are the same preset collection that was just written to
                     // the profile.
                     this.m_fanControlMgr.SetProtectValue(index, ref oFanProtectValues);

@@ -6,6 +6,7 @@ using System.Windows.Threading;
 using System.Diagnostics;
 using Norrano.UserControls.Diagnostics;
 using Norrano.UserControls.ControlHelper;
+using Norrano.EnvironmentControl.Common.Mainboard;
 using Norrano.EnvironmentControl.Mainboard;
 using Norrano.UserControls;
 

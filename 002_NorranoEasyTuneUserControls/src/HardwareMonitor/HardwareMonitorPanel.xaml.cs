@@ -10,12 +10,16 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Microsoft.Win32;
 
-using Norrano.Utilities;
+using Norrano.Diagnostics;
 using Norrano.EnvironmentControl;
+using Norrano.Engine.EnvironmentControl.HardwareMonitor;
+using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.EnvironmentControl.HardwareMonitor;
 using Norrano.EnvironmentControl.HardwareMonitor.SystemAlert;
 using Norrano.EnvironmentControl.Preferences;
 using Norrano.EasyTune.UserControls.Utilities;
+using Norrano.Maths;
+using OxyPlotFind = Norrano.OxyPlotControls.Data.OxyPlotFind;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
@@ -560,7 +564,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
             {
                 int indexOfAxes = 0;
 
-                indexOfAxes = OxyPlotFind.IndexOfAxes(isAxesX: true, pPlot: ref pPlotModel);
+                indexOfAxes = OxyPlotFind.IndexOfAxes(true, ref pPlotModel);
 
                 if (indexOfAxes < 0)
                 {
@@ -613,7 +617,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
 
             try
             {
-                indexOfAxes = OxyPlotFind.IndexOfAxes(isAxesX: true, pPlot: ref pPlotModel);
+                indexOfAxes = OxyPlotFind.IndexOfAxes(true, ref pPlotModel);
 
                 if (indexOfAxes < 0)
                 {
@@ -689,7 +693,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
             int indexOfAxes = 0;
             DateTimeAxis dateTimeAxis = null;
 
-            indexOfAxes = OxyPlotFind.IndexOfAxes(isAxesX: true, pPlot: ref pPlotModel);
+            indexOfAxes = OxyPlotFind.IndexOfAxes(true, ref pPlotModel);
 
             if (indexOfAxes == -1)
             {
@@ -1650,7 +1654,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
 
                 pLineSeries.Title = eachHwMonitoredData.Title;
                 
-                pLineSeries.Smooth = true;
+                pLineSeries.InterpolationAlgorithm = InterpolationAlgorithms.CanonicalSpline;
                 
                 pLineSeries.Color = lineSeriesColor;
                 
@@ -1790,9 +1794,9 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                         uniqueSerieIndex = 0;
 
                         uniqueSerieIndex = OxyPlotFind.IndexOf(
-                                                    pSeriesCollections: ref pSeries,
-                                                    title: eachHwMonitoredData.Title,
-                                                    type: eachHwMonitoredData.Type);
+                                                    ref pSeries,
+                                                    eachHwMonitoredData.Title,
+                                                    eachHwMonitoredData.Type);
 
                         if (uniqueSerieIndex != -1)
                         {
@@ -1979,9 +1983,9 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
 
             dataPointItem = pLine.Points[pLine.Points.Count - 1];
 
-            indexOfAxes = OxyPlotFind.IndexOfAxes(     type: SensorTypes.Undefined, 
-                                                       isAxesX: true, 
-                                                       pPlot: ref pPlotPanel);
+            indexOfAxes = OxyPlotFind.IndexOfAxes(     SensorTypes.Undefined, 
+                                                       true, 
+                                                       ref pPlotPanel);
 
             pAxis = pPlotPanel.Axes[indexOfAxes];
 
@@ -2031,9 +2035,9 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
             // the last point is the newest.
             dataPointItem = pLine.Points[pLine.Points.Count - 1];
 
-            indexOfAxes = OxyPlotFind.IndexOfAxes(type: SensorTypes.Undefined,
-                                                       isAxesX: true,
-                                                       pPlot: ref pPlotPanel);
+            indexOfAxes = OxyPlotFind.IndexOfAxes(SensorTypes.Undefined,
+                                                       true,
+                                                       ref pPlotPanel);
 
             pAxis = pPlotPanel.Axes[indexOfAxes];
 
@@ -2088,9 +2092,9 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                 eachSerieType = (SensorTypes)eachSerie.Tag;
 
                 indexOfAxes = OxyPlotFind.IndexOfAxes(
-                                                        type: eachSerieType,
-                                                        isAxesX: false,
-                                                        pPlot: ref pPlotPanel);
+                                                        eachSerieType,
+                                                        false,
+                                                        ref pPlotPanel);
                 if (indexOfAxes == -1)
                 {
                     continue;
@@ -2176,9 +2180,9 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                 eachSerieType = (SensorTypes)eachSerie.Tag;
 
                 indexOfAxes = OxyPlotFind.IndexOfAxes(
-                                                        type: eachSerieType,
-                                                        isAxesX: false,
-                                                        pPlot: ref pPlotPanel);
+                                                        eachSerieType,
+                                                        false,
+                                                        ref pPlotPanel);
                 if (indexOfAxes == -1)
                 {
                     continue;
@@ -2252,9 +2256,9 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                 eachSerieType = (SensorTypes)eachSerie.Tag;
 
                 indexOfAxes = OxyPlotFind.IndexOfAxes(
-                                                        type: eachSerieType,
-                                                        isAxesX: false,
-                                                        pPlot: ref pPlotPanel);
+                                                        eachSerieType,
+                                                        false,
+                                                        ref pPlotPanel);
                 if (indexOfAxes == -1)
                 {
                     continue;
@@ -2319,9 +2323,9 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                 eachSerieType = (SensorTypes)eachSerie.Tag;
 
                 indexOfAxes = OxyPlotFind.IndexOfAxes(
-                                                        type: eachSerieType,
-                                                        isAxesX: false,
-                                                        pPlot: ref pPlotPanel);
+                                                        eachSerieType,
+                                                        false,
+                                                        ref pPlotPanel);
                 if (indexOfAxes == -1)
                 {
                     continue;

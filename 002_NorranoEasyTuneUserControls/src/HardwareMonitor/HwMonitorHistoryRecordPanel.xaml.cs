@@ -19,11 +19,15 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
     using System.Timers;
     using System.Windows.Threading;
     using Norrano.MultiLanguage;
-    using Norrano.EnvironmentControl.DataStructure;
+    using Norrano.Diagnostics;
+    using Norrano.Engine.EnvironmentControl.HardwareMonitor;
+    using Norrano.EnvironmentControl.Common.HardwareMonitor;
     using Norrano.EnvironmentControl.HardwareMonitor;
     using Norrano.EnvironmentControl.HardwareMonitor.Log;
     using Norrano.EnvironmentControl.Preferences;
     using Norrano.EasyTune.UserControls.Utilities;
+    using Norrano.Maths;
+    using OxyPlotFind = Norrano.OxyPlotControls.Data.OxyPlotFind;
 
     /// <summary>
     /// The history record panel of Hardware Monitor.
@@ -1062,6 +1066,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                     {
                         // Resets controls
                         this.EnableControlObjects(false);
+                        this.NotifyStateRecordChanged(HistoryRecordStates.Stop);
                     }));
             }
             catch (Exception ex)
@@ -1124,8 +1129,8 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
 
         /// <summary>
         /// Registers a day's log in m_logFiles and in the date list. Empty arguments and a date
-        /// that is already registered are ignored. The item is appended at the end, not in date
-        /// order, and copies the first item's foreground so it matches the current colour theme.
+        /// that is already registered are ignored. The item is inserted in the list's descending
+        /// date order, and copies the first item's foreground so it matches the current colour theme.
         /// </summary>
         private void AddRecordLogFile(String targetDate, String targetFilePath)
         {
@@ -1156,7 +1161,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                     dateGroup.Foreground = RecordDays[0].Foreground;
                 }
 
-                RecordDays.Add(dateGroup);
+                RecordDays.Insert(FindInsertPosition4RecordDays(targetDate), dateGroup);
             }
             catch (Exception ex)
             {
@@ -2631,9 +2636,13 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                     }
 
                     iLineSeriesIndex = 0;
-                    // Finds the series by title and type, and the result is used directly as an
-                    // index into Series.
+                    // Finds the series by title and type. A sensor that has no series (it was not in
+                    // the first sample) is skipped.
                     iLineSeriesIndex = OxyPlotFind.IndexOf(ref allLines, hwData.Title, hwData.Type);
+                    if (iLineSeriesIndex < 0)
+                    {
+                        continue;
+                    }
                     LineSeries line = pPlotPanel.Series[iLineSeriesIndex] as LineSeries;
 
                     if (line != null)
@@ -2649,7 +2658,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                             }
                             else
                             {
-                                value = TemperatureConvert.ToFahrenheit((double)hwData.Value);
+                                value = UnitConverter.CelsiusToFahrenheit((double)hwData.Value);
                             }
 
                             line.Points.Add(new DataPoint(DateTimeAxis.ToDouble(currentDateTime), value));
@@ -3056,12 +3065,12 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                     if (bCelciusDegree)
                     {
                         DataPoint dataPoint = item.Points[i];
-                        value = TemperatureConvert.ToCelsius(dataPoint.Y);
+                        value = UnitConverter.FahrenheitToCelsius(dataPoint.Y);
                     }
                     else
                     {
                         DataPoint dataPoint = item.Points[i];
-                        value = TemperatureConvert.ToFahrenheit(dataPoint.Y);
+                        value = UnitConverter.CelsiusToFahrenheit(dataPoint.Y);
                     }
 
                     item.Points[i] = new DataPoint(item.Points[i].X, value);
@@ -3363,6 +3372,10 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
 
                     iLineSeriesIndex = 0;
                     iLineSeriesIndex = OxyPlotFind.IndexOf(ref allLines, hwData.Title, hwData.Type);
+                    if (iLineSeriesIndex < 0)
+                    {
+                        continue;
+                    }
                     LineSeries line = pPlotPanel.Series[iLineSeriesIndex] as LineSeries;
 
                     if (line != null)
@@ -3395,7 +3408,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                             }
                             else
                             {
-                                value = TemperatureConvert.ToFahrenheit((double)hwData.Value);
+                                value = UnitConverter.CelsiusToFahrenheit((double)hwData.Value);
                             }
 
                             line.Points.Add(new DataPoint(DateTimeAxis.ToDouble(hwData.DetectionTime), value));

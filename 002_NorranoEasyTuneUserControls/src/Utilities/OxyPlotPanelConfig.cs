@@ -1,4 +1,4 @@
-using Norrano.EnvironmentControl.Lang;
+using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.EnvironmentControl.Preferences;
 using Norrano.EnvironmentControl.HardwareMonitor;
 

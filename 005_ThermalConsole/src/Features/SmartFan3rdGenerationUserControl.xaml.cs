@@ -364,7 +364,7 @@ namespace ThermalConsole.Features
                         {
                             // Modified Profie to match High Amperage Fan Header
 
-                            if (this.ModifyProfile4HighAmperageFanHeader(i, this.FanLevel, ref smartFanConfig, out bModifyContent) == false)
+                            if (this.ModifyProfile4HighAmperageFanHeader(i, newFanLevel, ref smartFanConfig, out bModifyContent) == false)
                             {
                                 System.Console.WriteLine("ModifyProfile4HighAmperageFanHeader is failed.");
                                 continue;
@@ -381,7 +381,7 @@ namespace ThermalConsole.Features
                         }
                         else
                         {
-                            if (this.ModifyProfile4VrmMosFanHeader(i, this.FanLevel, ref smartFanConfig, out bModifyContent) == false)
+                            if (this.ModifyProfile4VrmMosFanHeader(i, newFanLevel, ref smartFanConfig, out bModifyContent) == false)
                             {
                                 System.Console.WriteLine("ModifyProfile4VrmMosFanHeader is failed.");
                                 continue;

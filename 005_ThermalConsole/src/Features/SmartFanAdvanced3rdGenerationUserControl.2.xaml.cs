@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Globalization;
@@ -13,11 +14,12 @@ using System.Windows.Input;
 using System.Windows.Media;
 
 using Norrano.Diagnostics;
+using Norrano.EnvironmentControl.Common;
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan.CoordinateSystem;
-using Norrano.Global;
-using Norrano.Global.Data.Structure;
+using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.MetroControls;
+using Norrano.OxyPlotControls.Data.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary;
 using ThermalConsole.Languages;
@@ -1123,6 +1125,216 @@ namespace ThermalConsole.Features
                 DebugConsole.WriteLine(ex, EventLogEntryType.Error);
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Draws the curve of the config's mode into its chart: the curve mode into the curve chart,
+        /// the stair-step mode into the stair-step chart. A config without that curve leaves the chart
+        /// as it is.
+        /// </summary>
+        private void DrawChart4Test(bool bProcessorFanControl, SmartFanDataPointConfig objSmartFanConfig)
+        {
+            List<WorkloadTemperaturePair> coordinates = new List<WorkloadTemperaturePair>();
+            int iModeSettingsIndex = objSmartFanConfig.IndexOfModeSettings(objSmartFanConfig.Mode);
+
+            if (iModeSettingsIndex < 0)
+            {
+                return;
+            }
+
+            SmartFanDataPointSet objDataPointSet = objSmartFanConfig.ModeSettings[iModeSettingsIndex];
+            switch (objSmartFanConfig.Mode)
+            {
+                case FanConfigMode.SmartFanIII:
+                    WorkloadTemperaturePairConverter.To(FanConfigMode.RPMCustomized, objDataPointSet, bProcessorFanControl, ref coordinates);
+                    ucSmartFanPlotModel.Setup(coordinates, objDataPointSet.DeltaTemperature);
+                    break;
+
+                case FanConfigMode.StepByStep:
+                    WorkloadTemperaturePairConverter.To(FanConfigMode.StairStepping, objDataPointSet, bProcessorFanControl, ref coordinates);
+                    ucSmartFanStairStepPlotModel.Setup(coordinates, objDataPointSet.DeltaTemperature);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Draws the fixed-RPM chart again from the stored profile, once a fixed speed has been set.
+        /// </summary>
+        private void DrawChart4Test()
+        {
+            SmartFanDataPointConfig objSmartFanConfig = new SmartFanDataPointConfig();
+            bool bLocateFanSpeed = false;
+
+            this.ReadSmartFanConfigFromProfile(this.FanControlIndex, ref objSmartFanConfig);
+            this.DrawRpmChart(this.FanControlIndex, ref objSmartFanConfig, out bLocateFanSpeed);
+        }
+
+        /// <summary>
+        /// The fixed-RPM chart spans the speeds the header's calibration measured (in whole
+        /// hundreds) and shows the stored fixed speed. pbLocateFanSpeed is false without a calibrated
+        /// speed or a stored fixed speed.
+        /// </summary>
+        private void DrawRpmChart(int fanControlIndex, ref SmartFanDataPointConfig objSmartFanConfig, out bool pbLocateFanSpeed)
+        {
+            FanSpeedDataCollection fanSpeedDatas = new FanSpeedDataCollection();
+            int minimumFanSpeed = 0;
+            int maximumFanSpeed = 0;
+            double fanSpeed = 0.0d;
+
+            m_fanCalibrateDataManager.Read(fanControlIndex, ref fanSpeedDatas);
+            FanSpeedDataParser.GetRange(fanSpeedDatas, out minimumFanSpeed, out maximumFanSpeed);
+
+            this.LinearAxisRangeX4RpmFixedMode.Minimum = Math.Floor(minimumFanSpeed / 100.0) * 100;
+            this.LinearAxisRangeX4RpmFixedMode.Maximum = Math.Floor(maximumFanSpeed / 100.0) * 100;
+
+            this.RetriveFanSpeedFromFixedModeConfig(objSmartFanConfig, true, out fanSpeed);
+            pbLocateFanSpeed = (maximumFanSpeed > 0) && (fanSpeed > 0);
+
+            this.fixedModeStairStepChart.OriginalValue = fanSpeed;
+            this.ChangeRpmFixedModeFanSpeedValue(fanSpeed);
+        }
+
+        /// <summary>
+        /// The live temperature marker goes onto the curve just drawn.
+        /// </summary>
+        private void ResetTemperature4SmartFanPlotModel()
+        {
+            ucSmartFanPlotModel.InvalidateTemperatureProperty(true);
+        }
+
+        private void ResetTemperature4SmartFanStairStepPlotModel()
+        {
+            ucSmartFanStairStepPlotModel.InvalidateTemperatureProperty(true);
+        }
+
+        /// <summary>
+        /// Stores the curve chart as the header's curve, with its delta-temperature interval, makes
+        /// the curve the header's mode and sets it on the fan.
+        /// </summary>
+        private void SaveConfig4SmartFanModeChart(int fanControlIndex)
+        {
+            List<WorkloadTemperaturePair> coordinates = new List<WorkloadTemperaturePair>();
+
+            ucSmartFanPlotModel.Get(ref coordinates);
+            this.SaveConfig4ModeChart(fanControlIndex, FanConfigMode.RPMCustomized, coordinates, ucSmartFanPlotModel.DeltaTemperatureInterval);
+        }
+
+        private void SaveConfig4StairStepModeChart(int fanControlIndex)
+        {
+            List<WorkloadTemperaturePair> coordinates = new List<WorkloadTemperaturePair>();
+
+            ucSmartFanStairStepPlotModel.Get(ref coordinates);
+            this.SaveConfig4ModeChart(fanControlIndex, FanConfigMode.StairStepping, coordinates, ucSmartFanStairStepPlotModel.DeltaTemperatureInterval);
+        }
+
+        /// <summary>
+        /// A chart that holds no curve of the mode stores nothing.
+        /// </summary>
+        private void SaveConfig4ModeChart(int fanControlIndex, FanConfigMode fanConfigMode, List<WorkloadTemperaturePair> coordinates, double deltaTemperatureInterval)
+        {
+            SmartFanDataPointConfig objSmartFanConfig = new SmartFanDataPointConfig();
+            SmartFanDataPointSet objDataPointSet = new SmartFanDataPointSet();
+            int iModeSettingsIndex = 0;
+
+            WorkloadTemperaturePairConverter.To(fanConfigMode, coordinates, ref objDataPointSet);
+            if (objDataPointSet.DataPoints.Count == 0)
+            {
+                return;
+            }
+            objDataPointSet.DeltaTemperature = Convert.ToInt32(deltaTemperatureInterval);
+
+            this.ReadSmartFanConfigFromProfile(fanControlIndex, ref objSmartFanConfig);
+
+            iModeSettingsIndex = objSmartFanConfig.IndexOfModeSettings(fanConfigMode);
+            if (iModeSettingsIndex >= 0)
+            {
+                objSmartFanConfig.ModeSettings[iModeSettingsIndex] = objDataPointSet;
+            }
+            else
+            {
+                objSmartFanConfig.ModeSettings.Add(objDataPointSet);
+            }
+            objSmartFanConfig.Mode = fanConfigMode;
+
+            m_fanConfigProfileManager.Write(fanControlIndex, objSmartFanConfig);
+            m_fanControlManager.Set(fanControlIndex, objDataPointSet);
+        }
+
+        /// <summary>
+        /// Once the shown header's chart of a mode has been stored, that chart's curve is its saved
+        /// curve, the other charts go back to theirs, and nothing is left unsaved.
+        /// </summary>
+        private void SyncConfigPlotModel(int fanControlIndex, FanConfigMode fanConfigMode)
+        {
+            if (fanControlIndex != this.FanControlIndex)
+            {
+                return;
+            }
+
+            if (fanConfigMode == FanConfigMode.StepByStep)
+            {
+                ucSmartFanStairStepPlotModel.Setup(false);
+                ucSmartFanPlotModel.Setup(true);
+            }
+            else
+            {
+                ucSmartFanPlotModel.Setup(false);
+                ucSmartFanStairStepPlotModel.Setup(true);
+            }
+            fixedModeStairStepChart.Setup(true);
+
+            this.ResetUnsavedChangeFlag();
+        }
+
+        /// <summary>
+        /// Puts the present temperature of the input onto both charts: the graphics card's reading
+        /// for its input, the board's for the others.
+        /// </summary>
+        private void RefreshTemperatureValueInChart(int temperatureInputSelection)
+        {
+            HardwareMonitoredDataCollection hardwareMonitoredDatas = new HardwareMonitoredDataCollection();
+            List<HardwareMonitoredData> vgaHardwareMonitoredDatas = new List<HardwareMonitoredData>();
+
+            if (SmartFanMultiCurveConfigConverter.ToProductDeviceType(temperatureInputSelection) == ProductDeviceTypes.VGA)
+            {
+                this.RetrieveVgaHardwareMonitor(ref vgaHardwareMonitoredDatas);
+                hardwareMonitoredDatas.AddRange(vgaHardwareMonitoredDatas);
+            }
+            else
+            {
+                m_hardwareMonitorManager.GetCurrentMonitoredData(ref hardwareMonitoredDatas, false, false);
+            }
+
+            this.DrawTemperaturePointChart(temperatureInputSelection, hardwareMonitoredDatas);
+        }
+
+        /// <summary>
+        /// The readings give the input's temperature: the first temperature for the graphics card's
+        /// input (its readings hold only the card's), the one titled like the input for a board input.
+        /// Readings without it leave the charts as they are.
+        /// </summary>
+        private void DrawTemperaturePointChart(int temperatureInputSelection, HardwareMonitoredDataCollection hardwareMonitoredDatas)
+        {
+            int index = -1;
+            string temperatureTitle = string.Empty;
+
+            if (SmartFanMultiCurveConfigConverter.ToProductDeviceType(temperatureInputSelection) == ProductDeviceTypes.VGA)
+            {
+                index = hardwareMonitoredDatas.FindIndex(data => data.Type == SensorTypes.Temperature);
+            }
+            else
+            {
+                this.RetrieveTemperatureTitle(temperatureInputSelection, out temperatureTitle);
+                index = FindData.IndexOf(SensorTypes.Temperature, temperatureTitle, ref hardwareMonitoredDatas);
+            }
+
+            if (index < 0)
+            {
+                return;
+            }
+
+            ucSmartFanPlotModel.TemperatureValue = hardwareMonitoredDatas[index].Value;
+            ucSmartFanStairStepPlotModel.TemperatureValue = hardwareMonitoredDatas[index].Value;
         }
 
         #endregion

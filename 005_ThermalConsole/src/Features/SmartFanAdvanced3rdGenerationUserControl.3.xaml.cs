@@ -44,6 +44,113 @@ namespace ThermalConsole.Features
             ShowCurrentFanSpeed(hardwareMonitoredDatas);
         }
 
+        #region Live readings
+
+        /// <summary>
+        /// The readings start at once when the page shows: the first half a second later, then
+        /// every second.
+        /// </summary>
+        private void StartHardwareMonitorTimer()
+        {
+            if (m_hardwareMonitorDispatcherTimer == null || m_hardwareMonitorDispatcherTimer.IsEnabled)
+            {
+                return;
+            }
+
+            m_hardwareMonitorDispatcherTimer.Interval = TimeSpan.FromMilliseconds(VAL_QUICK_SCANTIME);
+            m_hardwareMonitorDispatcherTimer.Start();
+        }
+
+        private void StopHardwareMonitorTimer()
+        {
+            if (m_hardwareMonitorDispatcherTimer != null && m_hardwareMonitorDispatcherTimer.IsEnabled)
+            {
+                m_hardwareMonitorDispatcherTimer.Stop();
+            }
+        }
+
+        private bool CheckRunning4HardwareMonitorTimer()
+        {
+            return (m_hardwareMonitorDispatcherTimer != null) && m_hardwareMonitorDispatcherTimer.IsEnabled;
+        }
+
+        /// <summary>
+        /// Shows the header's speed and the noise level, and puts a board input's temperature onto
+        /// the charts (the graphics card's comes with the mediator's readings).
+        /// </summary>
+        private void HardwareMonitorDispatcherTimer_Tick(object sender, EventArgs e)
+        {
+            HardwareMonitoredDataCollection hardwareMonitoredDatas = new HardwareMonitoredDataCollection();
+
+            m_hardwareMonitorDispatcherTimer.Interval = TimeSpan.FromMilliseconds(VAL_SCANTIME);
+
+            m_hardwareMonitorManager.GetCurrentMonitoredData(ref hardwareMonitoredDatas, false, false);
+            if (hardwareMonitoredDatas.Count == 0)
+            {
+                return;
+            }
+
+            this.ShowCurrentFanSpeed(hardwareMonitoredDatas);
+
+            if (SmartFanMultiCurveConfigConverter.ToProductDeviceType(this.TemperatureInputSelection) != ProductDeviceTypes.VGA)
+            {
+                this.DrawTemperaturePointChart(this.TemperatureInputSelection, hardwareMonitoredDatas);
+            }
+        }
+
+        private void ShowCurrentFanSpeed(HardwareMonitoredDataCollection hardwareMonitoredDatas)
+        {
+            float fanSpeed = 0.0f;
+            bool bDecibelValueExist = false;
+            float decibelValue = 0.0f;
+
+            this.RetrieveFanSpeed(this.FanControlIndex, hardwareMonitoredDatas, out fanSpeed);
+            this.ucFanTachometerTextBlock.Value = fanSpeed;
+
+            this.RetrieveDecibel(hardwareMonitoredDatas, out bDecibelValueExist, out decibelValue);
+            this._txtNoiseLevel.Text = bDecibelValueExist ? string.Format("Noise Level: {0:F1} dBA", decibelValue) : string.Empty;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// After a calibration: the table, and the charts that depend on it, of the shown header.
+        /// </summary>
+        private void RefreshFanCalibrateListView()
+        {
+            this.DisplayCalibrationListView(this.FanControlIndex);
+
+            this.ReloadSetting(true);
+        }
+
+        /// <summary>
+        /// The fan picture shows where the header's fan is mounted: on the processor for a processor
+        /// header, else as stored for the header.
+        /// </summary>
+        private void ChangeImage4FanPosition(int fanControlIndex)
+        {
+            FanPositions fanPosition = FanPositions.Unknown;
+
+            if (m_fanTachometerTitleManager.IsProcessorFanControlTitle(fanControlIndex))
+            {
+                fanPosition = FanPositions.Processor;
+            }
+            else
+            {
+                new FanPositionManagement().Read(fanControlIndex, out fanPosition);
+            }
+
+            this.FanPosition = fanPosition;
+        }
+
+        /// <summary>
+        /// A processor header's title starts with "CPU".
+        /// </summary>
+        private bool CheckProcessorString(string fanControlTitle)
+        {
+            return !string.IsNullOrEmpty(fanControlTitle) && (fanControlTitle.IndexOf("CPU", StringComparison.Ordinal) == 0);
+        }
+
         private void RetrieveFanSpeedOrg(int fanControlIndex, out float pTargetFanSpeed)
         {
             List<float> setMonitoredData = new List<float>();
@@ -114,7 +221,7 @@ namespace ThermalConsole.Features
                 return;
             }
 
-            pTargetFanSpeed = hardwareMonitoredDatas[findIndex].Value;
+            pTargetFanSpeed = (float)hardwareMonitoredDatas[findIndex].Value;
         }
 
         private void RetrieveDecibel(HardwareMonitoredDataCollection hardwareMonitoredDatas, out bool pbDecibelValueExist, out float pCurrentDecibelValue)
@@ -141,7 +248,7 @@ namespace ThermalConsole.Features
             }
 
             pbDecibelValueExist = true;
-            pCurrentDecibelValue = hardwareMonitoredDatas[decibelIndex].Value;
+            pCurrentDecibelValue = (float)hardwareMonitoredDatas[decibelIndex].Value;
 
             if (m_soundHardwareMonitoredDataQueueManager == null)
             {
@@ -157,7 +264,7 @@ namespace ThermalConsole.Features
 
                 if (computedHardwareMonitoredData != null)
                 {
-                    pCurrentDecibelValue = computedHardwareMonitoredData.Value;
+                    pCurrentDecibelValue = (float)computedHardwareMonitoredData.Value;
                 }
             }
         }
@@ -303,8 +410,14 @@ namespace ThermalConsole.Features
 
         private void OnDialogClosed(object sender, MessageBoxResultEventArgs e)
         {
+            // Only OK starts calibration.
+            if (e.Result != MessageBoxResult.OK)
+            {
+                return;
+            }
+
             // The dialog event may arrive off the UI thread, so the calibration dialog is opened
-            // through the dispatcher. It opens whatever button closed the message.
+            // through the dispatcher.
             this.Dispatcher.Invoke(() =>
             {
                 this.ShowFanCalibrateDialog();

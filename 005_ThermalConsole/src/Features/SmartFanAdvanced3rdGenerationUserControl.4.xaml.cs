@@ -9,13 +9,11 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Shapes;
-using Norrano.DataTransferObject;
 using Norrano.Diagnostics;
 using Norrano.EnvironmentControl.Common;
 using Norrano.EnvironmentControl.Common.CoolingDevice;
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan.CoordinateSystem;
-using Norrano.EnvironmentControl.Common.CoolingDevice.WPF.Base.Fan;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.Engine.EnvironmentControl.CoolingDevice.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
@@ -395,7 +393,7 @@ namespace ThermalConsole.Features
                 }
 
                 oFilePicker = new filePicker();
-                oFilePicker.SeletMode = SelectionMode.Single;
+                oFilePicker.SeletMode = System.Windows.Controls.SelectionMode.Single;
                 oFilePicker.FileFilter = "*.xml|*.*";
                 oFilePicker.Title = "SIV";
                 oFilePicker.DefaultPath = strDefaultPath;

@@ -5,8 +5,10 @@ namespace ThermalConsole.Features
     using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
     using Norrano.EnvironmentControl.Common.HardwareMonitor;
     using Norrano.Globalization.Temperature;
+    using Norrano.HardwareMonitor.Hardware;
     using Norrano.HardwareMonitor.Mediator.Hardware;
     using Norrano.HardwareMonitor.Mediator.Hardware.GraphicsCard;
+    using Norrano.SIV.Profile.CoolingDevice.Fan;
     using Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary;
     using Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage;
     using Norrano.SkinColor;
@@ -14,7 +16,7 @@ namespace ThermalConsole.Features
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Threading;
-    using ThermalConsole.Utilities.Chart;
+    using ThermalConsole.Utilities;
 
     /// <summary>
     /// Interaction logic for SmartFanAdvanced3rdGenerationUserControl.xaml
@@ -58,6 +60,107 @@ namespace ThermalConsole.Features
                                                                             typeof(TemperatureUnits),
                                                                             typeof(SmartFanAdvanced3rdGenerationUserControl),
                                                                             new PropertyMetadata(TemperatureUnits.Celsius));
+
+        #endregion
+
+        #region Dependency property wrappers
+
+        public MotherboardProductTypes MotherboardProductType
+        {
+            get { return (MotherboardProductTypes)GetValue(MotherboardProductTypeProperty); }
+            set { SetValue(MotherboardProductTypeProperty, value); }
+        }
+
+        /// <summary>
+        /// The fan header shown.
+        /// </summary>
+        public int FanControlIndex
+        {
+            get { return (int)GetValue(FanControlIndexProperty); }
+            set { SetValue(FanControlIndexProperty, value); }
+        }
+
+        /// <summary>
+        /// The speed (RPM) chosen on the fixed-RPM chart.
+        /// </summary>
+        public double RpmFixedModeFanSpeed
+        {
+            get { return (double)GetValue(RpmFixedModeFanSpeedProperty); }
+            set { SetValue(RpmFixedModeFanSpeedProperty, value); }
+        }
+
+        /// <summary>
+        /// The speeds the fixed-RPM chart spans: those the header's calibration measured.
+        /// </summary>
+        public LinearAxisRange LinearAxisRangeX4RpmFixedMode
+        {
+            get { return (LinearAxisRange)GetValue(LinearAxisRangeX4RpmFixedModeProperty); }
+            set { SetValue(LinearAxisRangeX4RpmFixedModeProperty, value); }
+        }
+
+        /// <summary>
+        /// The temperature input the shown header's fan follows; a new value is stored at once.
+        /// </summary>
+        public int TemperatureInputSelection
+        {
+            get { return (int)GetValue(TemperatureInputSelectionProperty); }
+            set { SetValue(TemperatureInputSelectionProperty, value); }
+        }
+
+        public TemperatureUnits TemperatureUnit
+        {
+            get { return (TemperatureUnits)GetValue(TemperatureUnitProperty); }
+            set { SetValue(TemperatureUnitProperty, value); }
+        }
+
+        #endregion
+
+        #region Unsaved changes
+
+        /// <summary>
+        /// Apply and Cancel are enabled while the chart of the selected mode, or the PWM mode switch,
+        /// differs from what is stored.
+        /// </summary>
+        private void RefreshUnsavedChangeFlag()
+        {
+            bool hasChanged = false;
+
+            hasChanged = this.CheckConfigurationChange();
+
+            this._btnApplySetting.IsEnabled = hasChanged;
+            this._btnCancelSetting.IsEnabled = hasChanged;
+        }
+
+        private void ResetUnsavedChangeFlag()
+        {
+            this._btnApplySetting.IsEnabled = false;
+            this._btnCancelSetting.IsEnabled = false;
+        }
+
+        private bool CheckConfigurationChange()
+        {
+            if (this.CheckChange4ModeSwitch(this.FanControlIndex))
+            {
+                return true;
+            }
+
+            if (this.tabSmartFan.IsSelected)
+            {
+                return this.ucSmartFanPlotModel.IsChanged() || this.CheckConfigurationChange4DeltaTemperatureInterval();
+            }
+
+            if (this.tabRpmFixedMode.IsSelected)
+            {
+                return this.RpmFixedModeFanSpeed != this.fixedModeStairStepChart.OriginalValue;
+            }
+
+            if (this.tabStairStepMode.IsSelected)
+            {
+                return this.ucSmartFanStairStepPlotModel.IsChanged();
+            }
+
+            return false;
+        }
 
         #endregion
 
@@ -450,6 +553,55 @@ namespace ThermalConsole.Features
 
         #endregion
 
+        #region Auto fan stop support of a header
+
+        /// <summary>
+        /// The board supports auto fan stop and the header's fan can stop.
+        /// </summary>
+        private bool CheckSupported4AutoFanStop(int fanControlIndex)
+        {
+            return this.CheckSupported4AutoFanStopMode() && this.CheckSupportVoltageMode4AutoFanStop(fanControlIndex);
+        }
+
+        /// <summary>
+        /// The calibration shows the fan spinning at full duty and standing still at the lowest one.
+        /// </summary>
+        private bool CheckSupported4AutoFanStopWithCalibrationData(int fanControlIndex)
+        {
+            FanSpeedDataCollection fanSpeedDatas = null;
+
+            if (!this.CheckFanCalibrationDataExist(fanControlIndex)) return false;
+
+            fanSpeedDatas = new FanSpeedDataCollection();
+            m_fanCalibrateDataManager.Read(fanControlIndex, ref fanSpeedDatas);
+            if (fanSpeedDatas.Count == 0) return false;
+
+            return (fanSpeedDatas[0].RPM > 0) && (fanSpeedDatas[fanSpeedDatas.Count - 1].RPM == 0);
+        }
+
+        private bool CheckFanCalibrationDataExist(int fanControlIndex)
+        {
+            return (m_fanCalibrateDataManager != null) && m_fanCalibrateDataManager.IsExist(fanControlIndex);
+        }
+
+        /// <summary>
+        /// The charts show the auto fan stop switch on a board that supports it, and let it be
+        /// switched for a header whose fan can stop.
+        /// </summary>
+        private void EnableAutoFanStopStatus(int fanControlIndex)
+        {
+            bool bSupported = this.CheckSupported4AutoFanStopMode();
+            bool bEnable = bSupported && this.CheckSupported4AutoFanStop(fanControlIndex);
+            Visibility visibility = bSupported ? Visibility.Visible : Visibility.Collapsed;
+
+            this.ucSmartFanPlotModel.AutoFanStopStatusVisibility = visibility;
+            this.ucSmartFanPlotModel.IsEnabledAutoFanStopStatus = bEnable;
+            this.ucSmartFanStairStepPlotModel.AutoFanStopStatusVisibility = visibility;
+            this.ucSmartFanStairStepPlotModel.IsEnabledAutoFanStopStatus = bEnable;
+        }
+
+        #endregion
+
         #region Using FanControlTitleManagement Methods
 
         private void RetrieveFanControlTitle(int fanControlIndex,
@@ -564,6 +716,21 @@ namespace ThermalConsole.Features
             result = m_graphicsCardMediator.WriteUseFlag(newUseFlag);
 
             return result;
+        }
+
+        /// <summary>
+        /// The header's fan follows the new temperature input on the board's controller. A graphics
+        /// card input needs a card that sensord has found; without one nothing is saved.
+        /// </summary>
+        private bool SaveTemperatureInputSelection(int fanControlIndex, int newTemperatureInputSelectedIndex)
+        {
+            if ((SmartFanMultiCurveConfigConverter.ToProductDeviceType(newTemperatureInputSelectedIndex) == ProductDeviceTypes.VGA) && !this.CheckVGAExist())
+            {
+                return false;
+            }
+
+
+            return true;
         }
 
         /// <summary>

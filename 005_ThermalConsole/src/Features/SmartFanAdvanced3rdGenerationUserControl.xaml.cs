@@ -22,6 +22,150 @@ namespace ThermalConsole.Features
 
     {
 
+        #region Fields
+
+        private Norrano.Engine.EnvironmentControl.CoolingDevice.Fan.SmartGuardianFanControlCoordinateSystemModule m_fanControlManager = null;
+
+        private Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary.SmartFanDataPointConfigProfileManagement m_fanConfigProfileManager = null;
+
+        private Norrano.SIV.Profile.CoolingDevice.Fan.Depositary.FanCalibrateDataManagement m_fanCalibrateDataManager = null;
+
+        private Norrano.Engine.EnvironmentControl.HardwareMonitor.HardwareMonitorControlModule m_hardwareMonitorManager = null;
+
+        private ThermalConsole.Utilities.Fan.FanTachometerTitleManagement m_fanTachometerTitleManager = null;
+
+        private Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.ControlAutoFanStop3rdGenerationManagement m_autoFanStopManager = null;
+
+        private System.ComponentModel.BackgroundWorker m_backgroundWorker = null;
+
+        private Norrano.MetroControls.AsyncProgressDialogManager m_busyProgressDialogManager = null;
+
+        private ThermalConsole.MetroDialog.Structures.FanControlConfigurationSynchronizedSelection m_fanControlConfigurationSynchronizedSelection = null;
+
+        private Norrano.HardwareMonitor.Mediator.Hardware.GraphicsCard.RegGraphicsCardMediator m_graphicsCardMediator = null;
+
+        private System.Collections.Generic.Dictionary<int, string> m_temperatureTitleTable = null;
+
+        private Norrano.EnvironmentControl.Common.HardwareMonitor.HardwareMonitoredDataQueue m_soundHardwareMonitoredDataQueueManager = null;
+
+        private Norrano.EnvironmentControl.Common.CoolingDevice.Fan.SmartGuardianFanControlCalibrationStatus m_fanControlCalibrationStatus = null;
+
+        private System.Windows.Threading.DispatcherTimer m_hardwareMonitorDispatcherTimer = null;
+
+        /// <summary>
+        /// The live readings come half a second after the page shows, then every second.
+        /// </summary>
+        private const int VAL_QUICK_SCANTIME = 500;
+
+        private const int VAL_SCANTIME = 1000;
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Takes the fan controller, hardware monitor and header titles the host shares; any passed
+        /// as null is created here. A board with no stored fan profiles gets new ones first.
+        /// </summary>
+        public SmartFanAdvanced3rdGenerationUserControl(Norrano.Engine.EnvironmentControl.CoolingDevice.Fan.SmartGuardianFanControlCoordinateSystemModule oFanControlManager,
+                                                        Norrano.Engine.EnvironmentControl.HardwareMonitor.HardwareMonitorControlModule oHardwareMonitorManager,
+                                                        ThermalConsole.Utilities.Fan.FanTachometerTitleManagement oFanTachometerTitleManager)
+        {
+            int fanControlCount = 0;
+
+            InitializeComponent();
+
+            this.m_fanControlManager = oFanControlManager ?? new Norrano.Engine.EnvironmentControl.CoolingDevice.Fan.SmartGuardianFanControlCoordinateSystemModule();
+
+            this.m_hardwareMonitorManager = oHardwareMonitorManager;
+            if (this.m_hardwareMonitorManager == null)
+            {
+                this.m_hardwareMonitorManager = new Norrano.Engine.EnvironmentControl.HardwareMonitor.HardwareMonitorControlModule();
+                this.m_hardwareMonitorManager.Initialize(Norrano.Engine.EnvironmentControl.HardwareMonitor.HardwareMonitorSourceTypes.SmartGuardian, true);
+            }
+
+            this.m_fanTachometerTitleManager = oFanTachometerTitleManager ?? new ThermalConsole.Utilities.Fan.FanTachometerTitleManagement(this.m_fanControlManager);
+
+            fanControlCount = this.RetrieveFanControlCount();
+            this.m_fanConfigProfileManager = new Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary.SmartFanDataPointConfigProfileManagement(fanControlCount);
+            this.m_fanConfigProfileManager.ProfilesChanged += this.SmartFanConfigProfile_ProfilesChanged;
+            this.m_fanCalibrateDataManager = new Norrano.SIV.Profile.CoolingDevice.Fan.Depositary.FanCalibrateDataManagement(fanControlCount);
+
+            if (this.m_fanConfigProfileManager.IsExist() == false)
+            {
+                this.GenerateNewProfile();
+            }
+
+            this.InitAutoFanStopManagementObject(Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.ControlAutoFanStop3rdGenerationManagement.Instance);
+            this.InitRegGraphicsCardMediator();
+            this.InitBrush4FanStressTableListView();
+
+            this.LinearAxisRangeX4RpmFixedMode = new ThermalConsole.Utilities.LinearAxisRange();
+
+            this.m_hardwareMonitorDispatcherTimer = new System.Windows.Threading.DispatcherTimer();
+            this.m_hardwareMonitorDispatcherTimer.Tick += this.HardwareMonitorDispatcherTimer_Tick;
+
+            this.CreateFanControlIndexButton(fanControlCount);
+
+            this.Loaded += this.SmartFanAdvanced3rdGenerationUserControl_Loaded;
+            this.Unloaded += this.SmartFanAdvanced3rdGenerationUserControl_Unloaded;
+            this.Dispatcher.ShutdownStarted += this.Dispatcher_ShutdownStarted;
+        }
+
+        #endregion
+
+        #region Properties and Events
+
+        /// <summary>
+        /// Raised when the fan picture is clicked on a board whose temperature inputs can't be chosen.
+        /// </summary>
+        public event ThermalConsole.Utilities.Fan.FanPositionButtonClickedEventHandler FanPositionButtonClicked;
+
+        /// <summary>
+        /// Raised when the fan picture is clicked on a board whose fans may take any temperature input.
+        /// </summary>
+        public event ThermalConsole.Utilities.Fan.FanAndTemperatureInputPositionButtonClickedEventHandler FanAndTemperatureInputPositionButtonClicked;
+
+        public bool HasLoaded { get; protected set; }
+
+        /// <summary>
+        /// The temperature input Cancel goes back to.
+        /// </summary>
+        public int OriginalTemperatureInputSelection { get; protected set; }
+
+        /// <summary>
+        /// Set when the stored profiles were changed while the page was not shown (the Smart Fan Auto
+        /// page, another program); the next Loaded reloads them.
+        /// </summary>
+        public bool ProfilesHaveChanged { get; set; }
+
+        public Norrano.EnvironmentControl.Common.CoolingDevice.Fan.FanSpeedControlModes FanSpeedControlMode { get; protected set; }
+
+        /// <summary>
+        /// Where the shown header's fan is mounted; the fan picture shows it.
+        /// </summary>
+        public ThermalConsole.Utilities.Fan.FanPositions FanPosition
+        {
+            get
+            {
+                return this.fanMountingPoint.FanPosition;
+            }
+
+            set
+            {
+                this.fanMountingPoint.FanPosition = value;
+            }
+        }
+
+        /// <summary>
+        /// The folder profiles were last saved to or loaded from.
+        /// </summary>
+        public string ProfileDirectory { get; set; }
+
+        private bool ShowAutoFanStopBusyProgressDialog { get; set; }
+
+        #endregion
+
         /// <summary>
         /// Stores a new temperature source for the current fan header. If the stored profile
         /// already uses it, only the baseline used by undo is updated; otherwise the selection is
@@ -120,7 +264,7 @@ namespace ThermalConsole.Features
 
 
 
-                this.ChangeUseFlag(newTemperatureInputSelectedIndex, Norrano.HardwareMonitor.Mediator.Hardware.HardwareMonitorUseFlags.Use);
+                this.ChangeUseFlag(newTemperatureInputSelectedIndex, Norrano.HardwareMonitor.Hardware.HardwareMonitorUseFlags.Use);
 
             }
 

@@ -1,7 +1,5 @@
 using Norrano.Engine.EnvironmentControl.CoolingDevice.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
-using Norrano.SIV.Profile.Core;
-using Norrano.SIV.Profile.SmartDevice;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -14,8 +12,6 @@ using Norrano.Resources.EasyTune;
 using Norrano.SIV.Profile.Preferences;
 using Norrano.MetroControls;
 using ThermalConsole.Languages;
-
-using CSharpClientControlDataConverter = Norrano.SIV.Profile.SmartDevice.ClientControlDataConverter;
 
 namespace ThermalConsole.Features
 {

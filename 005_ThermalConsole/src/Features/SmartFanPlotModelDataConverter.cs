@@ -1,6 +1,5 @@
 using Norrano.OxyPlotControls.Data.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
-using Norrano.OxyPlotControls.Data.Temperature;
 using System.Collections.Generic;
 
 namespace ThermalConsole.Features

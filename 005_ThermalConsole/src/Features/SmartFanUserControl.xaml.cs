@@ -343,7 +343,7 @@ namespace ThermalConsole.Features
                         // VRM path. That path leaves non-VRM headers untouched.
                         if (CheckHighAmperageFanTitle(currentFanConfig.Title))
                         {
-                            if (!ModifyProfile4HighAmperageFanHeader(i, this.FanLevel, ref currentFanConfig, out bModify))
+                            if (!ModifyProfile4HighAmperageFanHeader(i, newFanLevel, ref currentFanConfig, out bModify))
                             {
                                 System.Console.WriteLine("ModifyProfile4HighAmperageFanHeader is failed.");
                             }
@@ -361,7 +361,7 @@ namespace ThermalConsole.Features
                         }
                         else
                         {
-                            if (!ModifyProfile4VrmMosFanHeader(i, this.FanLevel, ref currentFanConfig, out bModify))
+                            if (!ModifyProfile4VrmMosFanHeader(i, newFanLevel, ref currentFanConfig, out bModify))
                             {
                                 System.Console.WriteLine("ModifyProfile4VrmMosFanHeader is failed.");
                             }

@@ -23,7 +23,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using ThermalConsole.Globalization.SIVProfile.HardwareMonitor;
 using ThermalConsole.Utilities;
 using ThermalConsole.Utilities.AppExe;
 using ThermalConsole.Utilities.Fan;
@@ -974,6 +973,12 @@ namespace ThermalConsole.Features
         {
             Int32 iIndex = 0;
             Single fltRangeValue = (Single)0;
+
+            // No rows exist when no hardware monitor module was obtained.
+            if (m_voltageProbes == null)
+            {
+                return;
+            }
 
             #region Retreat Voltage configs
             foreach (SystemAlertRangeSelectionControlDataConfig oVoltageControlData in m_voltageProbes)

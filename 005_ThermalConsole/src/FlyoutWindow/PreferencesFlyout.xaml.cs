@@ -1,7 +1,5 @@
-using Norrano.Controls;
 using Norrano.Diagnostics;
 using Norrano.Globalization.Flow;
-using MahApps.Metro.Behaviors;
 using MahApps.Metro.Controls;
 using System;
 using System.ComponentModel;
@@ -98,7 +96,7 @@ namespace ThermalConsole.FlyoutWindow
             "MotherboardProductType",
             typeof(MotherboardProductTypes),
             typeof(PreferencesFlyout),
-            new UIPropertyMetadata(MotherboardProductTypes.Unknown_Unknown));
+            new UIPropertyMetadata(MotherboardProductTypes.Unknown_Unknown, OnMotherboardProductTypeChanged));
 
         public MotherboardProductTypes MotherboardProductType
         {

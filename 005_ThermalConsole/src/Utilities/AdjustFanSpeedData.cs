@@ -3,7 +3,7 @@ namespace ThermalConsole.Utilities
     using System;
     using System.Linq;
 
-    using Norrano.EnvironmentControl.CoolingDevice.Fan;
+    using Norrano.SIV.Profile.CoolingDevice.Fan;
     /// <summary>
     /// AdjustFanSpeedData.
     /// </summary>

@@ -17,5 +17,10 @@ namespace Norrano.EnvironmentControl.Common.HardwareMonitor
         public System.DateTime DetectionTime { get; set; }
 
         public bool DisplayItem { get; set; }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

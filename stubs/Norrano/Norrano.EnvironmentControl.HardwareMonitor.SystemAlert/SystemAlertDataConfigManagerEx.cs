@@ -6,10 +6,17 @@ namespace Norrano.EnvironmentControl.HardwareMonitor.SystemAlert
 {
     public class SystemAlertDataConfigManagerEx : SystemAlertDataConfigSimpleStream
     {
+        // The scan interval a new alert configuration gets, until one is stored.
+        private const int DefaultCycleDetectionTime = 3;
+
         // The stored scan interval in seconds.
         public void GetCycleDetectionTime(ref int pCycleDetectionTime)
         {
-            Read(ref pCycleDetectionTime);
+            pCycleDetectionTime = DefaultCycleDetectionTime;
+            if (IsExist())
+            {
+                Read(ref pCycleDetectionTime);
+            }
         }
     }
 }

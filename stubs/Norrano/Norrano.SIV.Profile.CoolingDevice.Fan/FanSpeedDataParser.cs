@@ -20,16 +20,12 @@ namespace Norrano.SIV.Profile.CoolingDevice.Fan
             return lowest.RPM <= 0 && fanSpeedDatas.Any(data => data.RPM > 0);
         }
 
-        // The speed follows the duty: the table's speeds differ by more than the tolerance (a fraction of the top speed).
+        // The speed follows the duty: the speeds the fan spun at differ by more than the tolerance (a fraction of the top
+        // speed); readings of 0 (missed, or a stopped fan) don't count.
         public static bool IsControllable(FanSpeedDataCollection fanSpeedDatas, double tolerance)
         {
-            if (fanSpeedDatas == null || fanSpeedDatas.Count == 0)
-            {
-                return false;
-            }
-            float highest = fanSpeedDatas.Max(data => data.RPM);
-            float lowest = fanSpeedDatas.Min(data => data.RPM);
-            return highest > 0 && (highest - lowest) > tolerance * highest;
+            List<float> speeds = (fanSpeedDatas ?? new FanSpeedDataCollection()).Where(data => data.RPM > 0).Select(data => data.RPM).ToList();
+            return speeds.Count > 0 && (speeds.Max() - speeds.Min()) > tolerance * speeds.Max();
         }
 
         // -1 when no point has that duty.

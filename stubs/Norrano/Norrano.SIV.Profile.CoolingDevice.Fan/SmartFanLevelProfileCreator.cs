@@ -119,7 +119,7 @@ namespace Norrano.SIV.Profile.CoolingDevice.Fan
         }
 
         // The CPU headers get the CPU fan's curve of a level, as the advanced page picks it.
-        private static bool IsCpuFan(string title)
+        protected static bool IsCpuFan(string title)
         {
             return title.IndexOf("CPU", StringComparison.Ordinal) == 0;
         }

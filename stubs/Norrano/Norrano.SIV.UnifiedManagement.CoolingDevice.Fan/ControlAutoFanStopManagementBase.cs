@@ -1,11 +1,14 @@
 // Stand-in for the maker's framework (Norrano.SIV.UnifiedManagement.CoolingDevice.Fan): auto fan stop, letting a fan
-// header stop its fan below the first point of its curve. The headers it is on for are stored in the data folder
-// (AutoFanStop.txt: "<header index>=True"); Setup turns it on for each header whose curve asks for a stop zone and
-// whose fan can stop (the caller tells), off for the others; Reset turns it off everywhere.
+// header stop its fan below the first point of its curve, on boards from platform 4 on. The headers it is on for are
+// stored in the data folder (AutoFanStop.txt: "<header index>=True"); Setup turns it on for each header whose curve asks
+// for a stop zone and whose fan can stop (the caller tells), off for the others; Reset turns it off everywhere.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Threading;
 
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
 using Norrano.Simulation;
@@ -26,9 +29,10 @@ namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan
         // The async calls report 10 when they start and 100 when they are done.
         public event ProgressChangedEventHandler EnableProgressChanged;
 
+        // Boards of the manager's generation from platform 4 on (the top hex digit of the group number's low 32 bits).
         public bool IsSupported
         {
-            get { return SimulatedBoard.Instance.Generation == (int)m_generation; }
+            get { return SimulatedBoard.Instance.Generation == (int)m_generation && ((SimulatedBoard.Instance.GroupNumber >> 28) & 0xF) >= 4; }
         }
 
         public bool Exist
@@ -95,19 +99,28 @@ namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan
             StoredFile.WriteSetting(FileName, fanControlIndex.ToString(CultureInfo.InvariantCulture), bEnable.ToString(CultureInfo.InvariantCulture));
         }
 
-        // The progress reaches the caller's thread (the user interface's when it calls).
         private bool RunAsync(Action work)
         {
-            BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
-            worker.DoWork += (sender, e) =>
+            Task.Run(() =>
             {
-                worker.ReportProgress(10);
+                Report(10);
                 work();
-                worker.ReportProgress(100);
-            };
-            worker.ProgressChanged += (sender, e) => EnableProgressChanged?.Invoke(this, e);
-            worker.RunWorkerAsync();
+                Report(100);
+            });
             return true;
+        }
+
+        // The progress reaches the user interface's thread where there is one.
+        private void Report(int percentage)
+        {
+            ProgressChangedEventArgs e = new ProgressChangedEventArgs(percentage, null);
+            Dispatcher dispatcher = Application.Current == null ? null : Application.Current.Dispatcher;
+            if (dispatcher == null)
+            {
+                EnableProgressChanged?.Invoke(this, e);
+                return;
+            }
+            dispatcher.BeginInvoke(new Action(() => EnableProgressChanged?.Invoke(this, e)));
         }
     }
 }

@@ -42,6 +42,13 @@ namespace Norrano.Simulation
             return Count(m_fileName) > 0;
         }
 
+        // A profile is stored for the header.
+        public bool IsExist(int fanControlIndex)
+        {
+            List<T> profiles = StoredFile.Load<List<T>>(m_fileName);
+            return fanControlIndex >= 0 && fanControlIndex < profiles.Count && profiles[fanControlIndex] != null;
+        }
+
         // Leaves the config as it is when no profile is stored for the header.
         public void Read(int fanControlIndex, ref T config)
         {

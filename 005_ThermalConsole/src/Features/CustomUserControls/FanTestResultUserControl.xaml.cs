@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 using Norrano.Diagnostics;
-using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
+using Norrano.SIV.Profile.CoolingDevice.Fan;
 using Norrano.SkinColor;
 
 using OxyPlot;
@@ -208,6 +208,29 @@ namespace ThermalConsole.Features.CustomUserControls
 
             // The lists are mutated in place, so no property-changed notification fires; this
             // explicit invalidate is what makes the chart redraw the new points.
+            fanTestResultPlot.InvalidatePlot();
+        }
+
+        /// <summary>
+        /// Draws the table as (duty percentage, RPM) points. The shaded area covers the duties at
+        /// which the fan turns under control, from the minimum workload up, and is left out for a
+        /// fan that never turned.
+        /// </summary>
+        public void Draw(List<DataPoint> newPoints, bool bHasBeenCalibrated, int minimumWorkload)
+        {
+            this.Points.Clear();
+            this.AreaPoints.Clear();
+
+            foreach (DataPoint point in newPoints)
+            {
+                this.Points.Add(point);
+
+                if (bHasBeenCalibrated && point.X >= minimumWorkload)
+                {
+                    this.AreaPoints.Add(new FanSpeedAreaSeriesMeasurement() { Workload = point.X, Minimum = 0D, Maximum = point.Y });
+                }
+            }
+
             fanTestResultPlot.InvalidatePlot();
         }
 

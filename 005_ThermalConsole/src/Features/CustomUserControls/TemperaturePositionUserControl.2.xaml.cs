@@ -1,5 +1,3 @@
-using ThermalConsole.Devices;
-using ThermalConsole.Features.UserControls;
 using ThermalConsole.Utilities;
 using ThermalConsole.Utilities.Temperature;
 using System.Windows.Controls;

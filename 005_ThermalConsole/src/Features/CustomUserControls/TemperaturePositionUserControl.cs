@@ -4,18 +4,13 @@ using System.Windows.Controls;
 using System.Xml.Serialization;
 
 using ThermalConsole.Utilities.Temperature;
-using ThermalConsole.Utilities.Settings;
-using ThermalConsole.Utilities.Settings.FlagParse;
 
 using ThermalConsole.Features.CustomUserControls;
 
 using Norrano.EnvironmentControl.Common.Mainboard;
-using Norrano.EnvironmentControl.Common.Mainboard.GroupId.IntegratedGraphics;
 using Norrano.EnvironmentControl.Common.Mainboard.GroupNumber;
 using Norrano.EnvironmentControl.Common.Mainboard.GroupNumber.Intel;
 using Norrano.EnvironmentControl.Common.Mainboard.GroupNumber.Amd;
-using Norrano.EnvironmentControl.Common.Interface.Helper;
-using Norrano.EnvironmentControl.Common.Helper;
 
 
 namespace ThermalConsole.Features.CustomUserControls
@@ -606,6 +601,95 @@ namespace ThermalConsole.Features.CustomUserControls
             }
 
             return onSuccess;
+        }
+
+        /// <summary>
+        /// The groups of the next methods lay out by input count: the layout named after the group
+        /// and count (4MGID4XXX09XX: a 4XXXXXXX group, nine inputs), else the one that numbers the
+        /// inputs as the AMD position rule does for the group. A count without one returns false.
+        /// </summary>
+        private bool ChangePosition4AmdTemperatureInputCount4MGID3XXXXXXX(MotherboardGroupIdentificationBasicDescription newDescription)
+        {
+            if (newDescription.TemperatureInputCount != 9)
+            {
+                return false;
+            }
+
+            ChangePosition4TemperatureInputCount9(true, MotherboardLayoutComponentPositions.PCH, MotherboardLayoutComponentPositions.RightSideOfCPU, MotherboardLayoutComponentPositions.RightSideOfATXPowerConnector24pin, MotherboardLayoutComponentPositions.BackOfLastPCIeSlot);
+            return true;
+        }
+
+        private bool ChangePosition4AmdTemperatureInputCount4MGID4XXXXXXX(MotherboardGroupIdentificationBasicDescription newDescription)
+        {
+            switch (newDescription.TemperatureInputCount)
+            {
+                case 9:
+                    ChangePosition4AmdTemperatureInputCount9ATX4MGID4XXX09XX(true, MotherboardLayoutComponentPositions.PCH, MotherboardLayoutComponentPositions.RightSideOfCPU, MotherboardLayoutComponentPositions.RightSideOfATXPowerConnector24pin, MotherboardLayoutComponentPositions.BackOfLastPCIeSlot);
+                    return true;
+
+                case 6:
+                    ChangePosition4AmdTemperatureInputCount6ATX4MGID4XXX06XX(MotherboardLayoutComponentPositions.PCH, MotherboardLayoutComponentPositions.RightSideOfCPU);
+                    return true;
+
+                case 4:
+                    ChangePosition4AmdTemperatureInputCount4MiniITX(MotherboardLayoutComponentPositions.PCH);
+                    return true;
+
+                default:
+                    return false;
+            }
+        }
+
+        private bool ChangePosition4AmdTemperatureInputCount4MGID5XXXXXXX(MotherboardGroupIdentificationBasicDescription newDescription)
+        {
+            // The same board picture as the 2XXXXXXX groups.
+            return ChangePosition4AmdTemperatureInputCount4MGID2XXXXXXX(newDescription);
+        }
+
+        private bool ChangePosition4AmdTemperatureInputCount4MGID6XXXXXXX(MotherboardFormFactors newFormFactor, MotherboardGroupIdentificationBasicDescription newDescription)
+        {
+            switch (newDescription.TemperatureInputCount)
+            {
+                case 9:
+                case 6:
+                    return ChangePosition4AmdTemperatureInputCount4MGID4XXXXXXX(newDescription);
+
+                case 5:
+                    // Five inputs come in Micro-ATX and Mini-ITX pictures only.
+                    if (newFormFactor == MotherboardFormFactors.MiniITX)
+                    {
+                        ChangePosition4AmdTemperatureInputCount5MiniITX4MGID6XXX05XX(MotherboardLayoutComponentPositions.PCH, MotherboardLayoutComponentPositions.RightSideOfCPU, MotherboardLayoutComponentPositions.FrontOfCPU);
+                    }
+                    else
+                    {
+                        ChangePosition4AmdTemperatureInputCount5MicroATX4MGID6XXX05XX(MotherboardLayoutComponentPositions.PCH, MotherboardLayoutComponentPositions.RightSideOfCPU, MotherboardLayoutComponentPositions.FrontOfCPU);
+                    }
+                    return true;
+
+                default:
+                    return false;
+            }
+        }
+
+        private bool ChangePosition4AmdTemperatureInputCount4MGID9XXXXXXX(MotherboardGroupIdentificationBasicDescription newDescription)
+        {
+            switch (newDescription.TemperatureInputCount)
+            {
+                case 9:
+                    ChangePosition4AmdTemperatureInputCount9ATX4MGID9XXX09XX(true, MotherboardLayoutComponentPositions.PCH, MotherboardLayoutComponentPositions.RightSideOfCPU, MotherboardLayoutComponentPositions.RightSideOfATXPowerConnector24pin, MotherboardLayoutComponentPositions.BackOfLastPCIeSlot);
+                    return true;
+
+                case 6:
+                    ChangePosition4AmdTemperatureInputCount6ATX4MGID9XXX06XX(MotherboardLayoutComponentPositions.PCH, MotherboardLayoutComponentPositions.RightSideOfCPU);
+                    return true;
+
+                case 5:
+                    ChangePosition4AmdTemperatureInputCount5ATX4MGID4XXX05XX(MotherboardLayoutComponentPositions.PCH, MotherboardLayoutComponentPositions.RightSideOfCPU);
+                    return true;
+
+                default:
+                    return false;
+            }
         }
 
         #endregion

@@ -4,9 +4,15 @@ namespace ThermalConsole.Features.CustomUserControls
     using System.Windows;
     using System.Windows.Controls;
 
+    using Norrano.Engine.EnvironmentControl.CoolingDevice.Fan;
+    using Norrano.EnvironmentControl.Common;
+    using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
+    using Norrano.EnvironmentControl.Common.HardwareMonitor;
     using Norrano.EnvironmentControl.Common.Mainboard;
     using Norrano.EnvironmentControl.Common.Mainboard.GroupNumber;
     using Norrano.EnvironmentControl.Common.Mainboard.GroupNumber.Intel;
+    using Norrano.HardwareMonitor.Mediator.Hardware.GraphicsCard;
+    using Norrano.Processor;
     using ThermalConsole.Utilities.Temperature;
     using MotherboardLayoutComponentPositions = ThermalConsole.Utilities.Temperature.MotherboardLayoutComponentPositions;
 
@@ -22,6 +28,79 @@ namespace ThermalConsole.Features.CustomUserControls
         /// description instead.
         /// </summary>
         public int TemperatureInputCount { get; set; }
+
+        /// <summary>
+        /// Reads the sensor titles; created on the first title asked for.
+        /// </summary>
+        private SmartGuardianFanControlCoordinateSystemModule m_fanControlManager;
+
+        #endregion
+
+        #region Public
+
+        /// <summary>
+        /// Raised when the user picks a marker; the sender is the marker, the argument its input index.
+        /// </summary>
+        public event TemperatureInputChangedEventHandler TemperatureInputChanged;
+
+        public TemperaturePositionUserControl()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Lays the markers out for the board of this group number, by the maker of its processor.
+        /// Returns false when the number names no board or no layout fits it.
+        /// </summary>
+        public Boolean ChangePosition(MotherboardFormFactors newFormFactor, ulong groupNumber)
+        {
+            MotherboardGroupIdentificationBasicDescription description = null;
+            ProcessorVendors cpuVendor = ProcessorVendors.Intel;
+            uint cpuFamily = 0;
+
+            MotherboardGroupBasicParser.ToDescription(groupNumber, out description);
+            if (description == null)
+            {
+                return false;
+            }
+
+            // The same choice as TemperatureInputPositionManagement: any maker but Intel is laid out as AMD.
+            ProcessorInterpretor.GetProcessorManufacturerByPreparation(out cpuVendor, out cpuFamily);
+            if (cpuVendor == ProcessorVendors.Intel)
+            {
+                return this.ChangePosition4IntelTemperatureInputCount(newFormFactor, description);
+            }
+            return this.ChangePosition4AmdTemperatureInputCount(newFormFactor, description);
+        }
+
+        /// <summary>
+        /// Checks the shown marker of this temperature input, and no other.
+        /// </summary>
+        public void SelectTemperatureInput(int temperatureInputIndex)
+        {
+            TemperatureInputControl[] markers = { this.system1ToggleButton, this.pchToggleButton, this.cpuToggleButton, this.pcieX16ToggleButton, this.vrmToggleButton,
+                                                  this.ec1ToggleButton, this.pcie2ndX16ToggleButton, this.ec2ToggleButton, this.system2ToggleButton, this.vgaToggleButton };
+
+            foreach (TemperatureInputControl marker in markers)
+            {
+                marker.IsChecked = marker.Visibility == Visibility.Visible && marker.TemperatureInputIndex == temperatureInputIndex;
+            }
+        }
+
+        private void TemperatureInputToggleButton_Click(object sender, RoutedEventArgs e)
+        {
+            TemperatureInputControl marker = sender as TemperatureInputControl;
+            TemperatureInputChangedEventArgs args = null;
+
+            if (marker == null || this.TemperatureInputChanged == null)
+            {
+                return;
+            }
+
+            args = new TemperatureInputChangedEventArgs();
+            args.NewTemperatureInput = marker.TemperatureInputIndex;
+            this.TemperatureInputChanged(marker, args);
+        }
 
         #endregion
 
@@ -219,6 +298,103 @@ namespace ThermalConsole.Features.CustomUserControls
             this.pcie2ndX16ToggleButton.Margin = new Thickness(0, 0, 0, 0);
             this.ec2ToggleButton.Margin = new Thickness(0, 0, 0, 0);
             this.system2ToggleButton.Margin = new Thickness(0, 0, 0, 0);
+        }
+
+        /// <summary>
+        /// The three-sensor layout in the Mini-ITX picture, at the spots of the four-sensor Mini-ITX layout.
+        /// </summary>
+        private void ChangePosition4TemperatureInputCount3MiniITX()
+        {
+            this.ChangePosition4TemperatureInputCount3MicroATX();
+
+            this.system1ToggleButton.Margin = new Thickness(30, 90, 194, 240);
+            this.pchToggleButton.Margin = new Thickness(37, 214, 187, 116);
+            this.cpuToggleButton.Margin = new Thickness(179, 164, 45, 166);
+        }
+
+        /// <summary>
+        /// Nine inputs on the ATX picture, numbered in TemperatureInputPositions order as the
+        /// 9XXX09XX layout numbers them; with ec2 at None the board has eight, and system2 is 7.
+        /// EC sensors may also sit beside the CPU, the DIMMs, the front panel header or the PCH.
+        /// </summary>
+        private void ChangePosition4TemperatureInputCount9(Boolean bEnableIt8686,
+                                                            MotherboardLayoutComponentPositions pchMotherboardLayoutPosition,
+                                                            MotherboardLayoutComponentPositions vrmMotherboardLayoutPosition,
+                                                            MotherboardLayoutComponentPositions ec1MotherboardLayoutPosition,
+                                                            MotherboardLayoutComponentPositions ec2MotherboardLayoutPosition)
+        {
+            this.ChangePosition4AmdTemperatureInputCount9ATX4MGID9XXX09XX(bEnableIt8686, pchMotherboardLayoutPosition, vrmMotherboardLayoutPosition, ec1MotherboardLayoutPosition, ec2MotherboardLayoutPosition);
+            this.ChangePosition4EC(this.ec1ToggleButton, ec1MotherboardLayoutPosition);
+            this.ChangePosition4EC(this.ec2ToggleButton, ec2MotherboardLayoutPosition);
+        }
+
+        private void ChangePosition4EC(TemperatureInputControl ecToggleButton, MotherboardLayoutComponentPositions ecMotherboardLayoutPosition)
+        {
+            switch (ecMotherboardLayoutPosition)
+            {
+                // The VRM's spot beside the CPU; these boards have their VRM sensor in front of it.
+                case MotherboardLayoutComponentPositions.RightSideOfCPU:
+                    ecToggleButton.Margin = new Thickness(58, 90, 166, 240);
+                    break;
+                case MotherboardLayoutComponentPositions.RightSideOfDDR1:
+                    ecToggleButton.Margin = new Thickness(185, 70, 39, 260);
+                    break;
+                case MotherboardLayoutComponentPositions.RightSideOfDDR2:
+                    ecToggleButton.Margin = new Thickness(185, 115, 39, 215);
+                    break;
+                case MotherboardLayoutComponentPositions.RightSideOfF_PANEL1:
+                    ecToggleButton.Margin = new Thickness(160, 312, 64, 18);
+                    break;
+                case MotherboardLayoutComponentPositions.RightSideOfF_PANEL2:
+                    ecToggleButton.Margin = new Thickness(160, 277, 64, 53);
+                    break;
+                case MotherboardLayoutComponentPositions.LeftSideOfPCH:
+                    ecToggleButton.Margin = new Thickness(150, 247, 74, 83);
+                    break;
+                // The other spots are the 9XXX09XX layout's own.
+                default:
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The title of a temperature input: the fan controller's sensor title, VGA for a graphics card.
+        /// </summary>
+        private void RetrieveTemperatureTitle(Int32 nTemperatureInputIndex, out String pTitle)
+        {
+            pTitle = "VGA";
+            if (SmartFanMultiCurveConfigConverter.ToProductDeviceType(nTemperatureInputIndex) == ProductDeviceTypes.GraphicsCard)
+            {
+                return;
+            }
+
+            if (this.m_fanControlManager == null)
+            {
+                this.m_fanControlManager = new SmartGuardianFanControlCoordinateSystemModule();
+                this.Dispatcher.ShutdownStarted += (sender, e) => this.m_fanControlManager.Dispose();
+            }
+            this.m_fanControlManager.GetSensorTitle(SensorTypes.Temperature, nTemperatureInputIndex, out pTitle);
+        }
+
+        /// <summary>
+        /// The temperature input of a graphics card: they follow the board's own inputs, from the
+        /// first input the fan controller gives to a graphics card.
+        /// </summary>
+        private Int32 ToVgaTemperatureInputIndex(Int32 nVgaIndex)
+        {
+            Int32 nTemperatureInputIndex = 0;
+
+            while (nTemperatureInputIndex < (Int32)TemperatureInputPositions.GraphicsCard
+                   && SmartFanMultiCurveConfigConverter.ToProductDeviceType(nTemperatureInputIndex) != ProductDeviceTypes.GraphicsCard)
+            {
+                nTemperatureInputIndex++;
+            }
+            return nTemperatureInputIndex + nVgaIndex;
+        }
+
+        private Boolean CheckVGAExist()
+        {
+            return RegGraphicsCardMediator.Instance.IsExist();
         }
          
         /// <summary>

@@ -132,6 +132,9 @@ namespace ThermalConsole.Features.CustomUserControls
         {
             InitializeComponent();
 
+            // The change callbacks never run for the default values, so they are applied once here.
+            HandleOnMotherboardProductTypeChanged(MotherboardProductType);
+
             return;
         }
 

@@ -1,7 +1,5 @@
 #region
 
-
-using ThermalConsole.Properties;
 #endregion
 
 namespace ThermalConsole.Utilities.Fan

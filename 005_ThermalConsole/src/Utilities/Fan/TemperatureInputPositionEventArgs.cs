@@ -19,7 +19,7 @@ namespace ThermalConsole.Utilities.Fan {
             get;
             set;
         }
-        public Temperature.TemperatureUnits Unit {
+        public Norrano.Globalization.Temperature.TemperatureUnits Unit {
             get;
             set;
         }

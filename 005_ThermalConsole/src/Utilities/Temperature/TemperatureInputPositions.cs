@@ -28,9 +28,13 @@ namespace ThermalConsole.Utilities.Temperature
     internal enum MotherboardLayoutComponentPositions
     {
         /// <summary>
-        /// Zero means no layout position is assigned.
+        /// Zero means no layout position is assigned: the board has no such part or sensor, under
+        /// every name the layouts use for it.
         /// </summary>
         None = 0,
+        NoPosition = 0,
+        Unknown = 0,
+        NotExistFeature = 0,
         FrontOfCPU = 1,
         RightSideOfCPU = 2,
         RightSideOfATXPowerConnector24pin = 3,

@@ -290,8 +290,8 @@ namespace ThermalConsole.Utilities.Temperature.Amd
                     }
                     break;
 
-                // With 5 sensors, index 1 becomes Processor, 2 becomes PCIEX16_1 and 4 becomes
-                // PCH.
+                // With 5 sensors, index 1 becomes Processor, 2 becomes PCIEX16_1, 3 becomes VRM
+                // and 4 becomes PCH.
                 case 5:
                     switch (targetTemperatureInputIndex)
                     {
@@ -301,6 +301,10 @@ namespace ThermalConsole.Utilities.Temperature.Amd
 
                         case 2:
                             pNewTemperatureInputPosition = TemperatureInputPositions.PCIEX16_1;
+                            break;
+
+                        case 3:
+                            pNewTemperatureInputPosition = TemperatureInputPositions.VRM;
                             break;
 
                         case 4:
@@ -388,7 +392,7 @@ namespace ThermalConsole.Utilities.Temperature.Amd
                     }
                     break;
 
-                // Unlike the 4XXXXXXX table, here index 1 becomes VSOC and index 3 becomes VRM.
+                // Unlike the 4XXXXXXX table, here index 1 becomes VSOC and index 2 stays Processor.
                 case 5:
                     switch (targetTemperatureInputIndex)
                     {

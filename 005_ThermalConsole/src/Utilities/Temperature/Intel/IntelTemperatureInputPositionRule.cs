@@ -252,6 +252,17 @@ namespace ThermalConsole.Utilities.Temperature.Intel
                     pNewTemperatureInputIndex = Convert.ToInt32(targetTemperatureInputPosition);
                     break;
 
+                // With 8 sensors, System_2 gives index 7, the slot that ToPosition turns into
+                // System_2.
+                case 8:
+                    if (targetTemperatureInputPosition == TemperatureInputPositions.System_2)
+                    {
+                        pNewTemperatureInputIndex = 7;
+                        break;
+                    }
+                    pNewTemperatureInputIndex = Convert.ToInt32(targetTemperatureInputPosition);
+                    break;
+
                 default:
                     pNewTemperatureInputIndex = Convert.ToInt32(targetTemperatureInputPosition);
                     break;

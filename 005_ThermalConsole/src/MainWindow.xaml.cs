@@ -1,0 +1,427 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.ServiceProcess;
+using System.Windows;
+using System.Windows.Threading;
+
+using MahApps.Metro;
+using MahApps.Metro.Controls;
+
+using Norrano.Diagnostics;
+using Norrano.Engine;
+using Norrano.Engine.EnvironmentControl.CoolingDevice.Fan;
+using Norrano.Engine.EnvironmentControl.HardwareMonitor;
+using Norrano.Engine.Utilities;
+using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
+using Norrano.EnvironmentControl.Common.HardwareMonitor;
+using Norrano.Globalization;
+using Norrano.Globalization.Temperature;
+using Norrano.MultiLanguage;
+using Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary;
+using Norrano.SIV.Profile.CoolingDevice.Fan.Depositary;
+using Norrano.SIV.Profile.CoolingDevice.Fan.MultiCurveDepositary;
+using Norrano.SIV.Profile.HardwareMonitor.SystemAlert;
+using Norrano.SkinColor;
+
+using ThermalConsole.Languages;
+using ThermalConsole.UserControls.HardwareMonitor;
+using ThermalConsole.Utilities.Fan;
+
+namespace ThermalConsole
+{
+    /// <summary>
+    /// The main window: the feature menu over one feature page at a time, one flyout at a time, and with
+    /// -hardwaremonitor the compact hardware-monitor window in its place.
+    /// </summary>
+    public partial class MainWindow : MetroWindow
+    {
+        private readonly Dictionary<AppFeatures, FrameworkElement> m_featurePages = new Dictionary<AppFeatures, FrameworkElement>();
+
+        private EasyTuneEngineServiceAsynchronizeManagement m_easyTuneEngineManager;
+        private HardwareMonitorControlModule m_hardwareMonitorManager;
+        private FanTachometerTitleManagement m_fanTachometerTitleManager;
+        private MeasurementSystemManagement m_measurementSystemManager;
+        private GuiSkinInfo m_skinInfo;
+        private MultiLanguagePath m_languagePath;
+
+        private bool m_showHardwareMonitor;
+        private ulong m_groupNumber;
+        private FanControlGenerations m_fanControlGeneration = FanControlGenerations.GenerationNone;
+        private MotherboardProductTypes m_motherboardProductType = MotherboardProductTypes.Standard;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+
+            // With -hardwaremonitor the compact window is shown instead; set before StartupUri shows this window.
+            m_showHardwareMonitor = CommandLineOptions.IsShowHardwareMonitor();
+            if (m_showHardwareMonitor)
+            {
+                Visibility = Visibility.Hidden;
+            }
+
+            Dispatcher.ShutdownStarted += Dispatcher_ShutdownStarted;
+            Dispatcher.BeginInvoke(new Action(StartEngineService));
+        }
+
+        #region Start
+
+        /// <summary>
+        /// The engine service owns the hardware: without it the program closes; while it is starting the program
+        /// waits for it (EasyTuneEngineService_Running).
+        /// </summary>
+        private void StartEngineService()
+        {
+            string title;
+            string message;
+
+            m_easyTuneEngineManager = new EasyTuneEngineServiceAsynchronizeManagement();
+            if (!m_easyTuneEngineManager.IsInstall())
+            {
+                SmartFanText.GetEngineNotInstalledString(this, out title, out message);
+                MessageBox.Show(message, title);
+                Application.Current.Shutdown();
+                return;
+            }
+
+            m_easyTuneEngineManager.Stopped += EasyTuneEngineService_Stopped;
+            if (m_easyTuneEngineManager.Status == ServiceControllerStatus.Running)
+            {
+                StartProgram();
+                return;
+            }
+
+            SmartFanText.GetEngineServiceStartingString(this, out title, out message);
+            MessageBox.Show(message, title);
+            m_easyTuneEngineManager.Running += EasyTuneEngineService_Running;
+            m_easyTuneEngineManager.Start();
+        }
+
+        private void StartProgram()
+        {
+            m_skinInfo = new GuiSkinInfo();
+            m_skinInfo.GetMotherboardType(out m_motherboardProductType);
+            m_skinInfo.GuiAccentColorChanged += (sender, e) => Dispatcher.BeginInvoke(new Action(ApplySkin));
+            m_skinInfo.GuiAppThemeChanged += (sender, e) => Dispatcher.BeginInvoke(new Action(ApplySkin));
+            ApplySkin();
+
+            m_languagePath = new MultiLanguagePath();
+            m_languagePath.MultiLanguageChanged += (sender, e) => Dispatcher.BeginInvoke(new Action(LoadLanguageResource));
+            LoadLanguageResource();
+
+            m_measurementSystemManager = new MeasurementSystemManagement();
+            m_measurementSystemManager.TemperatureUnitChanged += (sender, e) => Dispatcher.BeginInvoke(new Action(ApplyTemperatureUnit));
+
+            InitProfiles4HardwareChanged();
+
+            m_hardwareMonitorManager = new HardwareMonitorControlModule();
+            m_hardwareMonitorManager.Initialize(HardwareMonitorSourceTypes.HKLMHTMLFILE, false);
+            m_fanTachometerTitleManager = new FanTachometerTitleManagement();
+
+            new SmartFanEmbeddedControlSwitchModule().GetGroupNumber(out m_groupNumber);
+            if (m_groupNumber != 0)
+            {
+                m_fanControlGeneration = FanControlPlatformAnalyst.Interpret(m_groupNumber);
+            }
+
+            InitMainMenuPanel();
+            preferencesFlyout.MotherboardProductType = m_motherboardProductType;
+
+            if (m_showHardwareMonitor)
+            {
+                ShowHardwareMonitorWindow();
+            }
+        }
+
+        /// <summary>
+        /// On another board than the one seen last, the fan profiles, the fans' calibration and the alert
+        /// configuration go back to their defaults.
+        /// </summary>
+        private void InitProfiles4HardwareChanged()
+        {
+            string title;
+            string message;
+            int errorCode = 0;
+            List<SystemAlertDataConfig> frequencies = null, voltages = null, fans = null, temperatures = null, powers = null, sounds = null;
+            HardwareMonitoredDataCollection currentDatas = new HardwareMonitoredDataCollection();
+
+            try
+            {
+                if (!HardwareAid.IsDifferentState(SmartFanText.REG_PROJECT_NAME))
+                {
+                    return;
+                }
+
+                SmartFanMultiCurveConfigProfileManagement.DeleteAll();
+                SmartFanDataPointConfigProfileManagement.DeleteAll();
+                FanCalibrateDataManagement.DeleteAll();
+
+                using (HardwareMonitorControlModule hardwareMonitorManager = new HardwareMonitorControlModule())
+                using (SystemAlertDataConfigSimpleStream systemAlertDataConfigManager = new SystemAlertDataConfigSimpleStream())
+                {
+                    ulong groupNumber;
+                    new SmartFanEmbeddedControlSwitchModule().GetGroupNumber(out groupNumber);
+                    hardwareMonitorManager.GetCurrentMonitoredData(ref currentDatas);
+                    systemAlertDataConfigManager.CreateNew(groupNumber, currentDatas, ref errorCode, ref frequencies, ref voltages, ref fans, ref temperatures, ref powers, ref sounds);
+                }
+
+                SmartFanText.GetMotherboardModelDifferentString(this, out title, out message);
+                MessageBox.Show(message, title);
+            }
+            catch (Exception ex)
+            {
+                DebugConsole.WriteLine(ex, EventLogEntryType.Error);
+            }
+        }
+
+        /// <summary>
+        /// Every feature the board has gets its button: the system information, alert and recorder pages work on
+        /// any board, Smart Fan Auto needs a fan controller, Smart Fan Advanced a third-generation one.
+        /// </summary>
+        private void InitMainMenuPanel()
+        {
+            AppFeatures boardFeatures = AppFeatures.SystemInformation | AppFeatures.SystemAlert | AppFeatures.HardwareMonitorRecorder;
+
+            if (m_fanControlGeneration != FanControlGenerations.GenerationNone)
+            {
+                boardFeatures |= AppFeatures.SmartFanAuto;
+            }
+            if (m_fanControlGeneration == FanControlGenerations.GenerationSmartFan3)
+            {
+                boardFeatures |= AppFeatures.SmartFanAdvanced;
+            }
+
+            mainMenuPanel.MotherboardProductType = m_motherboardProductType;
+            mainMenuPanel.SmartFanVersion = (m_fanControlGeneration == FanControlGenerations.GenerationSmartFan3) ? SmartFanUIVersion.Version6 : SmartFanUIVersion.Version5;
+            foreach (AppFeatures feature in new[] { AppFeatures.SystemInformation, AppFeatures.SmartFanAuto, AppFeatures.SmartFanAdvanced,
+                                                    AppFeatures.SystemAlert, AppFeatures.HardwareMonitorRecorder })
+            {
+                mainMenuPanel.EnableAppFeatureButton(feature, boardFeatures.HasFlag(feature));
+            }
+
+            mainMenuPanel.AppFeatureSelection = AppFeatures.SystemInformation;
+            ShowAppFeature(AppFeatures.SystemInformation);
+        }
+
+        #endregion
+
+        #region Feature pages
+
+        /// <summary>
+        /// Puts the feature's page in the content area; each page is made when first asked for and kept, its timers
+        /// following its Loaded and Unloaded.
+        /// </summary>
+        private void ShowAppFeature(AppFeatures feature)
+        {
+            FrameworkElement page;
+
+            if (!m_featurePages.TryGetValue(feature, out page))
+            {
+                page = CreateAppFeaturePage(feature);
+                m_featurePages[feature] = page;
+            }
+
+            appFeatureContentControl.Content = page;
+            ApplyTemperatureUnit();
+        }
+
+        private FrameworkElement CreateAppFeaturePage(AppFeatures feature)
+        {
+            switch (feature)
+            {
+                case AppFeatures.SmartFanAuto:
+                    return CreateSmartFanAutoPage();
+                case AppFeatures.HardwareMonitorRecorder:
+                    return new HardwareMonitorHistoryRecordUserControl(m_hardwareMonitorManager);
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// Smart Fan Auto has one page per generation of the board's fan controller.
+        /// </summary>
+        private FrameworkElement CreateSmartFanAutoPage()
+        {
+            switch (m_fanControlGeneration)
+            {
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// The page shown takes the temperature unit chosen in the preferences, when it has one (TemperatureUnit).
+        /// </summary>
+        private void ApplyTemperatureUnit()
+        {
+            FrameworkElement page = appFeatureContentControl.Content as FrameworkElement;
+            DependencyPropertyDescriptor temperatureUnit = null;
+
+            if (page == null || m_measurementSystemManager == null)
+            {
+                return;
+            }
+
+            temperatureUnit = DependencyPropertyDescriptor.FromName("TemperatureUnit", page.GetType(), page.GetType());
+            if (temperatureUnit != null)
+            {
+                temperatureUnit.SetValue(page, m_measurementSystemManager.IsCelsiusTemperatureUnit() ? TemperatureUnits.Celsius : TemperatureUnits.Fahrenheit);
+            }
+        }
+
+        #endregion
+
+        #region Flyouts
+
+        /// <summary>
+        /// Opens one flyout and closes the others.
+        /// </summary>
+        private void OpenFlyout(Flyout targetFlyout)
+        {
+            foreach (object item in appFlyoutsControl.Items)
+            {
+                Flyout flyout = item as Flyout;
+                if (flyout != null && flyout != targetFlyout)
+                {
+                    flyout.IsOpen = false;
+                }
+            }
+
+            if (targetFlyout != null)
+            {
+                targetFlyout.IsOpen = true;
+            }
+        }
+
+        private void OpenFlyout(AppFlyoutFeatures flyoutFeature)
+        {
+            switch (flyoutFeature)
+            {
+                case AppFlyoutFeatures.Preferences:
+                    OpenFlyout(preferencesFlyout);
+                    break;
+            }
+        }
+
+        #endregion
+
+        #region Skin and language
+
+        /// <summary>
+        /// The skin's accent and base theme become the program's MahApps style, and the menu takes the accent.
+        /// </summary>
+        private void ApplySkin()
+        {
+            GuiAccentColors accentColor;
+            AppThemeTypes appTheme;
+
+            try
+            {
+                m_skinInfo.GetColor(out accentColor);
+                m_skinInfo.GetAppTheme(out appTheme);
+
+                ThemeManager.ChangeAppStyle(Application.Current,
+                                            ThemeManager.GetAccent(accentColor.ToString()) ?? ThemeManager.GetAccent("Blue"),
+                                            ThemeManager.GetAppTheme(appTheme.ToString()) ?? ThemeManager.GetAppTheme("BaseDark"));
+                mainMenuPanel.AccentColor = accentColor;
+            }
+            catch (Exception ex)
+            {
+                DebugConsole.WriteLine(ex, EventLogEntryType.Error);
+            }
+        }
+
+        private void LoadLanguageResource()
+        {
+            string language;
+
+            try
+            {
+                m_languagePath.GetLanguage(out language);
+                new MultiLanguageResource(this, SmartFanText.STR_LANGUAGE_PROVIDER, SmartFanText.STR_LANGUAGE_FILE_NAME).LoadResource(language, true);
+            }
+            catch (Exception ex)
+            {
+                DebugConsole.WriteLine(ex, EventLogEntryType.Error);
+            }
+        }
+
+        #endregion
+
+        #region Hardware monitor window
+
+        /// <summary>
+        /// The compact window stands in for this one: closing it ends the program, its Back button shows this window.
+        /// </summary>
+        private void ShowHardwareMonitorWindow()
+        {
+            HardwareMonitorWindow hardwareMonitorWindow = new HardwareMonitorWindow(m_hardwareMonitorManager, m_fanTachometerTitleManager, m_motherboardProductType);
+
+            hardwareMonitorWindow.Closed += (sender, e) =>
+            {
+                if (hardwareMonitorWindow.CloseMainWindow)
+                {
+                    Application.Current.Shutdown();
+                    return;
+                }
+
+                Show();
+                Activate();
+            };
+            hardwareMonitorWindow.Show();
+        }
+
+        #endregion
+
+        #region Event handlers
+
+        private void EasyTuneEngineService_Running(object sender, EventArgs e)
+        {
+            Dispatcher.BeginInvoke(new Action(StartProgram));
+        }
+
+        private void EasyTuneEngineService_Stopped(object sender, EventArgs e)
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                string title;
+                string message;
+
+                SmartFanText.GetEngineServiceStopedString(this, out title, out message);
+                MessageBox.Show(message, title);
+                Application.Current.Shutdown();
+            }));
+        }
+
+        private void mainMenuPanel_AppFeatureClick(object sender, RoutedEventArgs e)
+        {
+            ShowAppFeature(mainMenuPanel.AppFeatureSelection);
+        }
+
+        private void preferencesButton_Click(object sender, RoutedEventArgs e)
+        {
+            OpenFlyout(AppFlyoutFeatures.Preferences);
+        }
+
+        private void SystemAlertPage_MailConfigurationButtonClicked(object sender, EventArgs e)
+        {
+            OpenFlyout(smtpConfigFlyout);
+        }
+
+        private void Dispatcher_ShutdownStarted(object sender, EventArgs e)
+        {
+            foreach (IDisposable disposable in new IDisposable[] { m_easyTuneEngineManager, m_hardwareMonitorManager, m_measurementSystemManager, m_skinInfo, m_languagePath })
+            {
+                if (disposable != null)
+                {
+                    disposable.Dispose();
+                }
+            }
+        }
+
+        #endregion
+    }
+}

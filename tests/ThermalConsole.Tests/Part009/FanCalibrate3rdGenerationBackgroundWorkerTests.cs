@@ -1,0 +1,74 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Norrano.EnvironmentControl.Common.CoolingDevice;
+using Norrano.SIV.Profile.CoolingDevice.Fan;
+using Norrano.SIV.Profile.CoolingDevice.Fan.Depositary;
+using Norrano.SIV.Profile.CoolingDevice.Fan.FanTachometer;
+using Norrano.SIV.Profile.CoolingDevice.Liquid.Preferences;
+using ThermalConsole.MetroDialog.BackgroundWork;
+using Xunit;
+
+namespace ThermalConsole.Tests.Part009
+{
+    // The stores and the simulated board's state live in the data folder, which the environment names for the process.
+    [Collection("DataFolder")]
+    public class FanCalibrate3rdGenerationBackgroundWorkerTests : IDisposable
+    {
+        private readonly string m_dataFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        public FanCalibrate3rdGenerationBackgroundWorkerTests()
+        {
+            Environment.SetEnvironmentVariable("THERMALCONSOLE_DATA_DIR", m_dataFolder);
+            Directory.CreateDirectory(m_dataFolder);
+            // The fans of the simulated board follow a duty at once: no settling time between the steps.
+            File.WriteAllText(Path.Combine(m_dataFolder, "FanSpeedCalibration.txt"), "StartWaitingTime=0\nEndWaitingTime=0\n");
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("THERMALCONSOLE_DATA_DIR", null);
+            Directory.Delete(m_dataFolder, true);
+        }
+
+        // The sweep drives every header of the simulated board from full duty down in steps of 10 % and stores each
+        // header's cleaned table; the flow meter, whose reading follows the pump rather than its own duty, is stored as
+        // a flow indicator and the fans as fans.
+        [Fact]
+        public void Sweep_StoresEachHeadersTableAndFindsTheFlowIndicator()
+        {
+            new FlowIndicatorPreferences().Enable(true);
+            FanCalibrate3rdGenerationBackgroundWorker worker = new FanCalibrate3rdGenerationBackgroundWorker();
+            ManualResetEventSlim completed = new ManualResetEventSlim();
+            Exception error = null;
+            worker.RunWorkerCompleted += (sender, e) =>
+            {
+                error = e.Error;
+                completed.Set();
+            };
+
+            worker.RunWorkerAsync();
+
+            Assert.True(completed.Wait(TimeSpan.FromSeconds(60)));
+            Assert.Null(error);
+
+            FanSpeedDataCollection cpu = new FanSpeedDataCollection();
+            new FanCalibrateDataManagement(6).Read(0, ref cpu);
+            Assert.Equal(Enumerable.Range(0, 11).Select(i => 100f - 10 * i), cpu.Select(d => d.PwmPercetage));
+            Assert.InRange(cpu[0].RPM, 2150, 2250);
+            Assert.True(cpu.Zip(cpu.Skip(1), (higher, lower) => higher.RPM > lower.RPM).All(falls => falls));
+
+            CoolingDeviceTypes fanType;
+            CoolingDeviceTypes flowMeterType;
+            using (FanTachometerTypeManagement types = new FanTachometerTypeManagement())
+            {
+                types.Read(0, out fanType);
+                types.Read(5, out flowMeterType);
+            }
+            Assert.Equal(CoolingDeviceTypes.Fan, fanType);
+            Assert.Equal(CoolingDeviceTypes.FlowIndicator, flowMeterType);
+        }
+    }
+}
