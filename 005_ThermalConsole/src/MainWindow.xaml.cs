@@ -231,8 +231,19 @@ namespace ThermalConsole
         {
             switch (feature)
             {
+                case AppFeatures.SystemInformation:
+                    return new Features.SystemInfoUserControl { GroupNumber = m_groupNumber };
                 case AppFeatures.SmartFanAuto:
                     return CreateSmartFanAutoPage();
+                case AppFeatures.SmartFanAdvanced:
+                    Features.SmartFanAdvanced3rdGenerationUserControl advancedPage = new Features.SmartFanAdvanced3rdGenerationUserControl(null, m_hardwareMonitorManager, m_fanTachometerTitleManager);
+                    advancedPage.FanPositionButtonClicked += AdvancedPage_FanPositionButtonClicked;
+                    advancedPage.FanAndTemperatureInputPositionButtonClicked += AdvancedPage_FanAndTemperatureInputPositionButtonClicked;
+                    return advancedPage;
+                case AppFeatures.SystemAlert:
+                    Features.SystemAlertUserControl systemAlertPage = new Features.SystemAlertUserControl(m_hardwareMonitorManager, m_fanTachometerTitleManager);
+                    systemAlertPage.MailConfigurationButtonClicked += SystemAlertPage_MailConfigurationButtonClicked;
+                    return systemAlertPage;
                 case AppFeatures.HardwareMonitorRecorder:
                     return new HardwareMonitorHistoryRecordUserControl(m_hardwareMonitorManager);
                 default:
@@ -247,8 +258,31 @@ namespace ThermalConsole
         {
             switch (m_fanControlGeneration)
             {
+                case FanControlGenerations.GenerationGNXXX:
+                    return new Features.SmartFanGNXXXXUserControl();
+                case FanControlGenerations.GenerationSmartFan2:
+                    return new Features.SmartFanUserControl();
+                case FanControlGenerations.GenerationSmartFan3:
+                    Features.SmartFan3rdGenerationUserControl smartFanPage = new Features.SmartFan3rdGenerationUserControl();
+                    smartFanPage.Changed += SmartFanAutoPage_Changed;
+                    return smartFanPage;
                 default:
                     return null;
+            }
+        }
+
+        /// <summary>
+        /// A level set on Smart Fan Auto rewrote the fan profiles: the Smart Fan Advanced page reads them again when shown.
+        /// </summary>
+        private void SmartFanAutoPage_Changed(object sender, RoutedEventArgs e)
+        {
+            FrameworkElement page;
+
+            m_featurePages.TryGetValue(AppFeatures.SmartFanAdvanced, out page);
+            Features.SmartFanAdvanced3rdGenerationUserControl advancedPage = page as Features.SmartFanAdvanced3rdGenerationUserControl;
+            if (advancedPage != null)
+            {
+                advancedPage.ProfilesHaveChanged = true;
             }
         }
 
@@ -303,6 +337,50 @@ namespace ThermalConsole
                 case AppFlyoutFeatures.Preferences:
                     OpenFlyout(preferencesFlyout);
                     break;
+                case AppFlyoutFeatures.FanPosition:
+                    OpenFlyout(fanPositionFlyout);
+                    break;
+                case AppFlyoutFeatures.FanAndTemperaturePosition:
+                    OpenFlyout(fanAndTemperaturePositionFlyout);
+                    break;
+            }
+        }
+
+        private void AdvancedPage_FanPositionButtonClicked(object sender, FanPositionEventArgs e)
+        {
+            fanPositionFlyout.Initialize(e);
+            OpenFlyout(AppFlyoutFeatures.FanPosition);
+        }
+
+        private void AdvancedPage_FanAndTemperatureInputPositionButtonClicked(object sender, FanAndTemperatureInputPositionEventArgs e)
+        {
+            fanAndTemperaturePositionFlyout.Initialize(e);
+            OpenFlyout(AppFlyoutFeatures.FanAndTemperaturePosition);
+        }
+
+        /// <summary>
+        /// The Smart Fan Advanced page shows the fan header's new place, when the header is still the one shown.
+        /// </summary>
+        private void fanPositionFlyout_FanPositionChanged(object sender, FanPositionEventArgs e)
+        {
+            Features.SmartFanAdvanced3rdGenerationUserControl advancedPage = appFeatureContentControl.Content as Features.SmartFanAdvanced3rdGenerationUserControl;
+
+            if (advancedPage != null && advancedPage.FanControlIndex == e.ControlIndex)
+            {
+                advancedPage.FanPosition = e.Position;
+            }
+        }
+
+        /// <summary>
+        /// The Smart Fan Advanced page takes the header's new temperature source (it stores it and redraws).
+        /// </summary>
+        private void fanAndTemperaturePositionFlyout_TemperatureInputPositionChanged(object sender, TemperatureInputPositionEventArgs e)
+        {
+            Features.SmartFanAdvanced3rdGenerationUserControl advancedPage = appFeatureContentControl.Content as Features.SmartFanAdvanced3rdGenerationUserControl;
+
+            if (advancedPage != null && advancedPage.FanControlIndex == e.ControlIndex)
+            {
+                advancedPage.TemperatureInputSelection = e.Position;
             }
         }
 

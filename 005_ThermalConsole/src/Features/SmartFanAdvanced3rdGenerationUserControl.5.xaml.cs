@@ -729,6 +729,7 @@ namespace ThermalConsole.Features
                 return false;
             }
 
+            m_fanControlManager.SetTemperatureInputSelection(fanControlIndex, newTemperatureInputSelectedIndex);
 
             return true;
         }

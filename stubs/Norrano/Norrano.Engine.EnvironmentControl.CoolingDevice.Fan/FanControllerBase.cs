@@ -42,13 +42,25 @@ namespace Norrano.Engine.EnvironmentControl.CoolingDevice.Fan
             pTitle = InRange(fanControlIndex) ? SimulatedBoard.FanTitles[fanControlIndex] : string.Empty;
         }
 
-        // The temperature input a header's curve follows, fixed by the board: the CPU for the CPU headers and the pump,
-        // System 1 for the others.
+        // The temperature input a header's curve follows: the one selected for it, else the board's: the CPU for the CPU
+        // headers and the pump, System 1 for the others.
         public void GetTemperatureInputSelection(int fanControlIndex, out int pTemperatureInputSelection)
         {
             string title;
+            if (InRange(fanControlIndex) && SimulatedBoard.Instance.TryReadTemperatureInput(fanControlIndex, out pTemperatureInputSelection))
+            {
+                return;
+            }
             GetFanControlTitle(fanControlIndex, out title);
             pTemperatureInputSelection = (title.StartsWith("CPU", StringComparison.Ordinal) || title == "PUMP") ? 0 : 1;
+        }
+
+        public void SetTemperatureInputSelection(int fanControlIndex, int temperatureInputSelection)
+        {
+            if (InRange(fanControlIndex))
+            {
+                SimulatedBoard.Instance.SelectTemperatureInput(fanControlIndex, temperatureInputSelection);
+            }
         }
 
         // Every header of the board drives its fan by PWM.

@@ -36,13 +36,17 @@ namespace Norrano.EnvironmentControl.Common.CoolingDevice.Fan
         StairStepping = 3,
         StepByStep = 3,
 
-        // Manual: the older dialogs drive Manuel/Manually fans with their fixed setting.
+        // Manual: the older dialogs drive Manuel/Manually fans with their fixed setting; the older calibration window
+        // treats Monitoring as the GNXXXX dialog treats Manually.
         Manually = 4,
         Manuel = 4,
+        Monitoring = 4,
 
-        // Automatic. 1st-generation calibration treats it as a fixed mode, the older GNXXXX dialog as the curve.
+        // Automatic. 1st-generation calibration treats it as a fixed mode, the older GNXXXX dialog as the curve; the older
+        // preset page writes its preset curves as Standard, which calibration restores as Automatic.
         Auto = 5,
         Automatic = 5,
+        Standard = 5,
 
         // Tachometer-only header (2nd and 3rd generation).
         Tachometer = 6,
@@ -61,5 +65,6 @@ namespace Norrano.EnvironmentControl.Common.CoolingDevice.Fan
         NoReacting = 17,
         TemperatureSpeedCurve = 18,
         TemperatureTarget = 19,
+        QuietMode = 20,
     }
 }

@@ -5,10 +5,11 @@ namespace Norrano.EnvironmentControl.Common.HardwareMonitor
     // Unknown, Voltage, Fan, Clock and Flow.
     public enum SensorTypes
     {
-        // No sensor type: Unknown, None (001 selectable chart), Default (006: the key of the time axis).
+        // No sensor type: Unknown, None (001 selectable chart), Default (006: the key of the time axis), Undefined (002).
         Unknown = 0,
         None = 0,
         Default = 0,
+        Undefined = 0,
 
         Temperature = 1,
 
@@ -16,8 +17,9 @@ namespace Norrano.EnvironmentControl.Common.HardwareMonitor
         Voltage = 2,
         Volt = 2,
 
-        // Fan tachometer readings in RPM: Fan, FanSpeed (006), FanTachometers (006).
+        // Fan tachometer readings in RPM: Fan, FAN (002 chart settings), FanSpeed (006), FanTachometers (006).
         Fan = 3,
+        FAN = 3,
         FanSpeed = 3,
         FanTachometers = 3,
 
@@ -42,5 +44,8 @@ namespace Norrano.EnvironmentControl.Common.HardwareMonitor
 
         // The fan controller (005 calibration asks its title); kept apart from Fan as the code does not show they are one.
         FanControl = 13,
+
+        // A reading 002's charts skip.
+        Reserved = 14,
     }
 }

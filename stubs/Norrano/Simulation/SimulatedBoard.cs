@@ -1,7 +1,7 @@
 // Stand-in for the hardware: the one simulated motherboard that every engine, fan and sensor stand-in of this process
 // talks to. Its group number comes from THERMALCONSOLE_BOARD_GROUP (hex; default 0x4008090A). What several programs
-// must share (the duty or curve set on each fan header, the external temperature inputs that sensord writes, the
-// embedded fan control switch, the graphics driver state) lives in Board.json in the data folder, so the board of
+// must share (the duty or curve set on each fan header and the temperature input chosen for it, the external temperature
+// inputs that sensord writes, the embedded fan control switch, the graphics driver state) lives in Board.json in the data folder, so the board of
 // every program sees it. Readings move a little over time.
 using System;
 using System.Collections.Generic;
@@ -124,6 +124,25 @@ namespace Norrano.Simulation
                 CurveTemperatures = new List<double>(temperatures),
                 CurveDuties = new List<double>(duties),
             });
+        }
+
+        // The temperature input a header's curves follow from now on; a curve it runs now follows it at once.
+        public void SelectTemperatureInput(int fan, int input)
+        {
+            Change(s =>
+            {
+                s.TemperatureInputSelections[fan] = input;
+                if (s.Fans[fan].Input >= 0)
+                {
+                    s.Fans[fan].Input = input;
+                }
+            });
+        }
+
+        // False when no input has been selected for the header.
+        public bool TryReadTemperatureInput(int fan, out int input)
+        {
+            return State.TemperatureInputSelections.TryGetValue(fan, out input);
         }
 
         // The duty the fan runs at now: the fixed one, or its curve at the input's temperature (full speed while the
@@ -263,6 +282,9 @@ namespace Norrano.Simulation
             public List<FanState> Fans { get; set; } = CreateFans();
 
             public Dictionary<int, double> ExternalTemperatures { get; set; } = new Dictionary<int, double>();
+
+            // The temperature input chosen for a header, where one was.
+            public Dictionary<int, int> TemperatureInputSelections { get; set; } = new Dictionary<int, int>();
 
             public bool EmbeddedControl { get; set; } = true;
 
