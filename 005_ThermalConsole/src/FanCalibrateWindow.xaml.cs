@@ -3,7 +3,6 @@ using System.Windows;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
-using Norrano.EnvironmentControl;
 using Norrano.EnvironmentControl.CoolingDevice.Fan;
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan;

@@ -1,7 +1,5 @@
-using Norrano;
 using Norrano.Diagnostics;
 using Norrano.Engine;
-using Norrano.Engine.EnvironmentControl;
 using Norrano.Engine.EnvironmentControl.CoolingDevice.Fan;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor;
 using Norrano.Engine.Utilities;

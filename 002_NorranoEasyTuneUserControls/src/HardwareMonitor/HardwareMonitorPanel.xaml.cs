@@ -11,7 +11,6 @@ using System.Windows.Threading;
 using Microsoft.Win32;
 
 using Norrano.Diagnostics;
-using Norrano.EnvironmentControl;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.EnvironmentControl.HardwareMonitor;

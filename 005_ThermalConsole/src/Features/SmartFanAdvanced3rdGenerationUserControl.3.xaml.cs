@@ -11,7 +11,6 @@ using Norrano.OxyPlotControls.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary;
 using Norrano.SIV.Profile.CoolingDevice.Fan.Depositary;
-using Norrano.SIV.UnifiedManagement;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using OxyPlot;

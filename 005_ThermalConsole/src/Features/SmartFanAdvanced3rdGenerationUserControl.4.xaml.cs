@@ -771,8 +771,6 @@ namespace ThermalConsole.Features
 
             fanMountingPoint.IsEnabled = bEnable;
             fanControlChartRootGrid.IsEnabled = bEnable;
-            fanControlChartRootGrid.IsEnabled = bEnable;
-            fanControlChartRootGrid.IsEnabled = bEnable;
             fanCalibrationResultRootGrid.IsEnabled = bEnable;
         }
         #endregion

@@ -1,4 +1,3 @@
-using Norrano;
 using Norrano.ControlHelpers;
 using Norrano.Diagnostics;
 using Norrano.Engine.EnvironmentControl.CoolingDevice.Fan;

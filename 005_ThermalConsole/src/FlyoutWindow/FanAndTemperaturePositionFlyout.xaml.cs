@@ -2,6 +2,7 @@ using System.Windows;
 using MahApps.Metro.Controls;
 using ThermalConsole.Features.CustomUserControls;
 using ThermalConsole.Utilities.Fan;
+using ThermalConsole.Utilities.Temperature;
 
 namespace ThermalConsole.FlyoutWindow
 {
@@ -18,6 +19,11 @@ namespace ThermalConsole.FlyoutWindow
         /// </summary>
         private TemperatureInputPositionEventArgs m_newTemperatureInputPosition;
 
+        /// <summary>
+        /// Turns the board's temperature-input indexes into positions on its picture and back.
+        /// </summary>
+        private readonly TemperatureInputPositionManagement m_temperatureInputPositionManager = new TemperatureInputPositionManagement();
+
         public FanAndTemperaturePositionFlyout()
         {
             InitializeComponent();
@@ -33,6 +39,8 @@ namespace ThermalConsole.FlyoutWindow
         /// </summary>
         public void Initialize(FanAndTemperatureInputPositionEventArgs position)
         {
+            TemperatureInputPositions temperatureInputPosition;
+
             m_position = position;
             m_newTemperatureInputPosition = position.TemperatureInputPosition;
             fanNameTextBlock.Text = position.FanPosition.Name;
@@ -40,17 +48,28 @@ namespace ThermalConsole.FlyoutWindow
             temperatureInputNameTextBlock.Text = position.TemperatureInputPosition.Name;
             // The form factor of the board is not known to the program; its picture is the ATX one.
             temperaturePositionUserControl.ChangePosition(MotherboardFormFactors.ATX, position.HealthNumber);
-            temperaturePositionUserControl.SelectTemperatureInput(position.TemperatureInputPosition.Position);
+            m_temperatureInputPositionManager.ToPosition(position.HealthNumber, temperaturePositionUserControl.TemperatureInputCount,
+                                                         position.TemperatureInputPosition.Position, out temperatureInputPosition);
+            temperaturePositionUserControl.SelectTemperatureInput(temperatureInputPosition);
         }
 
         private void temperaturePositionUserControl_TemperatureInputChanged(object sender, TemperatureInputChangedEventArgs e)
         {
             TemperatureInputControl marker = (TemperatureInputControl)sender;
+            int temperatureInputIndex = marker.TemperatureInputIndex;
+
+            // A board input is the one the rule gives the marker's position; the rule numbers no
+            // graphics card, whose marker keeps its own input.
+            if (marker.TemperatureInputPosition != TemperatureInputPositions.GraphicsCard)
+            {
+                m_temperatureInputPositionManager.ToTemperatureInputIndex(m_position.HealthNumber, temperaturePositionUserControl.TemperatureInputCount,
+                                                                          marker.TemperatureInputPosition, out temperatureInputIndex);
+            }
 
             m_newTemperatureInputPosition = new TemperatureInputPositionEventArgs();
             m_newTemperatureInputPosition.ControlIndex = m_position.TemperatureInputPosition.ControlIndex;
             m_newTemperatureInputPosition.Name = marker.TemperatureTitle;
-            m_newTemperatureInputPosition.Position = e.NewTemperatureInput;
+            m_newTemperatureInputPosition.Position = temperatureInputIndex;
             m_newTemperatureInputPosition.Unit = m_position.TemperatureInputPosition.Unit;
             temperatureInputNameTextBlock.Text = marker.TemperatureTitle;
         }

@@ -1,7 +1,6 @@
 using Norrano.Diagnostics;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor.Log;
-using Norrano.EnvironmentControl;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.Maths;
 using Norrano.Resources.EasyTune;

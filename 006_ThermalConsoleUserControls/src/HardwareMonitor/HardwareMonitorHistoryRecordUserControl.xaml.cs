@@ -11,7 +11,6 @@ using System.Xml.Linq;
 
 using Norrano.Maths;
 using Norrano.Resources.EasyTune;
-using Norrano.EnvironmentControl;
 using Norrano.EnvironmentControl.Common;
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.Engine.EnvironmentControl.HardwareMonitor;

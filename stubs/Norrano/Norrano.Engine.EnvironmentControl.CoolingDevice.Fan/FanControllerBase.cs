@@ -43,7 +43,7 @@ namespace Norrano.Engine.EnvironmentControl.CoolingDevice.Fan
         }
 
         // The temperature input a header's curve follows: the one selected for it, else the board's: the CPU for the CPU
-        // headers and the pump, System 1 for the others.
+        // headers and the pump, System 1 (the first) for the others.
         public void GetTemperatureInputSelection(int fanControlIndex, out int pTemperatureInputSelection)
         {
             string title;
@@ -52,7 +52,7 @@ namespace Norrano.Engine.EnvironmentControl.CoolingDevice.Fan
                 return;
             }
             GetFanControlTitle(fanControlIndex, out title);
-            pTemperatureInputSelection = (title.StartsWith("CPU", StringComparison.Ordinal) || title == "PUMP") ? 0 : 1;
+            pTemperatureInputSelection = (title.StartsWith("CPU", StringComparison.Ordinal) || title == "PUMP") ? SimulatedBoard.CpuTemperatureInput : 0;
         }
 
         public void SetTemperatureInputSelection(int fanControlIndex, int temperatureInputSelection)

@@ -1,10 +1,12 @@
 // Stand-in for the maker's engine (Norrano.Engine.EnvironmentControl.Mainboard): the system information of the simulated
-// board (Norrano.Simulation.SimulatedBoard): its model, BIOS, processor and two memory modules, and the clocks it reads.
+// board (Norrano.Simulation.SimulatedBoard): its model, BIOS, processor (of the maker Norrano.Processor reads) and two
+// memory modules, and the clocks it reads.
 using System;
 using System.Globalization;
 
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.EnvironmentControl.Common.Mainboard;
+using Norrano.Processor;
 using Norrano.Simulation;
 
 namespace Norrano.Engine.EnvironmentControl.Mainboard
@@ -45,13 +47,17 @@ namespace Norrano.Engine.EnvironmentControl.Mainboard
 
         public void GetProcessorInfo(ref ProcessorInfo pInfo)
         {
-            pInfo.Name = "Intel Core i7 (simulated)";
-            pInfo.CodeName = "Coffee Lake";
-            pInfo.Socket = "LGA1151";
-            pInfo.Technology = "14 nm";
-            pInfo.Specification = "Intel Core i7 @ 3.60GHz (simulated)";
-            pInfo.CoreCount = 6;
-            pInfo.ThreadCount = 12;
+            ProcessorVendors vendor;
+            uint family;
+            ProcessorInterpretor.GetProcessorManufacturerByPreparation(out vendor, out family);
+            bool amd = vendor == ProcessorVendors.AMD;
+            pInfo.Name = amd ? "AMD Ryzen 7 (simulated)" : "Intel Core i7 (simulated)";
+            pInfo.CodeName = amd ? "Pinnacle Ridge" : "Coffee Lake";
+            pInfo.Socket = amd ? "AM4" : "LGA1151";
+            pInfo.Technology = amd ? "12 nm" : "14 nm";
+            pInfo.Specification = amd ? "AMD Ryzen 7 @ 3.60GHz (simulated)" : "Intel Core i7 @ 3.60GHz (simulated)";
+            pInfo.CoreCount = amd ? 8 : 6;
+            pInfo.ThreadCount = amd ? 16 : 12;
         }
 
         public void GetMemoryInfos(ref MemoryInfoCollection pInfos)

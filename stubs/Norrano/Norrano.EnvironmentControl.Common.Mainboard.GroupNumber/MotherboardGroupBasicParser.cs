@@ -1,24 +1,26 @@
 // Stand-in for the maker's framework (Norrano.EnvironmentControl.Common.Mainboard.GroupNumber): reads a board group
-// number (MGID). Its low 32 bits are 0xPVCCTTRR: P, the top hex digit, is the platform number (also the fan-control
-// generation of Norrano.Simulation.SimulatedBoard); TT, bits 8-15, is the count of temperature inputs (0x4008090A: 9).
-// Numbers up to 0xFFFF are older health numbers, not group numbers.
+// number. Its low 32 bits identify the board (MGID, 0xPVCCTTRR): P, their top hex digit, is the platform number; TT,
+// bits 8-15, is the count of temperature inputs (0x4008090A: 9). Identifications up to 0xFFFF are older health numbers.
+// The digit above the low 32 bits is the fan-control generation (Norrano.Simulation.SimulatedBoard).
 namespace Norrano.EnvironmentControl.Common.Mainboard.GroupNumber
 {
     public static class MotherboardGroupBasicParser
     {
-        // Null when the number is no group number.
+        // Null when the number identifies no board.
         public static void ToDescription(ulong groupNumber, out MotherboardGroupIdentificationBasicDescription pDescription)
         {
+            ulong identification = groupNumber & 0xFFFFFFFFUL;
+
             pDescription = null;
-            if (groupNumber <= 0xFFFFUL)
+            if (identification <= 0xFFFFUL)
             {
                 return;
             }
             pDescription = new MotherboardGroupIdentificationBasicDescription
             {
                 GroupNumber = groupNumber,
-                PlatformNumber = (int)((groupNumber >> 28) & 0xF),
-                TemperatureInputCount = (int)((groupNumber >> 8) & 0xFF),
+                PlatformNumber = (int)(identification >> 28),
+                TemperatureInputCount = (int)((identification >> 8) & 0xFF),
             };
         }
 

@@ -1,8 +1,10 @@
 // Stand-in for the maker's framework (Norrano.Globalization): the user's temperature and flow unit choice, stored in
 // the data folder (MeasurementSystem.txt, "Name=value" lines). Each instance watches that file and raises its events
-// when the stored choice changes, whichever window or program wrote it.
+// when the stored choice changes, whichever window or program wrote it, on the thread that made the instance (a
+// window's, where HwmConsole's charts read their visibility in the handlers).
 using System;
 using System.IO;
+using System.Threading;
 
 using Norrano.Globalization.Flow;
 using Norrano.Globalization.Temperature;
@@ -19,6 +21,8 @@ namespace Norrano.Globalization
         // The choice last seen by this instance.
         private TemperatureUnits m_temperatureUnit;
         private FlowUnits m_flowUnit;
+
+        private readonly SynchronizationContext m_context = SynchronizationContext.Current;
 
         public event EventHandler TemperatureUnitChanged;
 
@@ -88,13 +92,24 @@ namespace Norrano.Globalization
             m_temperatureUnit = temperatureUnit;
             m_flowUnit = flowUnit;
 
-            if (temperatureChanged && TemperatureUnitChanged != null)
+            SendOrPostCallback raise = state =>
             {
-                TemperatureUnitChanged(this, EventArgs.Empty);
+                if (temperatureChanged && TemperatureUnitChanged != null)
+                {
+                    TemperatureUnitChanged(this, EventArgs.Empty);
+                }
+                if (flowChanged && VolumetricFlowRateUnitChanged != null)
+                {
+                    VolumetricFlowRateUnitChanged(this, EventArgs.Empty);
+                }
+            };
+            if (m_context != null)
+            {
+                m_context.Post(raise, null);
             }
-            if (flowChanged && VolumetricFlowRateUnitChanged != null)
+            else
             {
-                VolumetricFlowRateUnitChanged(this, EventArgs.Empty);
+                raise(null);
             }
         }
     }

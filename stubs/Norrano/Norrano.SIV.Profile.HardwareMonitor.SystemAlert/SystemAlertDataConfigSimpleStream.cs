@@ -3,6 +3,7 @@
 // the scan interval in seconds and one list of alert settings per kind of sensor.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.Simulation;
@@ -56,6 +57,15 @@ namespace Norrano.SIV.Profile.HardwareMonitor.SystemAlert
         public void Read(ref int pScanTimeSeconds)
         {
             pScanTimeSeconds = StoredFile.Load<StoredAlerts>(FileName).ScanTime;
+        }
+
+        // The scan interval and every stored alert setting in one list, as the hardware-monitor window reads them.
+        public void Read(ref int pScanTimeSeconds, ref List<SystemAlertDataConfig> pAllConfigs)
+        {
+            StoredAlerts alerts = StoredFile.Load<StoredAlerts>(FileName);
+            pScanTimeSeconds = alerts.ScanTime;
+            pAllConfigs = alerts.Frequency.Concat(alerts.Voltage).Concat(alerts.Fan).Concat(alerts.Temperature)
+                                .Concat(alerts.Power).Concat(alerts.Sound).ToList();
         }
 
         // pErrorCode: 0, or 1 when nothing is stored.

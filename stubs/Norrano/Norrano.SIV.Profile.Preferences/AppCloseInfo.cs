@@ -10,12 +10,6 @@ namespace Norrano.SIV.Profile.Preferences
 {
     public class CloseStatusChangedEventArgs : EventArgs
     {
-        public CloseStatusChangedEventArgs(bool closeStatus)
-        {
-            CloseStatus = closeStatus;
-        }
-
-        public bool CloseStatus { get; private set; }
     }
 
     public class AppCloseInfo : IDisposable
@@ -29,10 +23,10 @@ namespace Norrano.SIV.Profile.Preferences
         public AppCloseInfo()
         {
             m_watcher = StoredFile.WatchValue(FileName, () => IsCloseStatus().ToString(),
-                                              () => CloseStatusChanged?.Invoke(this, new CloseStatusChangedEventArgs(IsCloseStatus())));
+                                              () => CloseStatusChanged?.Invoke(this, new CloseStatusChangedEventArgs()));
         }
 
-        public bool IsCloseStatus()
+        private bool IsCloseStatus()
         {
             return string.Equals(StoredFile.ReadSetting(FileName, "CloseStatus", "False"), "True", StringComparison.OrdinalIgnoreCase);
         }

@@ -28,7 +28,7 @@ namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan
             {
                 FanControlIndex = cpuOpt,
                 Title = SimulatedBoard.FanTitles[cpuOpt],
-                TemperatureInput = 0,
+                TemperatureInput = SimulatedBoard.CpuTemperatureInput,
                 DutyAt = temperature => fullSpeed ? 100 : SimulatedBoard.Instance.ReadDuty(cpu),
             });
         }

@@ -6,8 +6,10 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 using Norrano.EnvironmentControl.Common.HardwareMonitor;
+using Norrano.EnvironmentControl.Common.Mainboard.GroupNumber;
 
 namespace Norrano.Simulation
 {
@@ -27,8 +29,11 @@ namespace Norrano.Simulation
         private const int PumpHeader = 4;
         private const int FlowMeterHeader = 5;
 
-        public static readonly string[] TemperatureTitles = { "CPU", "System 1", "System 2", "PCH", "VRM MOS" };
-        private static readonly double[] TemperatureBase = { 45, 34, 36, 48, 52 };
+        // The places of temperature inputs on the board, in the order of the temperature-input position rule's nine-input
+        // table (System_1, PCH, Processor, PCIEX16_1, VRM, EC_1, PCIEX16_2, EC_2, System_2, VSOC): the title of an input
+        // at each, and its reading.
+        private static readonly string[] PositionTitles = { "System 1", "PCH", "CPU", "PCIEX16", "VRM MOS", "EC_TEMP1", "PCIEX8", "EC_TEMP2", "System 2", "VSOC MOS" };
+        private static readonly double[] PositionTemperatures = { 34, 48, 45, 40, 52, 38, 39, 37, 36, 47 };
 
         private static readonly string[] VoltageTitles = { "CPU Vcore", "DRAM", "+3.3V", "+5V", "+12V" };
         private static readonly double[] VoltageBase = { 1.2, 1.35, 3.3, 5.0, 12.0 };
@@ -37,6 +42,8 @@ namespace Norrano.Simulation
 
         private readonly Random m_random = new Random();
         private readonly DateTime m_start = DateTime.Now;
+        private readonly string[] m_temperatureTitles;
+        private readonly double[] m_temperatureBase;
         private BoardState m_state;
         private DateTime m_stateTime;
 
@@ -50,6 +57,9 @@ namespace Norrano.Simulation
                 group = DefaultGroupNumber;
             }
             GroupNumber = group;
+            int[] positions = TemperaturePositionsOf(group);
+            m_temperatureTitles = positions.Select(position => PositionTitles[position]).ToArray();
+            m_temperatureBase = positions.Select(position => PositionTemperatures[position]).ToArray();
         }
 
         public static SimulatedBoard Instance
@@ -58,6 +68,35 @@ namespace Norrano.Simulation
         }
 
         public ulong GroupNumber { get; private set; }
+
+        // The board's temperature inputs, each titled after its place.
+        public static string[] TemperatureTitles
+        {
+            get { return s_instance.m_temperatureTitles; }
+        }
+
+        // The input the CPU fan headers and the pump follow until another is chosen: the CPU's (the first input on a board
+        // too small to have one). The other headers follow the first, System 1.
+        public static int CpuTemperatureInput
+        {
+            get { return Math.Max(0, Array.IndexOf(TemperatureTitles, "CPU")); }
+        }
+
+        // The places of the inputs a group number names (bits 8-15 of its low 32 bits, at most ten; five when it names
+        // none), as the Intel rule places them: one after another, except that the last of four is the VRM's and the
+        // last of six or eight System 2's. (The AMD rule's group tables place some otherwise.)
+        private static int[] TemperaturePositionsOf(ulong groupNumber)
+        {
+            MotherboardGroupIdentificationBasicDescription description;
+            MotherboardGroupBasicParser.ToDescription(groupNumber, out description);
+            int count = (description == null || description.TemperatureInputCount == 0) ? 5 : Math.Min(description.TemperatureInputCount, PositionTitles.Length);
+            int[] positions = Enumerable.Range(0, count).ToArray();
+            if (count == 4 || count == 6 || count == 8)
+            {
+                positions[count - 1] = (count == 4) ? 4 : 8;
+            }
+            return positions;
+        }
 
         // The fan-control generation of a group number: the hex digit above its low 32 bits, which hold the board's own
         // identification (platform, temperature inputs ...). 1 is the first (GNxxxx), 2 the second (A4Axx), 0 or 3 the
@@ -89,7 +128,7 @@ namespace Norrano.Simulation
             get { return State.GraphicsDriverAvailable; }
         }
 
-        // Celsius of a board input (0..4) or an external input (16 + slot; 0 until a value is written).
+        // Celsius of a board input (0 .. count - 1) or an external input (16 + slot; 0 until a value is written).
         public double ReadTemperature(int input)
         {
             if (input >= ExternalInputBase)
@@ -101,7 +140,7 @@ namespace Norrano.Simulation
             {
                 return 0;
             }
-            return Wave(TemperatureBase[input], 4, 90, input) + Jitter(0.3);
+            return Wave(m_temperatureBase[input], 4, 90, input) + Jitter(0.3);
         }
 
         public void WriteExternalTemperature(int slot, double celsius)

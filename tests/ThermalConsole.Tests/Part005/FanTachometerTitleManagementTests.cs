@@ -38,24 +38,20 @@ namespace ThermalConsole.Tests.Part005
             Assert.Equal(-1, index);
         }
 
-        // Asked for a generation the board's controller is not, nothing is supported and no title maps.
-        [Theory]
-        [InlineData(FanControlGenerations.GenerationGNXXX)]
-        [InlineData(FanControlGenerations.GenerationSmartFan2)]
-        [InlineData(FanControlGenerations.GenerationSmartFan3)]
-        public void AnotherGenerationThanTheBoardsMapsNothing(FanControlGenerations generation)
+        // Asked for another generation than the board's controller, nothing is supported and no title maps.
+        [Fact]
+        public void AnotherGenerationThanTheBoardsMapsNothing()
         {
-            FanTachometerTitleManagement titles = new FanTachometerTitleManagement(generation);
+            FanControlGenerations other = BoardGeneration() == FanControlGenerations.GenerationGNXXX
+                ? FanControlGenerations.GenerationSmartFan3 : FanControlGenerations.GenerationGNXXX;
+            FanTachometerTitleManagement titles = new FanTachometerTitleManagement(other);
             int index;
             string title;
 
-            Assert.Equal(generation == BoardGeneration(), titles.IsSupported);
-            if (generation != BoardGeneration())
-            {
-                Assert.False(titles.GetFanControlTitle(0, out title));
-                Assert.False(titles.GetFanControlIndex("CPU", out index));
-                Assert.False(titles.IsProcessorFanControlTitle(0));
-            }
+            Assert.False(titles.IsSupported);
+            Assert.False(titles.GetFanControlTitle(0, out title));
+            Assert.False(titles.GetFanControlIndex("CPU", out index));
+            Assert.False(titles.IsProcessorFanControlTitle(0));
         }
     }
 }

@@ -2,22 +2,13 @@ using System.Linq;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
 using Xunit;
 using AdjustFanSpeedData = ThermalConsole.Utilities.AdjustFanSpeedData;
+using static ThermalConsole.Tests.Part005.AdjustFanSpeedDataTests;
 
 namespace ThermalConsole.Tests.Part011
 {
     // The older calibration window's cleaning of a sweep's table (PWM from 100 % down in steps of 10).
     public class AdjustFanSpeedDataTests
     {
-        private static FanSpeedDataCollection Table(params float[] rpms)
-        {
-            FanSpeedDataCollection table = new FanSpeedDataCollection();
-            for (int i = 0; i < rpms.Length; i++)
-            {
-                table.Add(new FanSpeedData { PwmPercetage = 100 - 10 * i, RPM = rpms[i] });
-            }
-            return table;
-        }
-
         private static float[] Rpms(FanSpeedDataCollection table)
         {
             return table.Select(data => data.RPM).ToArray();

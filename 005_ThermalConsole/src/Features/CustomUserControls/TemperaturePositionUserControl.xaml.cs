@@ -14,6 +14,8 @@ namespace ThermalConsole.Features.CustomUserControls
     using Norrano.HardwareMonitor.Mediator.Hardware.GraphicsCard;
     using Norrano.Processor;
     using ThermalConsole.Utilities.Temperature;
+    using ThermalConsole.Utilities.Temperature.Amd;
+    using ThermalConsole.Utilities.Temperature.Intel;
     using MotherboardLayoutComponentPositions = ThermalConsole.Utilities.Temperature.MotherboardLayoutComponentPositions;
 
     /// <summary>
@@ -24,8 +26,8 @@ namespace ThermalConsole.Features.CustomUserControls
         #region Properties
 
         /// <summary>
-        /// Not read or written by the methods here. The layouts take the count from the group
-        /// description instead.
+        /// The input count of the board laid out last (ChangePosition). The layouts take the count
+        /// from the group description.
         /// </summary>
         public int TemperatureInputCount { get; set; }
 
@@ -49,41 +51,68 @@ namespace ThermalConsole.Features.CustomUserControls
         }
 
         /// <summary>
-        /// Lays the markers out for the board of this group number, by the maker of its processor.
+        /// Lays the markers out for the board of this group number, by the maker of its processor;
+        /// on a platform with a coordinate locator (X299, X399) the locator places the markers shown.
         /// Returns false when the number names no board or no layout fits it.
         /// </summary>
         public Boolean ChangePosition(MotherboardFormFactors newFormFactor, ulong groupNumber)
         {
             MotherboardGroupIdentificationBasicDescription description = null;
+            TemperatureInputCoordinateLocatorBase locator = null;
             ProcessorVendors cpuVendor = ProcessorVendors.Intel;
             uint cpuFamily = 0;
+            Boolean bResult = false;
 
             MotherboardGroupBasicParser.ToDescription(groupNumber, out description);
             if (description == null)
             {
                 return false;
             }
+            this.TemperatureInputCount = description.TemperatureInputCount;
 
             // The same choice as TemperatureInputPositionManagement: any maker but Intel is laid out as AMD.
             ProcessorInterpretor.GetProcessorManufacturerByPreparation(out cpuVendor, out cpuFamily);
             if (cpuVendor == ProcessorVendors.Intel)
             {
-                return this.ChangePosition4IntelTemperatureInputCount(newFormFactor, description);
+                bResult = this.ChangePosition4IntelTemperatureInputCount(newFormFactor, description);
+                locator = new IntelX299PlatformTemperatureInputCoordinateLocator(groupNumber);
             }
-            return this.ChangePosition4AmdTemperatureInputCount(newFormFactor, description);
+            else
+            {
+                bResult = this.ChangePosition4AmdTemperatureInputCount(newFormFactor, description);
+                locator = new AmdX399PlatformTemperatureInputCoordinateLocator(groupNumber);
+            }
+
+            if (bResult && locator.IsSupported)
+            {
+                foreach (TemperatureInputControl marker in this.Markers)
+                {
+                    if (marker.Visibility == Visibility.Visible)
+                    {
+                        marker.Margin = locator.ToMargin(marker.TemperatureInputPosition);
+                    }
+                }
+            }
+            return bResult;
         }
 
         /// <summary>
-        /// Checks the shown marker of this temperature input, and no other.
+        /// Checks the shown marker at this position, and no other.
         /// </summary>
-        public void SelectTemperatureInput(int temperatureInputIndex)
+        public void SelectTemperatureInput(TemperatureInputPositions temperatureInputPosition)
         {
-            TemperatureInputControl[] markers = { this.system1ToggleButton, this.pchToggleButton, this.cpuToggleButton, this.pcieX16ToggleButton, this.vrmToggleButton,
-                                                  this.ec1ToggleButton, this.pcie2ndX16ToggleButton, this.ec2ToggleButton, this.system2ToggleButton, this.vgaToggleButton };
-
-            foreach (TemperatureInputControl marker in markers)
+            foreach (TemperatureInputControl marker in this.Markers)
             {
-                marker.IsChecked = marker.Visibility == Visibility.Visible && marker.TemperatureInputIndex == temperatureInputIndex;
+                marker.IsChecked = marker.Visibility == Visibility.Visible && marker.TemperatureInputPosition == temperatureInputPosition;
+            }
+        }
+
+        private TemperatureInputControl[] Markers
+        {
+            get
+            {
+                return new TemperatureInputControl[] { this.system1ToggleButton, this.pchToggleButton, this.cpuToggleButton, this.pcieX16ToggleButton, this.vrmToggleButton,
+                                                       this.ec1ToggleButton, this.pcie2ndX16ToggleButton, this.ec2ToggleButton, this.system2ToggleButton, this.vgaToggleButton };
             }
         }
 

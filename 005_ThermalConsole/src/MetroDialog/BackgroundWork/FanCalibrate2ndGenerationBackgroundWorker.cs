@@ -6,7 +6,6 @@ using System.Linq;
 using System.IO;
 using System.Threading;
 using Norrano.Diagnostics;
-using Norrano.Engine;
 using Norrano.Engine.EnvironmentControl.CoolingDevice.Fan;
 using Norrano.EnvironmentControl.Common.CoolingDevice;
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
