@@ -114,13 +114,13 @@ namespace ThermalConsole
             m_measurementSystemManager = new MeasurementSystemManagement();
             m_measurementSystemManager.TemperatureUnitChanged += (sender, e) => Dispatcher.BeginInvoke(new Action(ApplyTemperatureUnit));
 
-            InitProfiles4HardwareChanged();
-
             m_hardwareMonitorManager = new HardwareMonitorControlModule();
             m_hardwareMonitorManager.Initialize(HardwareMonitorSourceTypes.HKLMHTMLFILE, false);
-            m_fanTachometerTitleManager = new FanTachometerTitleManagement();
-
             new SmartFanEmbeddedControlSwitchModule().GetGroupNumber(out m_groupNumber);
+
+            InitProfiles4HardwareChanged();
+
+            m_fanTachometerTitleManager = new FanTachometerTitleManagement();
             if (m_groupNumber != 0)
             {
                 m_fanControlGeneration = FanControlPlatformAnalyst.Interpret(m_groupNumber);
@@ -137,7 +137,7 @@ namespace ThermalConsole
 
         /// <summary>
         /// On another board than the one seen last, the fan profiles, the fans' calibration and the alert
-        /// configuration go back to their defaults.
+        /// configuration go back to their defaults (from the board's group number and present readings).
         /// </summary>
         private void InitProfiles4HardwareChanged()
         {
@@ -158,13 +158,10 @@ namespace ThermalConsole
                 SmartFanDataPointConfigProfileManagement.DeleteAll();
                 FanCalibrateDataManagement.DeleteAll();
 
-                using (HardwareMonitorControlModule hardwareMonitorManager = new HardwareMonitorControlModule())
                 using (SystemAlertDataConfigSimpleStream systemAlertDataConfigManager = new SystemAlertDataConfigSimpleStream())
                 {
-                    ulong groupNumber;
-                    new SmartFanEmbeddedControlSwitchModule().GetGroupNumber(out groupNumber);
-                    hardwareMonitorManager.GetCurrentMonitoredData(ref currentDatas);
-                    systemAlertDataConfigManager.CreateNew(groupNumber, currentDatas, ref errorCode, ref frequencies, ref voltages, ref fans, ref temperatures, ref powers, ref sounds);
+                    m_hardwareMonitorManager.GetCurrentMonitoredData(ref currentDatas);
+                    systemAlertDataConfigManager.CreateNew(m_groupNumber, currentDatas, ref errorCode, ref frequencies, ref voltages, ref fans, ref temperatures, ref powers, ref sounds);
                 }
 
                 SmartFanText.GetMotherboardModelDifferentString(this, out title, out message);
