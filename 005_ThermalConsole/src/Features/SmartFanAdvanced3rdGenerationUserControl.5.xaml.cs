@@ -591,7 +591,7 @@ namespace ThermalConsole.Features
         private void EnableAutoFanStopStatus(int fanControlIndex)
         {
             bool bSupported = this.CheckSupported4AutoFanStopMode();
-            bool bEnable = bSupported && this.CheckSupported4AutoFanStop(fanControlIndex);
+            bool bEnable = bSupported && this.CheckSupportVoltageMode4AutoFanStop(fanControlIndex);
             Visibility visibility = bSupported ? Visibility.Visible : Visibility.Collapsed;
 
             this.ucSmartFanPlotModel.AutoFanStopStatusVisibility = visibility;
