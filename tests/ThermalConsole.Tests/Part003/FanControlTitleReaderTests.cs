@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using HwmConsole.Utilities.Fan;
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan.MultiCurveDepositary;
@@ -8,23 +6,9 @@ using Xunit;
 
 namespace ThermalConsole.Tests.Part003
 {
-    // The stores live in the data folder, which the environment names for the whole process.
     [Collection("DataFolder")]
-    public class FanControlTitleReaderTests : IDisposable
+    public class FanControlTitleReaderTests : DataFolderTest
     {
-        private readonly string m_dataFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-
-        public FanControlTitleReaderTests()
-        {
-            Environment.SetEnvironmentVariable("THERMALCONSOLE_DATA_DIR", m_dataFolder);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("THERMALCONSOLE_DATA_DIR", null);
-            Directory.Delete(m_dataFolder, true);
-        }
-
         [Fact]
         public void Read_GivesTheTitlesOfTheStoredFanProfiles()
         {

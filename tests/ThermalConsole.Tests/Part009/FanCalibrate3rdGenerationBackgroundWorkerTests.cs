@@ -13,24 +13,14 @@ using Xunit;
 
 namespace ThermalConsole.Tests.Part009
 {
-    // The stores and the simulated board's state live in the data folder, which the environment names for the process.
+    // The stores and the simulated board's state live in the data folder.
     [Collection("DataFolder")]
-    public class FanCalibrate3rdGenerationBackgroundWorkerTests : IDisposable
+    public class FanCalibrate3rdGenerationBackgroundWorkerTests : DataFolderTest
     {
-        private readonly string m_dataFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-
         public FanCalibrate3rdGenerationBackgroundWorkerTests()
         {
-            Environment.SetEnvironmentVariable("THERMALCONSOLE_DATA_DIR", m_dataFolder);
-            Directory.CreateDirectory(m_dataFolder);
             // The fans of the simulated board follow a duty at once: no settling time between the steps.
             File.WriteAllText(Path.Combine(m_dataFolder, "FanSpeedCalibration.txt"), "StartWaitingTime=0\nEndWaitingTime=0\n");
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("THERMALCONSOLE_DATA_DIR", null);
-            Directory.Delete(m_dataFolder, true);
         }
 
         // The sweep drives every header of the simulated board from full duty down in steps of 10 % and stores each
