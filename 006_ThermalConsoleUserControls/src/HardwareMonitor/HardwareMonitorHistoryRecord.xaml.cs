@@ -974,24 +974,22 @@ namespace ThermalConsole.UserControls.HardwareMonitor
             RemoveRecordLogFile(itemString, itemfilePath);
         }
 
-        // The zoom buttons act on the chart shown: the history, or else the real-time chart.
+        // The zoom buttons act on the chart shown: the history, or else (any other period) the real-time chart.
         private void XZoomInButton_Click(object sender, RoutedEventArgs e)
         {
-            HardwareMonitorTimePeriods timePeriod = (RecordTimePeriod == HardwareMonitorTimePeriods.History) ? RecordTimePeriod : HardwareMonitorTimePeriods.RealTime;
             int viewPortX = 0;
 
-            RetrieveMaximumViewPort4XAxes(timePeriod, out viewPortX);
-            xZoom(timePeriod, Math.Max(1, viewPortX / 2));
+            RetrieveMaximumViewPort4XAxes(RecordTimePeriod, out viewPortX);
+            xZoom(RecordTimePeriod, Math.Max(1, viewPortX / 2));
         }
 
         private void XZoomOutButton_Click(object sender, RoutedEventArgs e)
         {
-            HardwareMonitorTimePeriods timePeriod = (RecordTimePeriod == HardwareMonitorTimePeriods.History) ? RecordTimePeriod : HardwareMonitorTimePeriods.RealTime;
             int viewPortX = 0;
 
             // The longest recording is VAL_DEFAULT_RECORD_DURATION_MAX hours.
-            RetrieveMaximumViewPort4XAxes(timePeriod, out viewPortX);
-            xZoom(timePeriod, Math.Min(viewPortX * 2, VAL_DEFAULT_RECORD_DURATION_MAX * 60));
+            RetrieveMaximumViewPort4XAxes(RecordTimePeriod, out viewPortX);
+            xZoom(RecordTimePeriod, Math.Min(viewPortX * 2, VAL_DEFAULT_RECORD_DURATION_MAX * 60));
         }
 
         private void YZoomInButton_Click(object sender, RoutedEventArgs e)
