@@ -4,7 +4,6 @@
 using System;
 using System.Globalization;
 
-using Norrano.EnvironmentControl.Common.HardwareMonitor;
 using Norrano.EnvironmentControl.Common.Mainboard;
 using Norrano.Processor;
 using Norrano.Simulation;
@@ -16,27 +15,14 @@ namespace Norrano.Engine.EnvironmentControl.Mainboard
         // The simulated board's base clock in MHz.
         private const double BusClock = 100;
 
-        // "0.00 MHZ" texts, with the multiplier "0.00", while no clock can be read.
+        // The clocks as "0.00 MHZ" texts, the multiplier as "0.00".
         public void GetCurrentProcessorFrequency(out string pCurrentClock, out string pBusSpeed, out string pCoreMultiplier, out string pDramFrequency)
         {
-            double cpuClock = 0;
-            double memoryClock = 0;
-            foreach (HardwareMonitoredData data in SimulatedBoard.Instance.ReadAll(true))
-            {
-                // Clock 0 is the processor's, clock 1 the memory's.
-                if (data.Type == SensorTypes.Clock && (data.DeviceUUID & 0xFF) == 0)
-                {
-                    cpuClock = data.Value;
-                }
-                else if (data.Type == SensorTypes.Clock)
-                {
-                    memoryClock = data.Value;
-                }
-            }
+            double cpuClock = SimulatedBoard.Instance.ReadCpuClock();
             pCurrentClock = ToMegahertz(cpuClock);
-            pBusSpeed = ToMegahertz(cpuClock > 0 ? BusClock : 0);
+            pBusSpeed = ToMegahertz(BusClock);
             pCoreMultiplier = (cpuClock / BusClock).ToString("F2", CultureInfo.InvariantCulture);
-            pDramFrequency = ToMegahertz(memoryClock);
+            pDramFrequency = ToMegahertz(SimulatedBoard.MemoryClock);
         }
 
         public void GetMotherboardInfo(ref MotherboardInfo pInfo)

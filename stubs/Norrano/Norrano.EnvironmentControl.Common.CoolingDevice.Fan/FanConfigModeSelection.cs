@@ -9,7 +9,7 @@ namespace Norrano.EnvironmentControl.Common.CoolingDevice.Fan
     {
         public static void GetFanConfigMode(ulong groupNumber, int fanControlIndex, out FanConfigMode pMode)
         {
-            bool flowMeter = groupNumber == SimulatedBoard.Instance.GroupNumber && fanControlIndex == SimulatedBoard.Instance.FanCount - 1;
+            bool flowMeter = groupNumber == SimulatedBoard.Instance.GroupNumber && fanControlIndex == SimulatedBoard.FlowMeterHeader;
             pMode = flowMeter ? FanConfigMode.Tachometer : FanConfigMode.Smart;
         }
     }

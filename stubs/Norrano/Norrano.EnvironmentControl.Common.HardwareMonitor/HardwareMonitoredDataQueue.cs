@@ -27,16 +27,8 @@ namespace Norrano.EnvironmentControl.Common.HardwareMonitor
                 values.Dequeue();
             }
 
-            pComputedData = new HardwareMonitoredData
-            {
-                Type = newData.Type,
-                Title = newData.Title,
-                DeviceUUID = newData.DeviceUUID,
-                Value = System.Math.Round(values.Average(), 1),
-                Unit = newData.Unit,
-                DetectionTime = newData.DetectionTime,
-                DisplayItem = newData.DisplayItem,
-            };
+            pComputedData = (HardwareMonitoredData)newData.Clone();
+            pComputedData.Value = System.Math.Round(values.Average(), 1);
         }
     }
 }

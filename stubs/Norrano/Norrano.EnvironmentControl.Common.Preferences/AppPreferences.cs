@@ -8,7 +8,7 @@ namespace Norrano.EnvironmentControl.Common.Preferences
 {
     public class AppPreferences : IDisposable
     {
-        private MeasurementSystemManagement m_measurementSystem = new MeasurementSystemManagement();
+        protected readonly MeasurementSystemManagement m_measurementSystem = new MeasurementSystemManagement();
 
         public event EventHandler TemperatureUnitChanged
         {

@@ -3,7 +3,6 @@
 // a reboot" is stored in the data folder (AppPreferences.txt: "FanConfigAlwaysRunAfterReboot=True").
 using System;
 
-using Norrano.Globalization;
 using Norrano.Globalization.Temperature;
 using Norrano.Simulation;
 
@@ -16,10 +15,7 @@ namespace Norrano.EnvironmentControl.Preferences
 
         public void EnableCelsiusTemperatureUnit(bool bEnable)
         {
-            using (MeasurementSystemManagement measurementSystem = new MeasurementSystemManagement())
-            {
-                measurementSystem.WriteTemperatureUnitSelection(bEnable ? TemperatureUnits.Celsius : TemperatureUnits.Fahrenheit);
-            }
+            m_measurementSystem.WriteTemperatureUnitSelection(bEnable ? TemperatureUnits.Celsius : TemperatureUnits.Fahrenheit);
         }
 
         public bool IsFanConfigAlwaysRunAfterReboot()

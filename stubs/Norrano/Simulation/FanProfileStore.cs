@@ -1,6 +1,7 @@
 // Stand-in support for the maker's framework: the one store of stored fan profiles that every program shares. The
 // profiles of a kind are one JSON list in the data folder (FanProfiles/<name>.json), entry i for fan header i;
-// every instance raises ProfilesChanged when any process writes or deletes it.
+// every instance raises ProfilesChanged when any process writes or deletes it (the file is watched from the first
+// handler on).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,15 +10,29 @@ namespace Norrano.Simulation
 {
     public abstract class FanProfileStore : IDisposable
     {
+        protected readonly string m_fileName;
+
         private FileSystemWatcher m_watcher;
+        private EventHandler m_profilesChanged;
 
         protected FanProfileStore(string fileName, int fanControlCount)
         {
+            m_fileName = fileName;
             FanControlCount = fanControlCount;
-            m_watcher = StoredFile.Watch(fileName, () => ProfilesChanged?.Invoke(this, EventArgs.Empty));
         }
 
-        public event EventHandler ProfilesChanged;
+        public event EventHandler ProfilesChanged
+        {
+            add
+            {
+                if (m_watcher == null)
+                {
+                    m_watcher = StoredFile.Watch(m_fileName, () => m_profilesChanged?.Invoke(this, EventArgs.Empty));
+                }
+                m_profilesChanged += value;
+            }
+            remove { m_profilesChanged -= value; }
+        }
 
         public int FanControlCount { get; set; }
 
@@ -30,11 +45,8 @@ namespace Norrano.Simulation
 
     public abstract class FanProfileStore<T> : FanProfileStore where T : class
     {
-        private readonly string m_fileName;
-
         protected FanProfileStore(string fileName, int fanControlCount) : base(fileName, fanControlCount)
         {
-            m_fileName = fileName;
         }
 
         public bool IsExist()

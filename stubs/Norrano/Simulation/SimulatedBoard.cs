@@ -23,11 +23,14 @@ namespace Norrano.Simulation
 
         private const string StateFileName = "Board.json";
 
+        // The memory's clock in MHz.
+        public const double MemoryClock = 1600;
+
         // The last header carries a coolant flow meter: its reading follows the pump's duty, not its own.
         public static readonly string[] FanTitles = { "CPU", "CPU OPT", "SYS_FAN1", "SYS_FAN2", "PUMP", "W_FLOW" };
         private static readonly double[] FanMaximumRpm = { 2200, 2200, 1600, 1600, 3000, 0 };
         private const int PumpHeader = 4;
-        private const int FlowMeterHeader = 5;
+        public const int FlowMeterHeader = 5;
 
         // The places of temperature inputs on the board, in the order of the temperature-input position rule's nine-input
         // table (System_1, PCH, Processor, PCIEX16_1, VRM, EC_1, PCIEX16_2, EC_2, System_2, VSOC): the title of an input
@@ -188,12 +191,13 @@ namespace Norrano.Simulation
         // embedded fan control is switched off).
         public double ReadDuty(int fan)
         {
-            FanState fanState = State.Fans[fan];
+            BoardState state = State;
+            FanState fanState = state.Fans[fan];
             if (fanState.Input < 0 || fanState.CurveTemperatures.Count == 0)
             {
                 return fanState.Duty;
             }
-            if (!State.EmbeddedControl)
+            if (!state.EmbeddedControl)
             {
                 return 100;
             }
@@ -250,10 +254,16 @@ namespace Norrano.Simulation
             Add(readings, SensorTypes.Sound, 0, "Noise Level", Math.Round(20 + 10 * Math.Log10(1 + rpmSum / 300) + Jitter(0.5), 1), "dBA");
             if (withClocks)
             {
-                Add(readings, SensorTypes.Clock, 0, "CPU Clock", Math.Round(Wave(3600, 600, 20, 0)), "MHz");
-                Add(readings, SensorTypes.Clock, 1, "Memory Clock", 1600, "MHz");
+                Add(readings, SensorTypes.Clock, 0, "CPU Clock", ReadCpuClock(), "MHz");
+                Add(readings, SensorTypes.Clock, 1, "Memory Clock", MemoryClock, "MHz");
             }
             return readings;
+        }
+
+        // The processor's clock in MHz, moving with its load.
+        public double ReadCpuClock()
+        {
+            return Math.Round(Wave(3600, 600, 20, 0));
         }
 
         private static void Add(List<HardwareMonitoredData> readings, SensorTypes type, int index, string title, double value, string unit)
