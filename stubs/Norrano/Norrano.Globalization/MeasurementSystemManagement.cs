@@ -16,11 +16,8 @@ namespace Norrano.Globalization
     {
         private const string FileName = "MeasurementSystem.txt";
 
-        private FileSystemWatcher m_watcher;
-
-        // The choice last seen by this instance.
-        private TemperatureUnits m_temperatureUnit;
-        private FlowUnits m_flowUnit;
+        private FileSystemWatcher m_temperatureUnitWatcher;
+        private FileSystemWatcher m_flowUnitWatcher;
 
         private readonly SynchronizationContext m_context = SynchronizationContext.Current;
 
@@ -30,9 +27,10 @@ namespace Norrano.Globalization
 
         public MeasurementSystemManagement()
         {
-            ReadTemperatureUnitSelection(out m_temperatureUnit);
-            ReadFlowUnitSelection(out m_flowUnit);
-            m_watcher = StoredFile.Watch(FileName, StoredSelection_Changed);
+            m_temperatureUnitWatcher = StoredFile.WatchValue(FileName, () => IsCelsiusTemperatureUnit().ToString(),
+                                                             () => Raise(() => TemperatureUnitChanged?.Invoke(this, EventArgs.Empty)));
+            m_flowUnitWatcher = StoredFile.WatchValue(FileName, () => IsFlowRateUnit4LiterPerMinute().ToString(),
+                                                      () => Raise(() => VolumetricFlowRateUnitChanged?.Invoke(this, EventArgs.Empty)));
         }
 
         public bool IsCelsiusTemperatureUnit()
@@ -73,43 +71,21 @@ namespace Norrano.Globalization
 
         public void Dispose()
         {
-            if (m_watcher != null)
-            {
-                m_watcher.Dispose();
-                m_watcher = null;
-            }
+            m_temperatureUnitWatcher?.Dispose();
+            m_flowUnitWatcher?.Dispose();
+            m_temperatureUnitWatcher = null;
+            m_flowUnitWatcher = null;
         }
 
-        private void StoredSelection_Changed()
+        private void Raise(Action raise)
         {
-            TemperatureUnits temperatureUnit;
-            FlowUnits flowUnit;
-            ReadTemperatureUnitSelection(out temperatureUnit);
-            ReadFlowUnitSelection(out flowUnit);
-
-            bool temperatureChanged = temperatureUnit != m_temperatureUnit;
-            bool flowChanged = flowUnit != m_flowUnit;
-            m_temperatureUnit = temperatureUnit;
-            m_flowUnit = flowUnit;
-
-            SendOrPostCallback raise = state =>
-            {
-                if (temperatureChanged && TemperatureUnitChanged != null)
-                {
-                    TemperatureUnitChanged(this, EventArgs.Empty);
-                }
-                if (flowChanged && VolumetricFlowRateUnitChanged != null)
-                {
-                    VolumetricFlowRateUnitChanged(this, EventArgs.Empty);
-                }
-            };
             if (m_context != null)
             {
-                m_context.Post(raise, null);
+                m_context.Post(state => raise(), null);
             }
             else
             {
-                raise(null);
+                raise();
             }
         }
     }

@@ -30,6 +30,24 @@ namespace Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary
             return ModeSettings.FindIndex(setting => setting.Mode == mode);
         }
 
+        // Lifts every point of every curve below the duty (PWM 0-255) to it; true when any point moved.
+        internal bool LiftTo(double minimumPwm)
+        {
+            bool bLifted = false;
+            foreach (SmartFanDataPointSet set in ModeSettings)
+            {
+                foreach (SmartFanDataPoint point in set.DataPoints)
+                {
+                    if (point.Y < minimumPwm)
+                    {
+                        point.Y = minimumPwm;
+                        bLifted = true;
+                    }
+                }
+            }
+            return bLifted;
+        }
+
         public object Clone()
         {
             return StoredFile.Copy(this);

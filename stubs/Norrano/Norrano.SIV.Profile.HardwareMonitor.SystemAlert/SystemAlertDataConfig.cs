@@ -29,7 +29,7 @@ namespace Norrano.SIV.Profile.HardwareMonitor.SystemAlert
         // True when the value is outside the alert's limit.
         public bool IsExceeded(double value)
         {
-            double precision = SelectionRange.Precision == 0 ? 1 : SelectionRange.Precision;
+            double precision = SystemAlertControlDataConfig.Precision(this);
             bool below = value < SelectionRange.LowerValue / precision;
             bool above = value > SelectionRange.UpperValue / precision;
             switch (SelectingRangeType)

@@ -51,20 +51,9 @@ namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage
             {
                 return false;
             }
-            if (!IsHighAmperageFanTitle(pConfig.Title))
+            if (IsHighAmperageFanTitle(pConfig.Title))
             {
-                return true;
-            }
-            foreach (SmartFanDataPointSet set in pConfig.ModeSettings)
-            {
-                foreach (SmartFanDataPoint point in set.DataPoints)
-                {
-                    if (point.Y < MinimumPwm)
-                    {
-                        point.Y = MinimumPwm;
-                        pbModifyContent = true;
-                    }
-                }
+                pbModifyContent = pConfig.LiftTo(MinimumPwm);
             }
             return true;
         }

@@ -1,6 +1,5 @@
 // Stand-in for the maker's framework (Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.VRM): the VRM MOS fan header of a
 // third-generation board (ControlVrmMosFanHeaderManagementBase).
-using Norrano.EnvironmentControl.Common.CoolingDevice.Fan.CoordinateSystem;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary;
 
@@ -22,18 +21,7 @@ namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.VRM
                 pConfig.TemperatureInputSelection = TemperatureInputSelection;
                 pbModifyContent = true;
             }
-            double minimumPwm = MinimumPwm(calibration);
-            foreach (SmartFanDataPointSet set in pConfig.ModeSettings)
-            {
-                foreach (SmartFanDataPoint point in set.DataPoints)
-                {
-                    if (point.Y < minimumPwm)
-                    {
-                        point.Y = minimumPwm;
-                        pbModifyContent = true;
-                    }
-                }
-            }
+            pbModifyContent |= pConfig.LiftTo(MinimumPwm(calibration));
             return true;
         }
     }
