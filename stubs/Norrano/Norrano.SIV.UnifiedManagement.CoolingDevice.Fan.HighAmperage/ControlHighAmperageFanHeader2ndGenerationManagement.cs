@@ -1,8 +1,10 @@
 // Stand-in for the maker's framework (Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage): the high-amperage
 // fan header of a second-generation board (ControlHighAmperageFanHeaderManagementBase): its curves start no lower than
-// the minimum duty.
+// the minimum duty, in the stored profile.
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
+using Norrano.Simulation;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
+using Norrano.SIV.Profile.CoolingDevice.Fan.MultiCurveDepositary;
 
 namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage
 {
@@ -19,7 +21,7 @@ namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage
             get { return s_instance; }
         }
 
-        // The header's profile for a preset level: its curve and fixed setting lifted to the minimum duty.
+        // The header's profile for a preset level: its curve and fixed setting lifted to the minimum duty, and stored.
         public bool WriteProfile(int fanControlIndex, SmartFanLevels level, ref SmartFanMultiCurveConfig pConfig, out bool pbModifyContent)
         {
             pbModifyContent = false;
@@ -39,6 +41,7 @@ namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage
                     pbModifyContent = true;
                 }
             }
+            new SmartFanMultiCurveConfigProfileManagement(SimulatedBoard.Instance.FanCount).Write(fanControlIndex, pConfig);
             return true;
         }
     }

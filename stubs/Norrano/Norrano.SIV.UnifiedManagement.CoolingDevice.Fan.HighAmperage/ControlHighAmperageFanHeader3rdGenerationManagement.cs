@@ -1,8 +1,9 @@
 // Stand-in for the maker's framework (Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage): the high-amperage
 // fan header of a third-generation board (ControlHighAmperageFanHeaderManagementBase): its data-point curves are lifted
-// to the minimum duty.
+// to the minimum duty, in the stored profile.
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
 using Norrano.EnvironmentControl.Common.CoolingDevice.Fan.CoordinateSystem;
+using Norrano.Simulation;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan.CoordinateSystemDepositary;
 
@@ -38,10 +39,15 @@ namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage
             return true;
         }
 
-        // The header's profile for a preset level: its curves lifted to the minimum duty.
+        // The header's profile for a preset level: its curves lifted to the minimum duty, and stored.
         public bool WriteProfile(int fanControlIndex, SmartFanLevels level, ref SmartFanDataPointConfig pConfig, out bool pbModifyContent)
         {
-            return ModifyProfile(fanControlIndex, level, ref pConfig, out pbModifyContent);
+            bool bIsOk = ModifyProfile(fanControlIndex, level, ref pConfig, out pbModifyContent);
+            if (bIsOk && IsHighAmperageFanTitle(pConfig.Title))
+            {
+                new SmartFanDataPointConfigProfileManagement(SimulatedBoard.Instance.FanCount).Write(fanControlIndex, pConfig);
+            }
+            return bIsOk;
         }
 
         public bool ModifyProfile(int fanControlIndex, SmartFanLevels level, ref SmartFanDataPointConfig pConfig, out bool pbModifyContent)

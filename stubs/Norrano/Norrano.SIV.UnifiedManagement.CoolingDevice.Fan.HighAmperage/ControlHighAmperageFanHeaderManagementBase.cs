@@ -23,9 +23,11 @@ namespace Norrano.SIV.UnifiedManagement.CoolingDevice.Fan.HighAmperage
             m_generation = generation;
         }
 
+        // On a board of the manager's generation or a later one: the third generation's Smart Fan Advanced page asks the
+        // second generation's manager.
         public bool IsSupported
         {
-            get { return SimulatedBoard.Instance.Generation == (int)m_generation && Array.IndexOf(SimulatedBoard.FanTitles, VAL_FAN_CONTROL_TITLE) >= 0; }
+            get { return SimulatedBoard.Instance.Generation >= (int)m_generation && Array.IndexOf(SimulatedBoard.FanTitles, VAL_FAN_CONTROL_TITLE) >= 0; }
         }
 
         public string FanControlTitle
