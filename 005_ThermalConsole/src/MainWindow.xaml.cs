@@ -154,6 +154,7 @@ namespace ThermalConsole
                     return;
                 }
 
+                SmartFanConfigProfileManagement.DeleteAll();
                 SmartFanMultiCurveConfigProfileManagement.DeleteAll();
                 SmartFanDataPointConfigProfileManagement.DeleteAll();
                 FanCalibrateDataManagement.DeleteAll();

@@ -11,8 +11,8 @@ namespace Norrano.Engine.EnvironmentControl.CoolingDevice.Fan
 {
     public abstract class FanControllerBase : IDisposable
     {
-        // The duty each header ran at before a calibration sweep drove it.
-        private readonly Dictionary<int, double> m_dutiesBeforeCalibration = new Dictionary<int, double>();
+        // What each header ran (a duty, or a curve or stair steps) before a calibration sweep drove it.
+        private readonly Dictionary<int, SimulatedBoard.FanState> m_statesBeforeCalibration = new Dictionary<int, SimulatedBoard.FanState>();
 
         private readonly int m_generation;
 
@@ -99,21 +99,21 @@ namespace Norrano.Engine.EnvironmentControl.CoolingDevice.Fan
             {
                 return;
             }
-            if (!m_dutiesBeforeCalibration.ContainsKey(fanControlIndex))
+            if (!m_statesBeforeCalibration.ContainsKey(fanControlIndex))
             {
-                m_dutiesBeforeCalibration[fanControlIndex] = SimulatedBoard.Instance.ReadDuty(fanControlIndex);
+                m_statesBeforeCalibration[fanControlIndex] = SimulatedBoard.Instance.ReadFanState(fanControlIndex);
             }
             SimulatedBoard.Instance.SetDuty(fanControlIndex, pwmPercentage);
         }
 
-        // Every header the sweep drove goes back to the duty it ran at before.
+        // Every header the sweep drove goes back to what it ran before.
         public void ResetCalibrationPwm()
         {
-            foreach (KeyValuePair<int, double> duty in m_dutiesBeforeCalibration)
+            foreach (KeyValuePair<int, SimulatedBoard.FanState> state in m_statesBeforeCalibration)
             {
-                SimulatedBoard.Instance.SetDuty(duty.Key, duty.Value);
+                SimulatedBoard.Instance.WriteFanState(state.Key, state.Value);
             }
-            m_dutiesBeforeCalibration.Clear();
+            m_statesBeforeCalibration.Clear();
         }
 
         public void Dispose()
@@ -122,7 +122,7 @@ namespace Norrano.Engine.EnvironmentControl.CoolingDevice.Fan
 
         protected void ForgetCalibration()
         {
-            m_dutiesBeforeCalibration.Clear();
+            m_statesBeforeCalibration.Clear();
         }
 
         internal static bool InRange(int fanControlIndex)

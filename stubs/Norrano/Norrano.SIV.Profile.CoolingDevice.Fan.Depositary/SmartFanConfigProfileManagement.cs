@@ -12,6 +12,11 @@ namespace Norrano.SIV.Profile.CoolingDevice.Fan.Depositary
         {
         }
 
+        public static void DeleteAll()
+        {
+            Delete(FileName);
+        }
+
         public void Write(int fanControlIndex, ref SmartFanConfig config)
         {
             Write(fanControlIndex, config);

@@ -1,8 +1,8 @@
 // Stand-in for the hardware: the one simulated motherboard that every engine, fan and sensor stand-in of this process
 // talks to. Its group number comes from THERMALCONSOLE_BOARD_GROUP (hex; default 0x4008090A). What several programs
 // must share (the duty or curve set on each fan header and the temperature input chosen for it, the external temperature
-// inputs that sensord writes, the embedded fan control switch, the graphics driver state) lives in Board.json in the data folder, so the board of
-// every program sees it. Readings move a little over time.
+// inputs that sensord writes, the embedded fan control switch (on again after a restart), the graphics driver state)
+// lives in Board.json in the data folder, so the board of every program sees it. Readings move a little over time.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -122,8 +122,15 @@ namespace Norrano.Simulation
 
         public bool EmbeddedControl
         {
-            get { return State.EmbeddedControl; }
-            set { Change(s => s.EmbeddedControl = value); }
+            get { return IsEmbeddedControlOn(State); }
+            set
+            {
+                Change(s =>
+                {
+                    s.EmbeddedControl = value;
+                    s.EmbeddedControlTime = DateTime.Now;
+                });
+            }
         }
 
         public bool GraphicsDriverAvailable
@@ -155,6 +162,17 @@ namespace Norrano.Simulation
         public void SetDuty(int fan, double percent)
         {
             Change(s => s.Fans[fan] = new FanState { Duty = Clamp(percent) });
+        }
+
+        // What the header runs now (a duty, or a curve on an input), to be given back by WriteFanState.
+        public FanState ReadFanState(int fan)
+        {
+            return StoredFile.Copy(State.Fans[fan]);
+        }
+
+        public void WriteFanState(int fan, FanState fanState)
+        {
+            Change(s => s.Fans[fan] = fanState);
         }
 
         // A curve run by the board itself: duty in percent at each temperature (ascending) of the given input.
@@ -197,7 +215,7 @@ namespace Norrano.Simulation
             {
                 return fanState.Duty;
             }
-            if (!state.EmbeddedControl)
+            if (!IsEmbeddedControlOn(state))
             {
                 return 100;
             }
@@ -307,6 +325,12 @@ namespace Norrano.Simulation
             }
         }
 
+        // The switch as last written since this boot: the board starts with its fan control on at power-on.
+        private static bool IsEmbeddedControlOn(BoardState state)
+        {
+            return state.EmbeddedControl || state.EmbeddedControlTime < DateTime.Now - TimeSpan.FromMilliseconds(Environment.TickCount64);
+        }
+
         private double Wave(double center, double amplitude, double periodSeconds, int phase)
         {
             return center + amplitude * Math.Sin(2 * Math.PI * (DateTime.Now - m_start).TotalSeconds / periodSeconds + phase);
@@ -336,6 +360,8 @@ namespace Norrano.Simulation
             public Dictionary<int, int> TemperatureInputSelections { get; set; } = new Dictionary<int, int>();
 
             public bool EmbeddedControl { get; set; } = true;
+
+            public DateTime EmbeddedControlTime { get; set; }
 
             public bool GraphicsDriverAvailable { get; set; } = true;
 
