@@ -1,5 +1,7 @@
 using System.Windows;
 using MahApps.Metro.Controls;
+using Norrano.EnvironmentControl.Common;
+using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
 using ThermalConsole.Features.CustomUserControls;
 using ThermalConsole.Utilities.Fan;
 using ThermalConsole.Utilities.Temperature;
@@ -50,26 +52,22 @@ namespace ThermalConsole.FlyoutWindow
             temperaturePositionUserControl.ChangePosition(MotherboardFormFactors.ATX, position.HealthNumber);
             m_temperatureInputPositionManager.ToPosition(position.HealthNumber, temperaturePositionUserControl.TemperatureInputCount,
                                                          position.TemperatureInputPosition.Position, out temperatureInputPosition);
+            // The rule places the board's inputs; a graphics card's input has the graphics card's marker.
+            if (SmartFanMultiCurveConfigConverter.ToProductDeviceType(position.TemperatureInputPosition.Position) == ProductDeviceTypes.GraphicsCard)
+            {
+                temperatureInputPosition = TemperatureInputPositions.GraphicsCard;
+            }
             temperaturePositionUserControl.SelectTemperatureInput(temperatureInputPosition);
         }
 
         private void temperaturePositionUserControl_TemperatureInputChanged(object sender, TemperatureInputChangedEventArgs e)
         {
             TemperatureInputControl marker = (TemperatureInputControl)sender;
-            int temperatureInputIndex = marker.TemperatureInputIndex;
-
-            // A board input is the one the rule gives the marker's position; the rule numbers no
-            // graphics card, whose marker keeps its own input.
-            if (marker.TemperatureInputPosition != TemperatureInputPositions.GraphicsCard)
-            {
-                m_temperatureInputPositionManager.ToTemperatureInputIndex(m_position.HealthNumber, temperaturePositionUserControl.TemperatureInputCount,
-                                                                          marker.TemperatureInputPosition, out temperatureInputIndex);
-            }
 
             m_newTemperatureInputPosition = new TemperatureInputPositionEventArgs();
             m_newTemperatureInputPosition.ControlIndex = m_position.TemperatureInputPosition.ControlIndex;
             m_newTemperatureInputPosition.Name = marker.TemperatureTitle;
-            m_newTemperatureInputPosition.Position = temperatureInputIndex;
+            m_newTemperatureInputPosition.Position = e.NewTemperatureInput;
             m_newTemperatureInputPosition.Unit = m_position.TemperatureInputPosition.Unit;
             temperatureInputNameTextBlock.Text = marker.TemperatureTitle;
         }

@@ -1,5 +1,9 @@
-// Stand-in for the maker's framework (Norrano.WinRegistry): reads and writes keys of the Windows registry (Windows only).
+// Stand-in for the maker's framework (Norrano.WinRegistry): reads and writes keys of the Windows registry (Windows only);
+// a write to a key that is missing or that the user may not write does nothing.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Security;
 
 using Microsoft.Win32;
 
@@ -17,26 +21,23 @@ namespace Norrano.WinRegistry
 
         public void CreateSubKey(RegistryHive hive, string subkey)
         {
-            using (RegistryKey root = RegistryKey.OpenBaseKey(hive, RegistryView.Default))
+            Change(() =>
             {
-                root.CreateSubKey(subkey).Dispose();
-            }
+                using (RegistryKey root = RegistryKey.OpenBaseKey(hive, RegistryView.Default))
+                {
+                    root.CreateSubKey(subkey).Dispose();
+                }
+            });
         }
 
         public void WriteStringValue(RegistryHive hive, string subkey, string name, string value)
         {
-            using (RegistryKey key = Open(hive, subkey, true))
-            {
-                key.SetValue(name, value, RegistryValueKind.String);
-            }
+            Change(hive, subkey, key => key.SetValue(name, value, RegistryValueKind.String));
         }
 
         public void WriteDwordValue(RegistryHive hive, string subkey, string name, uint value)
         {
-            using (RegistryKey key = Open(hive, subkey, true))
-            {
-                key.SetValue(name, unchecked((int)value), RegistryValueKind.DWord);
-            }
+            Change(hive, subkey, key => key.SetValue(name, unchecked((int)value), RegistryValueKind.DWord));
         }
 
         // 0 when the value is missing.
@@ -63,9 +64,32 @@ namespace Norrano.WinRegistry
 
         public void DeleteValue(RegistryHive hive, string subkey, string name)
         {
-            using (RegistryKey key = Open(hive, subkey, true))
+            Change(hive, subkey, key => key.DeleteValue(name, false));
+        }
+
+        // A key that is missing or can't be opened or written (no rights) is left as it is.
+        private static void Change(RegistryHive hive, string subkey, Action<RegistryKey> change)
+        {
+            Change(() =>
             {
-                key.DeleteValue(name, false);
+                using (RegistryKey key = Open(hive, subkey, true))
+                {
+                    if (key != null)
+                    {
+                        change(key);
+                    }
+                }
+            });
+        }
+
+        private static void Change(Action change)
+        {
+            try
+            {
+                change();
+            }
+            catch (Exception e) when (e is SecurityException || e is UnauthorizedAccessException || e is IOException)
+            {
             }
         }
 
