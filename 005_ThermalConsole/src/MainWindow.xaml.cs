@@ -285,11 +285,13 @@ namespace ThermalConsole
         }
 
         /// <summary>
-        /// The page shown takes the temperature unit chosen in the preferences, when it has one (TemperatureUnit).
+        /// The page shown takes the temperature unit chosen in the preferences, when it has one (TemperatureUnit; the
+        /// recorder's is its Celsius flag).
         /// </summary>
         private void ApplyTemperatureUnit()
         {
             FrameworkElement page = appFeatureContentControl.Content as FrameworkElement;
+            HardwareMonitorHistoryRecordUserControl recorder = page as HardwareMonitorHistoryRecordUserControl;
             DependencyPropertyDescriptor temperatureUnit = null;
 
             if (page == null || m_measurementSystemManager == null)
@@ -301,6 +303,10 @@ namespace ThermalConsole
             if (temperatureUnit != null)
             {
                 temperatureUnit.SetValue(page, m_measurementSystemManager.IsCelsiusTemperatureUnit() ? TemperatureUnits.Celsius : TemperatureUnits.Fahrenheit);
+            }
+            if (recorder != null)
+            {
+                recorder.CelsiusDegreeSelected = m_measurementSystemManager.IsCelsiusTemperatureUnit();
             }
         }
 

@@ -620,12 +620,12 @@ namespace ThermalConsole.UserControls.HardwareMonitor
             SwitchSensorType4PlotModel(this.SensorType);
             SetupTimeBoundary4PlotModle(ref m_realtimePlotModel, 
                 HardwareMonitorTimePeriods.RealTime, System.DateTime.Now, this.RecordDuration);
+            //Start Record
+            StartRecordingTimer(recordInterval);
+
             // One tick is run at once so the first sample is plotted and logged without waiting a
             // full interval.
             HardwareMonitorDispatcherTimer_Tick(null, null);
-
-            //Start Record
-            StartRecordingTimer(recordInterval);
 
             //Start Count Down
             StartRecordDurationTimer(recordDuration);
