@@ -15,7 +15,7 @@ namespace Norrano.OxyPlotControls.Data
         {
             // Example: value 10 with parameter "1.5" gives 15; without a parameter the number
             // passes through unchanged.
-            double originalValue = double.Parse(value.ToString(), culture);
+            double originalValue = double.Parse(System.Convert.ToString(value, culture), culture);
             if (parameter != null)
             {
                 originalValue *= double.Parse(parameter.ToString(), culture);
@@ -28,7 +28,7 @@ namespace Norrano.OxyPlotControls.Data
         {
             // Reverses Convert: 15 with parameter "1.5" returns 10. A parameter of "0" gives
             // infinity or NaN, since double division does not throw.
-            double originalValue = double.Parse(value.ToString(), culture);
+            double originalValue = double.Parse(System.Convert.ToString(value, culture), culture);
             if (parameter != null)
             {
                 originalValue /= double.Parse(parameter.ToString(), culture);
