@@ -34,7 +34,7 @@ namespace Norrano.OxyPlotControls.HardwareMonitor
 
         /// <summary>
         /// Supplies the user's temperature and flow unit choices when the sensor type changes. It
-        /// is disposed when the dispatcher shuts down.
+        /// is disposed when the control unloads or the dispatcher shuts down.
         /// </summary>
         private Globalization.MeasurementSystemManagement m_measurementSystemManager = null;
         /// <summary>
@@ -134,9 +134,11 @@ namespace Norrano.OxyPlotControls.HardwareMonitor
             // or the first Add.
             this.SetupPlotPanel(this.SensorType, ref newPlotModel);
 
-            // The measurement system manager is released on dispatcher shutdown, not when the
-            // control unloads.
+            // The measurement system manager is released on dispatcher shutdown or when the
+            // control unloads, and recreated when it loads again.
             this.Dispatcher.ShutdownStarted += Dispatcher_ShutdownStarted;
+            this.Loaded += HardwareMonitorPlotModel_Loaded;
+            this.Unloaded += HardwareMonitorPlotModel_Unloaded;
         }
 
         #endregion
@@ -1286,6 +1288,29 @@ namespace Norrano.OxyPlotControls.HardwareMonitor
             System.Console.WriteLine("uc width = {0}, height = {1}", this.Width, this.Height);
             System.Console.WriteLine("pv width = {0}, height = {1}", this.hardwareMonitorPlotView.Width, this.hardwareMonitorPlotView.Height);
             System.Console.WriteLine("pm width = {0}, height = {1}", this.PlotModel.Width, this.PlotModel.Height);
+
+            if (m_measurementSystemManager == null)
+            {
+                m_measurementSystemManager = new Globalization.MeasurementSystemManagement();
+            }
+
+            this.Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
+            this.Dispatcher.ShutdownStarted += Dispatcher_ShutdownStarted;
+        }
+
+        /// <summary>
+        /// HardwareMonitorPlotModel - UserControl.Unloaded
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="System.Windows.RoutedEventArgs"/> instance containing the event data.</param>
+        private void HardwareMonitorPlotModel_Unloaded(object sender, RoutedEventArgs e)
+        {
+            this.Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
+            if (m_measurementSystemManager != null)
+            {
+                m_measurementSystemManager.Dispose();
+                m_measurementSystemManager = null;
+            }
         }
 
         /// <summary>
