@@ -148,7 +148,7 @@ namespace Norrano.OxyPlotControls.HardwareMonitor
             {
                 newlLinearAxis = pNewPlotPanel.Axes[axesOfLinearyIndex] as LinearAxis;
             }
-            SetupAxisY(ref newlLinearAxis, outXMajorGridlineColor, outXMinorGridlineColor, yTitle, yUnit, outAxisTitleColor, outLegendTextColor, false, false);
+            SetupAxisY(ref newlLinearAxis, outYMajorGridlineColor, outYMinorGridlineColor, yTitle, yUnit, outAxisTitleColor, outLegendTextColor, false, false);
             // The range depends on SensorUnit. For example, a temperature axis starts at 0 for a
             // Celsius unit and at 32 otherwise.
             SetupRange4AxisY(sensorType, SensorUnit, ref newlLinearAxis);
@@ -1047,6 +1047,10 @@ namespace Norrano.OxyPlotControls.HardwareMonitor
                 // cancels inside Pan as for the time axis.
                 lastDataPoint = lserie.Points[lserie.Points.Count - 1];
 
+                // Axis.Pan does nothing while IsPanEnabled is false, so panning is switched on only
+                // for these calls and then restored.
+                var bYPanEnabled = linearyAxis.IsPanEnabled;
+                linearyAxis.IsPanEnabled = true;
                 if (lastDataPoint.Y >= linearyAxis.ActualMaximum)
                 {
                     top = linearyAxis.ActualMaximum;
@@ -1069,6 +1073,7 @@ namespace Norrano.OxyPlotControls.HardwareMonitor
                         bNeedRepaint = true;
                     }
                 }
+                linearyAxis.IsPanEnabled = bYPanEnabled;
             }
 
             // The plot is invalidated once after all series are handled, not once per shifted
