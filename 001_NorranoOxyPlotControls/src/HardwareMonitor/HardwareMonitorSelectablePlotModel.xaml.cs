@@ -1050,7 +1050,7 @@ namespace Norrano.OxyPlotControls.HardwareMonitor
                 linearAxis = pNewPlotPanel.Axes[iIndexOfYAxes] as LinearAxis;
             }
             // Value axis: user zoom and user pan both off.
-            SetupAxisY(ref linearAxis, xMajorGridlineColor, xMinorGridlineColor, yAxisTitle, yAxisUnit, axisTitleColor, legendTextColor, false, false);
+            SetupAxisY(ref linearAxis, yMajorGridlineColor, yMinorGridlineColor, yAxisTitle, yAxisUnit, axisTitleColor, legendTextColor, false, false);
 
             // The range uses the current SensorUnit, so a temperature axis starts at 0 or at 32
             // depending on it.
@@ -1157,6 +1157,9 @@ namespace Norrano.OxyPlotControls.HardwareMonitor
                         {
                             tmpYValue = FlowUnitConverter.RPMToLPM(tmpOriginY, tmpFlowFactor);
                         }
+                        break;
+                    default:
+                        tmpYValue = newHardwareMonitoredData.Value;
                         break;
                 }
 
@@ -1865,6 +1868,10 @@ namespace Norrano.OxyPlotControls.HardwareMonitor
                         {
                             ptLastOfUpper = series.Points[series.Points.Count - 1];
 
+                            // Axis.Pan does nothing while IsPanEnabled is false, so panning is
+                            // switched on only for these calls and then restored.
+                            var bYPanEnabled = yAxis.IsPanEnabled;
+                            yAxis.IsPanEnabled = true;
                             if (ptLastOfUpper.Y >= yAxis.ActualMaximum)
                             {
                                 var delataMaxTemp = yAxis.ActualMaximum;
@@ -1883,6 +1890,7 @@ namespace Norrano.OxyPlotControls.HardwareMonitor
                                 if (!bPan)
                                     bPan = true;
                             }
+                            yAxis.IsPanEnabled = bYPanEnabled;
                         }
                     }
                 }
