@@ -208,6 +208,11 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
 
                     // Stops sampling so no further ticks reach the plot models.
                     StopHardwareMonitorTimer();
+
+                    SystemEvents.PowerModeChanged -=
+                                    new PowerModeChangedEventHandler(SystemEvents_PowerModeChanged);
+                    this.Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
+                    StopResumeTimer();
                 }
                 IsDisposed = true;
             }
@@ -445,7 +450,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                 return;
             }
 
-            if (ViewMaximum > 0 && ViewMaximum > 0)
+            if (ViewMaximum > 0 && ScanInterval > 0)
             {
                 viewMaximum = Convert.ToInt32(ViewMaximum);
 
@@ -1056,6 +1061,11 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                 }
                 else
                 {
+                    if (newScanTime > 0)
+                    {
+                        m_hwMonitorDispatcherTimer.Interval = TimeSpan.FromSeconds(newScanTime);
+                    }
+
                     if (!m_hwMonitorDispatcherTimer.IsEnabled)
                     {
                         m_hwMonitorDispatcherTimer.Start();
@@ -1134,20 +1144,23 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
         {
             // The timer acts once. It is stopped and disposed at its first Elapsed, even though
             // AutoReset is on. Elapsed is raised on a thread-pool thread, not the dispatcher
-            // thread.
-            StopResumeTimer();
-
-            try
+            // thread, so the work is queued to the dispatcher thread.
+            this.Dispatcher.BeginInvoke(new Action(delegate()
             {
-                //reload the hardware monitor
-                m_hardwareMonitorMgr = null;
+                StopResumeTimer();
 
-                InitObjects(null);
-            }
-            catch(Exception exMsg)
-            {
-                DebugConsole.WriteLine(exMsg.ToString());
-            }
+                try
+                {
+                    //reload the hardware monitor
+                    m_hardwareMonitorMgr = null;
+
+                    InitObjects(null);
+                }
+                catch(Exception exMsg)
+                {
+                    DebugConsole.WriteLine(exMsg.ToString());
+                }
+            }));
         }
         #endregion
 
@@ -1554,8 +1567,8 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
 
             SetupAxisY(
                         ref pLinearAxis,
-                        yMajorGridlineColor: xMajorGridlineColor,
-                        yMinorGridlineColor: xMinorGridlineColor,
+                        yMajorGridlineColor: yMajorGridlineColor,
+                        yMinorGridlineColor: yMinorGridlineColor,
                         yTitle: newYAxisTitle,
                         yUnit: newYAxisUnit,
                         yTitleColor: axisTitleForeground,
@@ -2287,6 +2300,10 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                 DataPoint lastDataPoint =
                                 eachSerie.Points[eachSerie.Points.Count - 1];
 
+                // Axis.Pan does nothing while IsPanEnabled is false, so panning is switched on only
+                // for these calls and then restored.
+                var bYPanEnabled = pAxis.IsPanEnabled;
+                pAxis.IsPanEnabled = true;
                 if (lastDataPoint.Y >= pAxis.ActualMaximum)
                 {
                     maximumY = pAxis.ActualMaximum;
@@ -2308,6 +2325,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                     pAxis.Pan(-distance);
                     pPlotPanel.InvalidatePlot(true);
                 }
+                pAxis.IsPanEnabled = bYPanEnabled;
             }
         }
 
@@ -2518,7 +2536,8 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
             }
 
             // Sampling is paused while the existing points are converted, and restarted at the
-            // end.
+            // end if it was running.
+            bool bWasRunning = CheckHardwareMonitorTimerRunning();
             StopHardwareMonitorTimer();
 
             // When called from the change callback, CelsiusDegreeSelected already holds the new
@@ -2577,7 +2596,10 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
             m_temperaturePlotModel.InvalidatePlot(updateData: true);
 
             // Returns at once if the timer is already running or if the manager or timer is null.
-            StartHardwareMonitorTimer();
+            if (bWasRunning)
+            {
+                StartHardwareMonitorTimer();
+            }
         }
 
         private void ChangeTemperatureUnit4PlotModelEx(bool bCelciusDegree)
