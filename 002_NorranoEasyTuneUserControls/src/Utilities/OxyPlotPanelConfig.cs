@@ -365,6 +365,7 @@ namespace Norrano.EasyTune.UserControls.Utilities
             foreach (Axis axis in pPlotPanel.Axes)
             {
                 axis.MajorGridlineColor = majorGridlineColor;
+                axis.MinorGridlineColor = minorGridlineColor;
                 axis.TitleColor = axisTitleForeground;
                 axis.TextColor = textForeground;
             }
@@ -388,12 +389,14 @@ namespace Norrano.EasyTune.UserControls.Utilities
                 if (axis.Position == AxisPosition.Bottom)
                 {
                     axis.MajorGridlineColor = xMajorGridlineColor;
+                    axis.MinorGridlineColor = xMinorGridlineColor;
                     axis.TitleColor = axisTitleForeground;
                     axis.TextColor = textForeground;
                 }
                 else if (axis.Position == AxisPosition.Left)
                 {
                     axis.MajorGridlineColor = yMajorGridlineColor;
+                    axis.MinorGridlineColor = yMinorGridlineColor;
                     axis.TitleColor = axisTitleForeground;
                     axis.TextColor = textForeground;
                 }
