@@ -240,6 +240,8 @@ namespace HwmConsole.Features
             {
                 if (disposing)
                 {
+                    Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
+
                     FreeMeasurementSystemObject ();
 
                     StopDispatcherTimer ();
