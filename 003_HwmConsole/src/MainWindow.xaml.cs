@@ -223,7 +223,12 @@ namespace HwmConsole {
                 m_themeMgr.GetAppTheme(out pAppTheme);
                 m_themeMgr.GetMotherboardType(out pMotherboardProductType);
                 
-                new AppClientRequest().ReadAppBarLogoSelection(out logoSelection);
+                try {
+                    new AppClientRequest().ReadAppBarLogoSelection(out logoSelection);
+                } catch (Exception ex) {
+                    Console.WriteLine(ex);
+                    logoSelection = 0u;
+                }
                 // Zero means no logo has been chosen. Values outside the five listed board types
                 // are ignored, which keeps the board type read from the skin settings.
                 if (logoSelection > 0u) {
