@@ -282,9 +282,9 @@ namespace ThermalConsole
             catch (Exception _ex)
             {
                 DebugConsole.WriteLine(_ex, EventLogEntryType.Error);
-                // Setting the flag skips the restore in the finally block. The rethrow makes the
-                // error reach RunWorkerCompleted, which still closes the window.
-                isCancel = true;
+                // The flag stays clear so the finally block still restores each fan. The rethrow
+                // makes the error reach RunWorkerCompleted, which still closes the window.
+                isCancel = false;
 
                 throw;
             }
