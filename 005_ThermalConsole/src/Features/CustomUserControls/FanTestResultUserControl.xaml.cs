@@ -173,12 +173,13 @@ namespace ThermalConsole.Features.CustomUserControls
             float workload = 0F;
             float rpm = 0F;
 
-            // An empty collection only clears the lists and returns without invalidating the plot,
-            // so the previous curve can stay on screen until something else triggers a redraw.
+            // An empty collection clears the lists, invalidates the plot so the previous curve
+            // is removed, and returns.
             if (newFanSpeedDatas.Count == 0)
             {
                 this.Points.Clear();
                 this.AreaPoints.Clear();
+                fanTestResultPlot.InvalidatePlot();
 
                 return;
             }
