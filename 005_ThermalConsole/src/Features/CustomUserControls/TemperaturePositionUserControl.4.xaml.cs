@@ -123,7 +123,7 @@ namespace ThermalConsole.Features.CustomUserControls
             this.pchToggleButton.Margin = new Thickness(37d, 214d, 187d, 116d);
             this.cpuToggleButton.Margin = new Thickness(179d, 164d, 45d, 166d);
             this.vrmToggleButton.Margin = new Thickness(179d, 100d, 45d, 230d);
-            this.system2ToggleButton.Margin = new Thickness(181d, 70d, 43d, 230d);
+            this.system2ToggleButton.Margin = new Thickness(181d, 70d, 43d, 260d);
             // Unused buttons get a zero margin so that a stale position from an earlier layout
             // does not remain.
             this.pcieX16ToggleButton.Margin = new Thickness(0d, 0d, 0d, 0d);
