@@ -215,6 +215,11 @@ namespace ThermalConsole.Features
                     fTargetDiff += 100;
                 }
 
+                if (bFoundInTestRun == false)
+                {
+                    StopFanOperation(objTargetFanSpeed, fTargetFanPwmPercetage);
+                }
+
             }
             else
             {
@@ -293,7 +298,7 @@ namespace ThermalConsole.Features
 
         /// <summary>
         /// Applies a fixed duty cycle with no speed check. It is used for targets whose calibrated
-        /// duty cycle is zero.
+        /// duty cycle is zero, and when no test run finds a matching duty cycle.
         /// </summary>
         private void StopFanOperation(TargetFanSpeed targetArgu, float upperPwmPercetage)
         {
@@ -484,8 +489,9 @@ namespace ThermalConsole.Features
 
                 this.SetupPwmPercetage(objTargetArgu);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                DebugConsole.WriteLine(ex, EventLogEntryType.Error);
                 return;
             }
             finally
@@ -547,8 +553,9 @@ namespace ThermalConsole.Features
 
                 this.SetupFixedModeConfig(objTargetArgu);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                DebugConsole.WriteLine(ex, EventLogEntryType.Error);
                 return;
             }
             finally
