@@ -885,9 +885,9 @@ namespace ThermalConsole.Features
             string strTitle = string.Empty;
             string strMessage = string.Empty;
 
-            // Progress events arriving while the control is hidden are dropped. That includes the
-            // open and close signals for the busy dialog.
-            if (!IsVisible)
+            // Progress events arriving while the control is hidden are dropped, except the close
+            // signal for the busy dialog.
+            if (!IsVisible && (100 != e.ProgressPercentage))
             {
                 return;
             }
