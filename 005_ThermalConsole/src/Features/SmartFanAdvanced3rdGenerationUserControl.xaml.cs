@@ -669,7 +669,7 @@ namespace ThermalConsole.Features
 
         {
 
-            if ((sender is System.Windows.Controls.TabControl) == false)
+            if ((sender is System.Windows.Controls.TabControl) == false || e.OriginalSource != sender)
 
             {
 
@@ -679,7 +679,7 @@ namespace ThermalConsole.Features
 
 
             // Marked handled so that the selection change does not bubble to outer selectors. The
-            // sender check also filters out SelectionChanged events that bubble up from nested
+            // OriginalSource check filters out SelectionChanged events that bubble up from nested
             // lists or combo boxes.
             e.Handled = true;
 
