@@ -36,10 +36,11 @@ namespace ThermalConsole.Features
             this.FanLevel = SmartFanLevels.NONE;
 
             // On unsupported hardware or a failed setup, the whole control is disabled and no
-            // Loaded or shutdown handlers are attached.
+            // Loaded handler is attached; the shutdown handler is still attached.
             if (this.InitObjects(oFanControlManager) == false)
             {
                 this.IsEnabled = false;
+                Dispatcher.ShutdownStarted += new EventHandler(Dispatcher_ShutdownStarted);
                 return;
             }
 
@@ -220,6 +221,7 @@ namespace ThermalConsole.Features
                 return;
             }
 
+            SmartFanLevels oldFanLevel = this.FanLevel;
             BackgroundWorker worker = new BackgroundWorker();
             worker.DoWork += (o, ea) =>
             {
@@ -267,14 +269,20 @@ namespace ThermalConsole.Features
 
                     #endregion
                 }
-                // This is skipped if any read or write above throws, which leaves extended
-                // temperature switched on.
+                // This is skipped if any read or write above throws; extended temperature is
+                // then switched off in RunWorkerCompleted.
                 this.m_fanControlManager.UsingExtendedTemperature = false;
             };
             // This runs on the UI thread whether DoWork finished or threw, so the progress dialog
             // is closed in both cases.
             worker.RunWorkerCompleted += (o, ea) =>
             {
+                if (ea.Error != null)
+                {
+                    try { this.m_fanControlManager.UsingExtendedTemperature = false; } catch { }
+                    SelectFanWizardButton(oldFanLevel);
+                }
+
                 if (this.m_busyProgressDialogManager != null)
                 {
                     this.m_busyProgressDialogManager.Close();
@@ -321,10 +329,17 @@ namespace ThermalConsole.Features
 
                     System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
                     {
-                        if (this.m_busyProgressDialogManager == null)
-                            this.m_busyProgressDialogManager = new AsyncProgressDialogManager(this);
+                        try
+                        {
+                            if (this.m_busyProgressDialogManager == null)
+                                this.m_busyProgressDialogManager = new AsyncProgressDialogManager(this);
 
-                        this.InitFanWizardButton();
+                            this.InitFanWizardButton();
+                        }
+                        catch
+                        {
+                            EnableFanWizardButton(false);
+                        }
                     }));
                 }
                 else
