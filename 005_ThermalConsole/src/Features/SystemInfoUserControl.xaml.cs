@@ -458,8 +458,9 @@ namespace ThermalConsole.Features
 				int iCount = oMemoryInfoCollection.Count;
 				return;
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				DebugConsole.WriteLine(ex, EventLogEntryType.Warning);
 				return;
 			}
 			finally
@@ -526,6 +527,10 @@ namespace ThermalConsole.Features
 		}
 		private void InitHardwareMonitorTimer()
 		{
+			if (m_clockInfoTimer != null)
+			{
+				return;
+			}
 			m_clockInfoTimer = new DispatcherTimer();
 			m_clockInfoTimer.Tick += HardwareMonitorDispatcherTimer_Tick;
 			// The interval is read here once. A later change to ScanTimeInterval takes effect at
