@@ -279,6 +279,11 @@ namespace ThermalConsole.GridControlHelper
                 pNewConfigDataGrid.RowDefinitions.Clear();
             }
 
+            if (pNewConfigDataGrid.Children.Count > 0)
+            {
+                pNewConfigDataGrid.Children.Clear();
+            }
+
             pNewConfigDataGrid.Background = new SolidColorBrush(Colors.Transparent);
             /******* Title + ListView *************************************************************/
             /********** Step2 ==> +Image  + +TextBlock + ************/
