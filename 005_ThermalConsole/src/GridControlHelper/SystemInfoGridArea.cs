@@ -112,9 +112,9 @@ namespace ThermalConsole.GridControlHelper
 		/// <summary>
 		/// Reuses the grid and list view passed in if they exist, or creates them if they are null.
 		/// Existing row and column definitions are cleared first, so calling it again does not add
-		/// more rows. Row 0 (auto height) holds the title and row 1 (star) holds the list. Children
-		/// are only ever added, never cleared, so calling it again on the same grid leaves the
-		/// earlier children in place.
+		/// more rows. Row 0 (auto height) holds the title and row 1 (star) holds the list. Existing
+		/// children are cleared as well, so calling it again on the same grid does not add
+		/// duplicates.
 		/// </summary>
 		protected void CreateGrid4ConfigData(SystemInformationType type, ref System.Windows.Controls.UserControl mainUserControl, ref System.Windows.Controls.ListView configDataListView, ref System.Windows.Controls.Grid pNewConfigDataGrid)
 		{
@@ -131,6 +131,7 @@ namespace ThermalConsole.GridControlHelper
 			{
 				pNewConfigDataGrid.RowDefinitions.Clear();
 			}
+			pNewConfigDataGrid.Children.Clear();
 
 			pNewConfigDataGrid.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Transparent);
 
@@ -312,9 +313,9 @@ namespace ThermalConsole.GridControlHelper
 			#region split line
 			System.Windows.Controls.Image horizontalLine;
 			GridAreaFunctions.CreateSplitline(true, out horizontalLine);
-			// This line starts at row 1, not row 0. With a span of 3 it reaches past the middle
-			// row.
-			System.Windows.Controls.Grid.SetRow(horizontalLine, 1);
+			// This line spans three rows starting at row 0, so it runs the full height between the
+			// left and right sections.
+			System.Windows.Controls.Grid.SetRow(horizontalLine, 0);
 			System.Windows.Controls.Grid.SetColumn(horizontalLine, 1);
 			System.Windows.Controls.Grid.SetRowSpan(horizontalLine, 3);
 
