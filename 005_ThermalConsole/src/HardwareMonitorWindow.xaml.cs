@@ -191,6 +191,7 @@ namespace ThermalConsole
         {
             this.Loaded     += new RoutedEventHandler(this.HardwareMonitorWindow_Loaded);
             this.Unloaded   += new RoutedEventHandler(this.HardwareMonitorWindow_Unloaded);
+            this.Closed     += new EventHandler(this.HardwareMonitorWindow_Closed);
             
             this.Dispatcher.ShutdownStarted     += new EventHandler(this.Dispatcher_ShutdownStarted);
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(SystemEvents_DisplaySettingsChanged);
@@ -753,6 +754,10 @@ namespace ThermalConsole
         private void HardwareMonitorWindow_Closing(object sender, CancelEventArgs e)
         {
             Console.WriteLine("HardwareMonitorWindow: Add extra code here");
+        }
+        private void HardwareMonitorWindow_Closed(object sender, EventArgs e)
+        {
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(SystemEvents_DisplaySettingsChanged);
         }
         /// <summary>
         /// Helper objects are disposed when the dispatcher shuts down, not when the window closes,
