@@ -129,6 +129,8 @@ namespace ThermalConsole
         {
             if (disposing)
             {
+                this.Dispatcher.ShutdownStarted -= new EventHandler(Dispatcher_ShutdownStarted);
+
                 // The panel is released first, then the theme and language managers.
                 if (null != m_hwmHistoryRecordPanel)
                 {
