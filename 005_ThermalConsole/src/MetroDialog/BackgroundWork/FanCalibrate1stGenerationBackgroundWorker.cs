@@ -401,7 +401,10 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
             }
             finally
             {
-                if (!bError)
+                if (bError)
+                {
+                    m_fanControlManager.ResetCalibrationPwm();
+                }
                 {
                     for (int i = fanControlCount -1; i>=0; i--)
                     {
