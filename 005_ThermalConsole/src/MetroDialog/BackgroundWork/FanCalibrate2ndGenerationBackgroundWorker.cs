@@ -230,9 +230,13 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
             } // catch
             finally
             {
-                // The fans' control is set again only when the work did not throw. After an
-                // exception, the error is logged and rethrown without restoring the profiles.
-                if (!exception)
+                // The fans' control is set again whether or not the work threw. After an
+                // exception, the calibration levels are released first and the error is rethrown.
+                if (exception)
+                {
+                    m_fanControlManager.ResetCalibrationPwm();
+                } // if
+
                 {
                     for (int fanControlIndex = 0; fanControlIndex < fanCount; ++fanControlIndex)
                     {
@@ -644,10 +648,21 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
             } // catch
             finally
             {
-                // This relies on prevSmartFanMultiCurveConfigs having been filled in the try
-                // block. Smart and Silent modes are restored through the smart-mode config and
+                // When prevSmartFanMultiCurveConfigs was not filled in the try block, the stored
+                // profiles are read here. Smart and Silent modes are restored through the smart-mode config and
                 // fixed-speed mode through the fixed config. Any other saved mode, such as Level5,
                 // is left as it is.
+                if (prevSmartFanMultiCurveConfigs == null)
+                {
+                    prevSmartFanMultiCurveConfigs = new List<SmartFanMultiCurveConfig>();
+                    for (int fanControlIndex = 0; fanControlIndex < fanCount; ++fanControlIndex)
+                    {
+                        SmartFanMultiCurveConfig smartFanMultiCurveConfig = new SmartFanMultiCurveConfig();
+                        m_fanConfigProfileManager.Read(fanControlIndex, ref smartFanMultiCurveConfig);
+                        prevSmartFanMultiCurveConfigs.Add(smartFanMultiCurveConfig);
+                    } // for
+                } // if
+
                 for (int fanControlIndex = 0; fanControlIndex < prevSmartFanMultiCurveConfigs.Count; ++fanControlIndex)
                 {
                     if (prevSmartFanMultiCurveConfigs[fanControlIndex].Mode == FanConfigMode.SmartMode ||
@@ -868,6 +883,11 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
 
                 for (int fanControlIndex = 0; fanControlIndex < currentSmartFanMultiCurveConfigs4LibSio.Count; ++fanControlIndex)
                 {
+                    if (currentSmartFanMultiCurveConfigs4LibSio[fanControlIndex] == null)
+                    {
+                        continue;
+                    } // if
+
                     currentConfigMode = FanConfigMode.SmartMode;
                     // The mode comes from the controller's group number and the fan index. It
                     // replaces the default smart mode when it differs. With no controller, group 0
@@ -894,8 +914,8 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
         } // CreateCustomProfilesFromSIO()
 
         /// <summary>
-        /// One entry is added per fan for which Generate produced a config. A null result skips
-        /// that fan, so later entries shift down and the list index may not equal the fan index.
+        /// One entry is added per fan. A null result is kept as a null entry, so the list index
+        /// always equals the fan index.
         /// </summary>
         private bool RetrieveCustomProfilesFromSIO(ref List<SmartFanMultiCurveConfig> pCurrentSmartFanMultiCurveConfig4BIOS)
         {
@@ -955,13 +975,10 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
                                                             RPMfixedMode,
                                                             out temp);
 
-                    if (temp != null)
-                    {
-                        pCurrentSmartFanMultiCurveConfig4BIOS.Add(temp);
-                    } // if
+                    pCurrentSmartFanMultiCurveConfig4BIOS.Add(temp);
                 } // for
 
-                bRet = pCurrentSmartFanMultiCurveConfig4BIOS.Count > 0;
+                bRet = pCurrentSmartFanMultiCurveConfig4BIOS.Any(c => c != null);
             } // try
             catch
             {
