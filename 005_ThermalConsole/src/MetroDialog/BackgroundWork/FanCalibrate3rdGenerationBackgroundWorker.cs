@@ -96,8 +96,6 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
             int nDutyCyclePercentage = 0;
             int nPwm2CalibrationPro = 100;
             float fTargetSpeed = 0.0F;
-            
-            bool bFailure = false;
 
             int nCalibrationWaitingTime = 0;
             int nStartPwmPercentage = 0, nEndPwmPercentage = 0;
@@ -258,17 +256,22 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
             catch (Exception eError)
             {
                 DebugConsole.WriteLine(eError, EventLogEntryType.Error);
-                // The flag keeps the finally block from reapplying profiles after an exception;
-                // the exception still propagates to RunWorkerCompleted.
-                bFailure = true;
+                // The calibration PWM is released here; the finally block then reapplies the
+                // profiles, and the exception still propagates to RunWorkerCompleted.
+                try
+                {
+                    m_fanControlManager.ResetCalibrationPwm();
+                }
+                catch (Exception eReset)
+                {
+                    DebugConsole.WriteLine(eReset, EventLogEntryType.Error);
+                }
                 throw;
             }
             finally
             {
-                // On success or cancel, each fan gets the mode settings stored for its current
-                // mode written back to the controller; a mode with no stored settings is left as
-                // is.
-                if (bFailure == false)
+                // Each fan gets the mode settings stored for its current mode written back to the
+                // controller, after an error too; a mode with no stored settings is left as is.
                 {
                     int iCount = 0;
                     for (int i = 0; i < nFCIEmum; ++i)
@@ -536,7 +539,8 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
                 ResetDefaultAutoFanStopMode();
 
                 // Settings are read before the sweep and reused in finally, so the profiles
-                // restored are the ones in force when calibration began.
+                // restored are the ones in force when calibration began, apart from mode changes
+                // made after the sweep.
                 lstSettings = new List<SmartFanDataPointConfig>();
 
                 for (int i = 0; i < nFCIEmum; ++i)
@@ -631,6 +635,7 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
                             {
                                 settings.Mode = FanConfigMode.NormalAdjustMode;
                                 m_fanConfigProfileManager.Write(i, settings);
+                                lstSettings[i] = settings;
                             }
 
                             m_fanCalibrateManager.Delete(i);
@@ -655,8 +660,18 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
             finally
             {
                 int iCount = 0;
-                // lstSettings is still null if InitObjects or anything before line 479 throws, and
-                // this loop then throws in place of the original exception.
+                // lstSettings is still null if anything before it is built throws; the stored
+                // profiles are read here then.
+                if (lstSettings == null)
+                {
+                    lstSettings = new List<SmartFanDataPointConfig>();
+                    for (int i = 0; i < nFCIEmum; ++i)
+                    {
+                        SmartFanDataPointConfig settings = new SmartFanDataPointConfig();
+                        m_fanConfigProfileManager.Read(i, ref settings);
+                        lstSettings.Add(settings);
+                    }
+                }
                 for (int i = 0; i < lstSettings.Count; ++i)
                 {
                     switch(lstSettings[i].Mode)
@@ -889,6 +904,9 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
 
                 for (int i = 0; i < lstCurrentSmartFanMultiCurveConfig4BIOS.Count; ++i)
                 {
+                    if (lstCurrentSmartFanMultiCurveConfig4BIOS[i] == null)
+                        continue;
+
                     eMode = FanConfigMode.NormalAdjustMode;
 
                     // The mode is looked up per group number and fan index; a group number of 0 is
@@ -901,8 +919,8 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
                         lstCurrentSmartFanMultiCurveConfig4BIOS[i].Mode = eMode;
                     }
 
-                    // Profiles are written by list position, which matches the fan index only
-                    // while Generate returns a config for every fan.
+                    // Profiles are written by list position, which matches the fan index; a fan
+                    // without a generated config is skipped.
                     m_fanConfigProfileManager.Write(i, lstCurrentSmartFanMultiCurveConfig4BIOS[i]);
                 }
 
@@ -982,9 +1000,13 @@ namespace ThermalConsole.MetroDialog.BackgroundWork
                     {
                         pCurrentSmartFanMultiCurveConfig4BIOS.Add(pDataPoint);
                     }
+                    else
+                    {
+                        pCurrentSmartFanMultiCurveConfig4BIOS.Add(null);
+                    }
                 }
 
-                bResult = (pCurrentSmartFanMultiCurveConfig4BIOS.Count > 0);
+                bResult = pCurrentSmartFanMultiCurveConfig4BIOS.Any(c => c != null);
             }
             catch
             {
