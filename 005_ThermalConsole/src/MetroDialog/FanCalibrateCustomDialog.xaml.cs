@@ -137,7 +137,6 @@ namespace ThermalConsole.MetroDialog
         {
             this.Loaded += new RoutedEventHandler(FanCalibrateCustomDialog_Loaded);
             this.Unloaded += new RoutedEventHandler(FanCalibrateCustomDialog_Unloaded);
-            this.Dispatcher.ShutdownStarted += new EventHandler(Dispatcher_ShutdownStarted);
         }
 
         /// <summary>
@@ -198,6 +197,9 @@ namespace ThermalConsole.MetroDialog
         #region "Event Handler"
         private void FanCalibrateCustomDialog_Loaded(object sender, RoutedEventArgs e)
         {
+            InitObjects();
+            this.Dispatcher.ShutdownStarted -= new EventHandler(Dispatcher_ShutdownStarted);
+            this.Dispatcher.ShutdownStarted += new EventHandler(Dispatcher_ShutdownStarted);
             StartWork(sender, e);
         }
 
@@ -218,8 +220,14 @@ namespace ThermalConsole.MetroDialog
             // Cleared first so a later Unloaded or Cancel does not cancel a finished worker.
             m_backgroundWorker = null;
             this._btnCancelButton.IsEnabled = false;
-            // Completed carries IsCancel, which is true only after the Cancel button.
+            if (e.Error != null) { this.IsCancel = true; }
+            // Completed carries IsCancel, which is true after the Cancel button or a failed sweep.
             ForceCloseDialog();
+            this.Dispatcher.ShutdownStarted -= new EventHandler(Dispatcher_ShutdownStarted);
+            Dispatcher_ShutdownStarted(this, EventArgs.Empty);
+            m_fanConfigProfileManager = null;
+            m_autoFanStopManager = null;
+            m_highAmperageFanHeaderManager = null;
         }
 
         private void ForceCloseDialog()
@@ -237,8 +245,8 @@ namespace ThermalConsole.MetroDialog
         /// <summary>
         /// Calibration sweep used when auto fan stop is not supported. Steps duty from 100% down to
         /// 0% in 10% steps, samples every fan's RPM after each step, then saves or deletes
-        /// calibration per fan and restores each fan's stored profile. Profiles are restored only
-        /// when no exception was raised; the exception is logged and rethrown to the worker.
+        /// calibration per fan and restores each fan's stored profile, also after an exception;
+        /// the exception is logged and rethrown to the worker.
         /// </summary>
         private void PerformLongRunningOperationEx2(object sender, DoWorkEventArgs e)
         {
@@ -249,7 +257,6 @@ namespace ThermalConsole.MetroDialog
             // with 100% duty and progress 100 with 0% duty.
             int iPwmPercetage = 100;
             float fRPM = 0;
-            bool bIsException = false;
             int iWaitingTime4FirstProbingPIntervalPercentage = 0;
             int iProbingPIntervalEdgeTimeInMillsecond = VAL_WAIT_TIME;
             int iWaitingTime4StartProbingPIntervalPercentage = 0;
@@ -401,14 +408,12 @@ namespace ThermalConsole.MetroDialog
             catch (Exception exp)
             {
                 DebugConsole.WriteLine(exp, System.Diagnostics.EventLogEntryType.Error);
-                bIsException = true;
                 throw;
             }
             finally
             {
-                // Hands each fan back from calibration duty to its stored Smart or Manuel setting;
-                // other modes get no call here.
-                if (bIsException == false)
+                // Hands each fan back from calibration duty to its stored Smart or Manuel setting,
+                // after an exception too; other modes get no call here.
                 {
                     for (int iIndex = 0; iIndex < iCount; iIndex++)
                     {
@@ -802,8 +807,19 @@ namespace ThermalConsole.MetroDialog
             }
             finally
             {
-                // Smart and CoolantFlowIndicator fans go back to their curve, Manuel to the fixed
-                // setting; other modes, NoReacting among them, get no call.
+                // When the copies were not taken in the try block, the stored profiles are read
+                // here. Smart and CoolantFlowIndicator fans go back to their curve, Manuel to the
+                // fixed setting; other modes, NoReacting among them, get no call.
+                if (oSmartFanMultiCurveConfigs == null)
+                {
+                    oSmartFanMultiCurveConfigs = new List<SmartFanMultiCurveConfig>();
+                    for (int iIndex = 0; iIndex < iCount; iIndex++)
+                    {
+                        SmartFanMultiCurveConfig oSmartFanMultiCurveConfig = new SmartFanMultiCurveConfig();
+                        m_fanConfigProfileManager.Read(iIndex, ref oSmartFanMultiCurveConfig);
+                        oSmartFanMultiCurveConfigs.Add(oSmartFanMultiCurveConfig);
+                    }
+                }
                 for (int iIndex = 0; iIndex < oSmartFanMultiCurveConfigs.Count; iIndex++)
                 {
                     // recovery to original mode.
@@ -1050,6 +1066,7 @@ namespace ThermalConsole.MetroDialog
 
                 for (int iIndex = 0; iIndex < oSmartFanMultiCurveConfig4BIOSes.Count; iIndex++)
                 {
+                    if (oSmartFanMultiCurveConfig4BIOSes[iIndex] == null) { continue; }
                     eFanConfigMode = EnvCommon.CoolingDevice.Fan.FanConfigMode.Smart;
                     // Modes other than Smart from the group and index replace the generated mode;
                     // Smart leaves the generated profile's mode unchanged.
@@ -1070,8 +1087,8 @@ namespace ThermalConsole.MetroDialog
 
         /// <summary>
         /// Builds one profile per fan from the live hardware state, all with Smart mode and the
-        /// same RPM fixed profile. Fans whose generated profile is null are skipped, so list
-        /// positions can differ from fan indexes.
+        /// same RPM fixed profile. Fans whose generated profile is null get a null entry, so list
+        /// positions match fan indexes.
         /// </summary>
         private bool RetrieveCustomProfilesFromSIO(ref List<SmartFanMultiCurveConfig> pCurrentSmartFanMultiCurveConfig4BIOS)
         {
@@ -1124,9 +1141,13 @@ namespace ThermalConsole.MetroDialog
                     {
                         pCurrentSmartFanMultiCurveConfig4BIOS.Add(oSmartFanMultiCurveConfig);
                     }
+                    else
+                    {
+                        pCurrentSmartFanMultiCurveConfig4BIOS.Add(null);
+                    }
                 }
 
-                bResult = (pCurrentSmartFanMultiCurveConfig4BIOS.Count > 0);
+                bResult = pCurrentSmartFanMultiCurveConfig4BIOS.Exists(o => o != null);
             }
             catch
             {
