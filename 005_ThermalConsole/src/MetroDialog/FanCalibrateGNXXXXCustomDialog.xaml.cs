@@ -121,8 +121,6 @@ namespace ThermalConsole.MetroDialog
         {
             this.Loaded += new RoutedEventHandler(FanCalibrateGNXXXXCustomDialog_Loaded);
             this.Unloaded += new RoutedEventHandler(FanCalibrateGNXXXXCustomDialog_Unloaded);
-
-            this.Dispatcher.ShutdownStarted += new EventHandler(Dispatcher_ShutdownStarted);
         }
 
 		/// <summary>
@@ -146,12 +144,15 @@ namespace ThermalConsole.MetroDialog
         #region .Loaded and Unloaded Event handler.
         private void FanCalibrateGNXXXXCustomDialog_Loaded(object sender, RoutedEventArgs e)
         {
+            this.Dispatcher.ShutdownStarted -= new EventHandler(Dispatcher_ShutdownStarted);
+            this.Dispatcher.ShutdownStarted += new EventHandler(Dispatcher_ShutdownStarted);
             StartWork(sender, e);
         }
 
         private void FanCalibrateGNXXXXCustomDialog_Unloaded(object sender, RoutedEventArgs e)
         {
             CancelWork(sender, e);
+            this.Dispatcher.ShutdownStarted -= new EventHandler(Dispatcher_ShutdownStarted);
         }
         #endregion.
 
@@ -417,7 +418,6 @@ namespace ThermalConsole.MetroDialog
             int nPwmPercentageStep = 0;
             int nPwmPercentage = 100;
             float fFanSpeed = 0.0f;
-            bool isException = false;
             int nWaitingTime = VAL_WAIT_TIME;
 
             bool[] isFanMonitorRequired = null;
@@ -539,12 +539,10 @@ namespace ThermalConsole.MetroDialog
             catch (Exception ex)
             {
 				Norrano.Diagnostics.DebugConsole.WriteLine(ex, System.Diagnostics.EventLogEntryType.Error);
-                isException = true;
                 throw;
             }
             finally
             {
-                if (isException == false)
                 {
                     //還原系統原本Fan profile，必須確實還原
                     for (int j = nFanControlCount - 1; j >= 0; j--)
