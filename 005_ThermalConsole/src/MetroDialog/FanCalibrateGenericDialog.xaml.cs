@@ -18,8 +18,8 @@ namespace ThermalConsole.MetroDialog
         private BackgroundWorker m_backgroundWorker = null;
 
         /// <summary>
-        /// Raised once the worker has finished, and also after a cancel; Cancel is true only when
-        /// the user pressed the button, not when the dialog was unloaded.
+        /// Raised once the worker has finished, and also after a cancel; Cancel is true when
+        /// the user pressed the button or the worker failed, not when the dialog was unloaded.
         /// </summary>
         public FanCalibrateCancelEventHandler Completed;
 
@@ -83,8 +83,6 @@ namespace ThermalConsole.MetroDialog
         {
             this.Loaded += new RoutedEventHandler(FanCalibrateGenericDialog_Loaded);
             this.Unloaded += new RoutedEventHandler(FanCalibrateGenericDialog_Unloaded);
-
-            this.Dispatcher.ShutdownStarted += new EventHandler(Dispatcher_ShutdownStarted);
         }
 
         /// <summary>
@@ -102,6 +100,8 @@ namespace ThermalConsole.MetroDialog
         #region .Loaded and Unloaded Event handler.
         private void FanCalibrateGenericDialog_Loaded(object sender, RoutedEventArgs e)
         {
+            this.Dispatcher.ShutdownStarted -= new EventHandler(Dispatcher_ShutdownStarted);
+            this.Dispatcher.ShutdownStarted += new EventHandler(Dispatcher_ShutdownStarted);
             StartWork(sender, e);
         }
 
@@ -111,6 +111,7 @@ namespace ThermalConsole.MetroDialog
         /// </summary>
         private void FanCalibrateGenericDialog_Unloaded(object sender, RoutedEventArgs e)
         {
+            this.Dispatcher.ShutdownStarted -= new EventHandler(Dispatcher_ShutdownStarted);
             CancelWork(sender, e);
         }
         #endregion.
@@ -130,6 +131,10 @@ namespace ThermalConsole.MetroDialog
         {
             m_backgroundWorker = null;
             _btnCancelButton.IsEnabled = false;
+            if (e.Error != null)
+            {
+                IsCancel = true;
+            }
             ForceCloseDialog();
         }
 
