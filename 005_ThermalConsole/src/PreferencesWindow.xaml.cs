@@ -43,6 +43,7 @@ namespace ThermalConsole
 
             // listener for data provider shutdown
             this.Dispatcher.ShutdownStarted += Dispatcher_ShutdownStarted;
+            this.Closed += PreferencesWindow_Closed;
 
             bool retval = false;
 
@@ -73,6 +74,12 @@ namespace ThermalConsole
             }
         }
 
+
+        private void PreferencesWindow_Closed(object sender, EventArgs e)
+        {
+            this.Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
+            this.Dispatcher_ShutdownStarted(sender, e);
+        }
 
         private void Dispatcher_ShutdownStarted(object sender, EventArgs e)
         {
@@ -167,9 +174,9 @@ namespace ThermalConsole
             }
             catch (Exception ex)
             {
-                // The failure is only logged; the checkbox keeps the user's state even though the
-                // stored value did not change.
+                // The failure is logged and the checkbox is returned to the last stored value.
                 DebugConsole.WriteLine(ex, System.Diagnostics.EventLogEntryType.Error);
+                checkbox.IsChecked = this.FanConfigEnabled;
             }
         }
 
