@@ -93,7 +93,11 @@ namespace ThermalConsole
             }
 
             // Runs on every Load, so the buttons are detected again from the stored profiles each
-            // time the panel is shown.
+            // time the panel is shown, unless a level is still being written.
+            if (this.BusyStatus)
+            {
+                return;
+            }
             this.InitFanWizardButton();
         }
 
@@ -529,8 +533,8 @@ namespace ThermalConsole
                 return; 
             }
 
-            // A new worker per click; the buttons are not disabled here, so another click can
-            // start a second worker while this one still runs.
+            // A new worker per click; the buttons stay disabled until it completes, so another
+            // click cannot start a second worker while this one still runs.
             BackgroundWorker oBgWorker = new BackgroundWorker();
 
             // setup background work callback.
@@ -544,6 +548,12 @@ namespace ThermalConsole
             // setup background worker completed.
             oBgWorker.RunWorkerCompleted += delegate(object o, RunWorkerCompletedEventArgs ea)
             {
+                this.EnableFanWizardButton(true);
+                if (ea.Error != null)
+                {
+                    DebugConsole.WriteLine(ea.Error, EventLogEntryType.Error);
+                    this.SelectFanWizardButton(SmartFanLevels.None);
+                }
                 this.BusyStatus = false;
                 // Busy events are raised only when both have subscribers, so a listener never gets
                 // a begin without the matching stop.
@@ -561,6 +571,7 @@ namespace ThermalConsole
                 this.BusyBegin(sender, null);
             }
 
+            this.EnableFanWizardButton(false);
             oBgWorker.RunWorkerAsync();
 
             // The buttons and FanLevel show the new preset at once, before the background write
