@@ -426,7 +426,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
 
         /// <summary>
         /// This overload takes the starting checkbox state from each series' IsVisible instead of a
-        /// visibility list, and adds the grid to the main panel on every call.
+        /// visibility list, and adds the grid to the main panel when it is not already there.
         /// </summary>
         private void ShowSymbol4PlotModel(SensorTypes sensorType, ref OxyPlot.PlotModel pPlotModel)
         {
@@ -494,7 +494,10 @@ namespace ThermalConsole.UserControls.HardwareMonitor
             Grid.SetColumn(m_newLegendGrid, 2);
             Grid.SetColumnSpan(m_newLegendGrid, 3);
             Grid.SetRow(m_newLegendGrid, 3);
-            _grdMainPanel.Children.Add(m_newLegendGrid);
+            if (!_grdMainPanel.Children.Contains(m_newLegendGrid))
+            {
+                _grdMainPanel.Children.Add(m_newLegendGrid);
+            }
         }
 
         /// <summary>
