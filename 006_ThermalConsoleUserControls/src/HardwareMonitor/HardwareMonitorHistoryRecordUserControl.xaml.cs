@@ -271,6 +271,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
 
             var x = pPlotPanel.Series[0] as LineSeries;
             if (x == null) { return; }
+            if (x.Points.Count == 0) { return; }
 
             var currentDataPoint = x.Points[x.Points.Count - 1];
 
