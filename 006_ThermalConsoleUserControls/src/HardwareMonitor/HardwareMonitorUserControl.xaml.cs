@@ -186,9 +186,19 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                 if (disposing)
                 {
                     if (null != m_preferencesMgr)
+                        m_preferencesMgr.TemperatureUnitChanged -= Preferences_TemperatureUnitChanged;
+                    if (null != m_preferencesMgr)
                         m_preferencesMgr.Dispose();
 
                     StopHardwareMonitorTimer();
+                    if (null != m_hardwareMonitorDispatcherTimer)
+                        m_hardwareMonitorDispatcherTimer.Tick -= HardwareMonitorDispatcherTimer_Tick;
+                    if (null != m_easyTuneEngineMgr)
+                    {
+                        m_easyTuneEngineMgr.Running -= EasyTuneEngineService_Running;
+                        m_easyTuneEngineMgr.Stopped -= EasyTuneEngineService_Stopped;
+                    }
+                    Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
                 }
 
                 IsDisposed = true;
@@ -780,7 +790,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
         /// A first start is detected by the voltage panel having no series. It reads one snapshot,
         /// builds series for all three panels from it, and then starts the timer with the given
         /// interval. LoadData4PlotPanel leaves panels that already have series alone, so repeating
-        /// this is harmless. Later starts only resume a stopped timer.
+        /// this is harmless. Later starts apply the given interval and resume a stopped timer.
         /// </summary>
         private void StartHardwareMonitorTimer(TimeSpan newScanTime)
         {
@@ -828,6 +838,8 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                 }
                 else
                 {
+                    if (m_hardwareMonitorDispatcherTimer.Interval.CompareTo(newScanTime) != 0)
+                        m_hardwareMonitorDispatcherTimer.Interval = newScanTime;
                     if (!m_hardwareMonitorDispatcherTimer.IsEnabled)
                         m_hardwareMonitorDispatcherTimer.Start();
                 }
@@ -1082,7 +1094,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
 
             // 1 : Y axis
             LinearAxis yAxis = new LinearAxis();
-            SetupAxisY(ref yAxis, xMajorGridlineColor, xMinorGridlineColor, yTitle, yUnit, axisTitleForeground, textForeground, false, false);
+            SetupAxisY(ref yAxis, yMajorGridlineColor, yMinorGridlineColor, yTitle, yUnit, axisTitleForeground, textForeground, false, false);
             SetupRange4AxisY(sensorType, ref yAxis);
             pNewPlotPanel.Axes.Add(yAxis);
         }
@@ -1571,6 +1583,10 @@ namespace ThermalConsole.UserControls.HardwareMonitor
 
 
                         DataPoint lastDataPoint = lineSeries.Points[lineSeries.Points.Count - 1];
+                        // Axis.Pan does nothing while IsPanEnabled is false, so panning is switched on only
+                        // for these calls and then restored.
+                        var bYPanEnabled = yAxis.IsPanEnabled;
+                        yAxis.IsPanEnabled = true;
                         if (lastDataPoint.Y >= yAxis.ActualMaximum)
                         {
                             double currentMaximum = yAxis.ActualMaximum;
@@ -1585,6 +1601,7 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                             yAxis.Pan(-diffMinutes2);
                             pPlotPanel.InvalidatePlot(true);
                         }
+                        yAxis.IsPanEnabled = bYPanEnabled;
                     }
                 }
             }
@@ -1764,6 +1781,8 @@ namespace ThermalConsole.UserControls.HardwareMonitor
             if (m_temperaturePlotModel.Axes.Count < 2)
                 return;
 
+            bool bWasRunning = CheckHardwareMonitorTimerRunning();
+
             // stop scanning
             StopHardwareMonitorTimer();
 
@@ -1820,7 +1839,8 @@ namespace ThermalConsole.UserControls.HardwareMonitor
             m_temperaturePlotModel.InvalidatePlot(true);
 
             // restart scanning
-            StartHardwareMonitorTimer();
+            if (bWasRunning)
+                StartHardwareMonitorTimer();
         }
 
         /// <summary>
