@@ -331,6 +331,7 @@ namespace ThermalConsole.UserControls.Utilities
             foreach (OxyPlot.Axes.Axis axis in pPlotPanel.Axes)
             {
                 axis.MajorGridlineColor = majorGridlineColor;
+                axis.MinorGridlineColor = minorGridlineColor;
                 axis.TitleColor = axisTitleForeground;
                 axis.TextColor = textForeground;
             }
@@ -352,12 +353,14 @@ namespace ThermalConsole.UserControls.Utilities
                 if (axis.Position == AxisPosition.Bottom)
                 {
                     axis.MajorGridlineColor = xMajorGridlineColor;
+                    axis.MinorGridlineColor = xMinorGridlineColor;
                     axis.TitleColor = axisTitleForeground;
                     axis.TextColor = textForeground;
                 }
                 else if(axis.Position == AxisPosition.Left)
                 {
                     axis.MajorGridlineColor = yMajorGridlineColor;
+                    axis.MinorGridlineColor = yMinorGridlineColor;
                     axis.TitleColor = axisTitleForeground;
                     axis.TextColor = textForeground;
                 }
