@@ -23,7 +23,7 @@ namespace ThermalConsole.UserControls.Utilities
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            double scalar = double.Parse(value.ToString(), culture);
+            double scalar = double.Parse(System.Convert.ToString(value, culture), culture);
 
             //Multiply.
             if (parameter != null)
@@ -38,7 +38,7 @@ namespace ThermalConsole.UserControls.Utilities
         {
             // Reverses Convert: 1 with parameter 0.5 gives 2. A parameter of 0 gives infinity or
             // NaN rather than an exception.
-            double scalar = double.Parse(value.ToString(), culture);
+            double scalar = double.Parse(System.Convert.ToString(value, culture), culture);
 
             //Divide.
             if (parameter != null)
