@@ -2672,11 +2672,12 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                 }
             }
 
-            // Series[0] decides the scrolling. Its newest point was just added in the loop above.
+            // Series[0] decides the scrolling, with the newest point the loop above added; without
+            // one (its sensor missed this sample) nothing scrolls.
             LineSeries xAxisIsMasterLine = pPlotPanel.Series[0] as LineSeries;
 
             // For date and time axle
-            if (xAxisIsMasterLine == null)
+            if (xAxisIsMasterLine == null || xAxisIsMasterLine.Points.Count == 0)
             {
                 return;
             }
