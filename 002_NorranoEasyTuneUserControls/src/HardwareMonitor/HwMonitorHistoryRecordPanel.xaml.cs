@@ -348,6 +348,10 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                 {
                     m_preferencesMgr.Dispose();
                 }
+
+                SystemEvents.PowerModeChanged -= SystemEvents_PowerModeChanged;
+                this.Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
+                StopPowerResumeTimer();
             }
         }
 
@@ -990,21 +994,25 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
 
         private void ResumeTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            // Raised on a thread-pool thread by System.Timers.Timer. Disposing the timer first
-            // means this runs once per resume. Recording is not restarted here.
-            StopPowerResumeTimer();
+            // Raised on a thread-pool thread by System.Timers.Timer, so the work is queued to the
+            // dispatcher thread. Disposing the timer first means this runs once per resume.
+            // Recording is not restarted here.
+            this.Dispatcher.BeginInvoke(new Action(delegate()
+            {
+                StopPowerResumeTimer();
 
-            try
-            {
-                // Cleared so that InitObjects builds a new HardwareMonitorControl instead of
-                // keeping the current one.
-                this.m_hardwareMonitorMgr = null;
-                this.InitObjects(null);
-            }
-            catch (Exception ex)
-            {
-                DebugConsole.WriteLine(ex.ToString());
-            }
+                try
+                {
+                    // Cleared so that InitObjects builds a new HardwareMonitorControl instead of
+                    // keeping the current one.
+                    this.m_hardwareMonitorMgr = null;
+                    this.InitObjects(null);
+                }
+                catch (Exception ex)
+                {
+                    DebugConsole.WriteLine(ex.ToString());
+                }
+            }));
         }
 
         private void StartRecordDurationTimer()
