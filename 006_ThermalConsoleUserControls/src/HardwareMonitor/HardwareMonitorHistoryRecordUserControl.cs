@@ -383,6 +383,8 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                 {
                     m_cultureMgr.Dispose();
                 }
+
+                this.Dispatcher.ShutdownStarted -= Dispatcher_ShutdownStarted;
             }
 
             IsDisposed = true;
