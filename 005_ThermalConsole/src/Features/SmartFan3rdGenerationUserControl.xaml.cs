@@ -327,6 +327,7 @@ namespace ThermalConsole.Features
                 bAnyFanIndicatorExist = this.m_fanTachometerTypeManager.IsAnyFlowIndicatorExist(ref allDevTypes);
             }
 
+            SmartFanLevels oldFanLevel = this.FanLevel;
             BackgroundWorker worker = new BackgroundWorker();
             worker.DoWork += new DoWorkEventHandler(
                 (o, ea) =>
@@ -431,6 +432,12 @@ namespace ThermalConsole.Features
                                 if (this.m_busyProgressDialogManager != null)
                                 {
                                     this.m_busyProgressDialogManager.Close();
+                                }
+
+                                // A level that failed to be written is not shown as applied.
+                                if (ea.Error != null)
+                                {
+                                    this.SelectFanWizardButton(oldFanLevel);
                                 }
 
                                 this.RaiseChangedEvent();

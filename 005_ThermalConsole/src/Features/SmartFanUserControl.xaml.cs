@@ -309,6 +309,7 @@ namespace ThermalConsole.Features
                 bAnyFanIndicatorExist = m_fanTachometerTypeManager.IsAnyFlowIndicatorExist(ref allDevTypes);
             }
 
+            SmartFanLevels oldFanLevel = this.FanLevel;
             BackgroundWorker bWorker = new BackgroundWorker();
 
             bWorker.DoWork += new DoWorkEventHandler((o, ea) =>
@@ -402,6 +403,12 @@ namespace ThermalConsole.Features
                     if (this.m_busyProgressDialogManager != null)
                     {
                         this.m_busyProgressDialogManager.Close();
+                    }
+
+                    // A level that failed to be written is not shown as applied.
+                    if (ea.Error != null)
+                    {
+                        SelectFanWizardButton(oldFanLevel);
                     }
 
 
