@@ -4,10 +4,10 @@ namespace Norrano.Engine.EnvironmentControl.HardwareMonitor
 {
     public enum HardwareMonitorSourceTypes
     {
-        // Not initialized yet (005 hardware-monitor window, 006 live chart).
+        // Not initialized yet (ThermalConsole hardware-monitor window, ThermalConsole.UserControls live chart).
         None = 0,
 
-        // The engine's default reading (002 history panel, 005 system alert page before it switches to SmartGuardian).
+        // The engine's default reading (Norrano.EasyTune.UserControls history panel, ThermalConsole system alert page before it switches to SmartGuardian).
         Default = 1,
 
         // The remaining sources are kept apart: each caller names the one it wants.

@@ -5,10 +5,10 @@ namespace Norrano.EnvironmentControl.Common.CoolingDevice.Fan
     {
         Unknown = 0,
 
-        // Temperature curve: Smart; SmartMode (2nd generation); SmartFanIII (005 advanced .2); SystemDefault
-        // (005 advanced .3, whose profile writer must accept the curve mode); NormalAdjustMode (3rd-generation
+        // Temperature curve: Smart; SmartMode (2nd generation); SmartFanIII (ThermalConsole advanced .2); SystemDefault
+        // (ThermalConsole advanced .3, whose profile writer must accept the curve mode); NormalAdjustMode (3rd-generation
         // calibration returns a fixed fan to it, as the 2nd generation returns RpmFixedMode to SmartMode);
-        // RPMCustomized (001: the mode a converted curve gets); LevelControl (3rd-generation Smart Fan Auto page: it sets
+        // RPMCustomized (Norrano.OxyPlotControls: the mode a converted curve gets); LevelControl (3rd-generation Smart Fan Auto page: it sets
         // this set on the board for every header but VRM and tachometer ones, as the 2nd-generation page sets the curve).
         Smart = 1,
         SmartMode = 1,
@@ -17,7 +17,7 @@ namespace Norrano.EnvironmentControl.Common.CoolingDevice.Fan
         NormalAdjustMode = 1,
         RPMCustomized = 1,
         LevelControl = 1,
-        // Manual: 005 advanced .4 syncs the curve chart with it after saving the curve, where its main file passes Smart.
+        // Manual: ThermalConsole advanced .4 syncs the curve chart with it after saving the curve, where its main file passes Smart.
         Manual = 1,
 
         // Fixed speed.

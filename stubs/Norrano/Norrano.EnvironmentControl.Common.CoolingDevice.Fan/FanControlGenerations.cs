@@ -5,25 +5,25 @@ namespace Norrano.EnvironmentControl.Common.CoolingDevice.Fan
 {
     public enum FanControlGenerations
     {
-        // No fan control: NA (007), UNKNOWN (004), GenerationNone (005).
+        // No fan control: NA (thermald), UNKNOWN (sensord), GenerationNone (ThermalConsole).
         NA = 0,
         UNKNOWN = 0,
         GenerationNone = 0,
 
-        // First generation: GNxxxx (007), GenerationGNXXX, First, Gen_1 (005).
+        // First generation: GNxxxx (thermald), GenerationGNXXX, First, Gen_1 (ThermalConsole).
         GNxxxx = 1,
         GenerationGNXXX = 1,
         First = 1,
         Gen_1 = 1,
 
-        // Second generation, multi-curve profiles: A4Axx (007), Generation2 (004), GenerationSmartFan2, SecondGeneration, Gen_2 (005).
+        // Second generation, multi-curve profiles: A4Axx (thermald), Generation2 (sensord), GenerationSmartFan2, SecondGeneration, Gen_2 (ThermalConsole).
         A4Axx = 2,
         Generation2 = 2,
         GenerationSmartFan2 = 2,
         SecondGeneration = 2,
         Gen_2 = 2,
 
-        // Third generation, data-point profiles: WLCPXX (007), Generation3 (004), GenerationSmartFan3, ThirdGeneration, Gen_3 (005).
+        // Third generation, data-point profiles: WLCPXX (thermald), Generation3 (sensord), GenerationSmartFan3, ThirdGeneration, Gen_3 (ThermalConsole).
         WLCPXX = 3,
         Generation3 = 3,
         GenerationSmartFan3 = 3,

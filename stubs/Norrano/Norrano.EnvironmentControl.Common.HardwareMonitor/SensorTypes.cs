@@ -5,7 +5,7 @@ namespace Norrano.EnvironmentControl.Common.HardwareMonitor
     // Unknown, Voltage, Fan, Clock and Flow.
     public enum SensorTypes
     {
-        // No sensor type: Unknown, None (001 selectable chart), Default (006: the key of the time axis), Undefined (002).
+        // No sensor type: Unknown, None (Norrano.OxyPlotControls selectable chart), Default (ThermalConsole.UserControls: the key of the time axis), Undefined (Norrano.EasyTune.UserControls).
         Unknown = 0,
         None = 0,
         Default = 0,
@@ -13,22 +13,22 @@ namespace Norrano.EnvironmentControl.Common.HardwareMonitor
 
         Temperature = 1,
 
-        // Volt (006 history chart) and Voltage.
+        // Volt (ThermalConsole.UserControls history chart) and Voltage.
         Voltage = 2,
         Volt = 2,
 
-        // Fan tachometer readings in RPM: Fan, FAN (002 chart settings), FanSpeed (006), FanTachometers (006).
+        // Fan tachometer readings in RPM: Fan, FAN (Norrano.EasyTune.UserControls chart settings), FanSpeed (ThermalConsole.UserControls), FanTachometers (ThermalConsole.UserControls).
         Fan = 3,
         FAN = 3,
         FanSpeed = 3,
         FanTachometers = 3,
 
-        // Clock in MHz: Clock, Frequency (001 selectable chart).
+        // Clock in MHz: Clock, Frequency (Norrano.OxyPlotControls selectable chart).
         Clock = 4,
         Frequency = 4,
 
-        // Coolant flow in LPM/GPM: Flow, WaterFlow (001 OxyPlotConfig), FlowRate (005), and CPU, which the
-        // 001 selectable chart handles as the flow sensor (LPM/GPM unit, flow factor, 0-20 axis).
+        // Coolant flow in LPM/GPM: Flow, WaterFlow (Norrano.OxyPlotControls OxyPlotConfig), FlowRate (ThermalConsole), and CPU, which the
+        // Norrano.OxyPlotControls selectable chart handles as the flow sensor (LPM/GPM unit, flow factor, 0-20 axis).
         Flow = 5,
         WaterFlow = 5,
         FlowRate = 5,
@@ -42,10 +42,10 @@ namespace Norrano.EnvironmentControl.Common.HardwareMonitor
         Device = 11,
         Performance = 12,
 
-        // The fan controller (005 calibration asks its title); kept apart from Fan as the code does not show they are one.
+        // The fan controller (ThermalConsole calibration asks its title); kept apart from Fan as the code does not show they are one.
         FanControl = 13,
 
-        // A reading 002's charts skip.
+        // A reading Norrano.EasyTune.UserControls's charts skip.
         Reserved = 14,
     }
 }

@@ -5,11 +5,11 @@ namespace Norrano.EnvironmentControl.Common
     {
         Unknown = 0,
 
-        // The board's own sensors, the CPU's among them: Motherboard, CPU (005 advanced page).
+        // The board's own sensors, the CPU's among them: Motherboard, CPU (ThermalConsole advanced page).
         Motherboard = 1,
         CPU = 1,
 
-        // The graphics card: GraphicsCard, GPU, VGA (005), NVIDIA_GPU (004).
+        // The graphics card: GraphicsCard, GPU, VGA (ThermalConsole), NVIDIA_GPU (sensord).
         GraphicsCard = 2,
         GPU = 2,
         VGA = 2,

@@ -3,7 +3,7 @@ namespace Norrano.Globalization.Flow
 {
     public enum FlowUnits
     {
-        // Litres per minute: Lpm (HardwareMonitorPlotModel), LPM (selectable chart, 003), LiterPerMinute (005).
+        // Litres per minute: Lpm (HardwareMonitorPlotModel), LPM (selectable chart, HwmConsole), LiterPerMinute (ThermalConsole).
         LPM = 0,
         Lpm = 0,
         LiterPerMinute = 0,

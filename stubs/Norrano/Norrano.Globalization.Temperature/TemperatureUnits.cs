@@ -3,7 +3,7 @@ namespace Norrano.Globalization.Temperature
 {
     public enum TemperatureUnits
     {
-        // Celsius (HardwareMonitorPlotModel, 003, 005), CelsiusUnit (fan editors), Celsius_C (selectable chart).
+        // Celsius (HardwareMonitorPlotModel, HwmConsole, ThermalConsole), CelsiusUnit (fan editors), Celsius_C (selectable chart).
         Celsius = 0,
         CelsiusUnit = 0,
         Celsius_C = 0,

@@ -6,7 +6,7 @@ namespace Norrano.HardwareMonitor.Hardware
 {
     public enum HardwareMonitorUseFlags
     {
-        // Not used: NotInUse, None (005 writes it for a CPU input).
+        // Not used: NotInUse, None (ThermalConsole writes it for a CPU input).
         NotInUse = 0,
         None = 0,
 

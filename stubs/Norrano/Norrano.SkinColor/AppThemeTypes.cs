@@ -3,11 +3,11 @@ namespace Norrano.SkinColor
 {
     public enum AppThemeTypes
     {
-        // Dark: BaseDark is its MahApps theme name (003), Dark the short name (006).
+        // Dark: BaseDark is its MahApps theme name (HwmConsole), Dark the short name (ThermalConsole.UserControls).
         BaseDark = 0,
         Dark = 0,
 
-        // Light: BaseLight is its MahApps theme name (003 passes the enum's name to MahApps).
+        // Light: BaseLight is its MahApps theme name (HwmConsole passes the enum's name to MahApps).
         BaseLight = 1,
         Light = 1,
     }

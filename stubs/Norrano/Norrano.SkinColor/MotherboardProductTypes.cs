@@ -1,12 +1,12 @@
 // Stand-in for the maker's framework (Norrano.SkinColor): the product line of the board, which picks the skin's logo,
-// glow and backgrounds. The numbers of Standard..Workstation are the app-bar logo selection codes (003 casts them).
+// glow and backgrounds. The numbers of Standard..Workstation are the app-bar logo selection codes (HwmConsole casts them).
 namespace Norrano.SkinColor
 {
     public enum MotherboardProductTypes
     {
         Unknown_Unknown = 0,
 
-        // The ordinary desktop board: each file's default line (005 hardware-monitor window, advanced fan page, main menu).
+        // The ordinary desktop board: each file's default line (ThermalConsole hardware-monitor window, advanced fan page, main menu).
         Standard = 1,
         OrdinaryMotherboardProduct = 1,
         Generic_Desktop = 1,
