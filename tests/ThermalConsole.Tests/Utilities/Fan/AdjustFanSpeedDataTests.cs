@@ -3,7 +3,7 @@ using Norrano.SIV.Profile.CoolingDevice.Fan;
 using ThermalConsole.Utilities.Fan;
 using Xunit;
 
-namespace ThermalConsole.Tests.Part005
+namespace ThermalConsole.Tests.Utilities.Fan
 {
     public class AdjustFanSpeedDataTests
     {

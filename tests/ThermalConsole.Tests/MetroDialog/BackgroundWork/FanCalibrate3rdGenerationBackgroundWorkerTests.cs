@@ -15,7 +15,7 @@ using Norrano.SIV.Profile.CoolingDevice.Liquid.Preferences;
 using ThermalConsole.MetroDialog.BackgroundWork;
 using Xunit;
 
-namespace ThermalConsole.Tests.Part009
+namespace ThermalConsole.Tests.MetroDialog.BackgroundWork
 {
     // The stores and the simulated board's state live in the data folder.
     [Collection("DataFolder")]

@@ -2,7 +2,7 @@ using System.Diagnostics;
 using ThermalConsole.Utilities.AppExe;
 using Xunit;
 
-namespace ThermalConsole.Tests.Part008
+namespace ThermalConsole.Tests.Utilities.AppExe
 {
     public class AppProcessTests
     {

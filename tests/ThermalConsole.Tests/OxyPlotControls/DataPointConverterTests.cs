@@ -5,7 +5,7 @@ using Norrano.OxyPlotControls.Data.Chart;
 using OxyPlot;
 using Xunit;
 
-namespace ThermalConsole.Tests.Part001
+namespace ThermalConsole.Tests.OxyPlotControls
 {
     public class DataPointConverterTests
     {

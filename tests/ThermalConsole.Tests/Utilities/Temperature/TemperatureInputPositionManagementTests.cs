@@ -2,7 +2,7 @@ using Norrano.Processor;
 using ThermalConsole.Utilities.Temperature;
 using Xunit;
 
-namespace ThermalConsole.Tests.Part010
+namespace ThermalConsole.Tests.Utilities.Temperature
 {
     public class TemperatureInputPositionManagementTests
     {

@@ -2,9 +2,9 @@ using System.Linq;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
 using ThermalConsole.Utilities.Fan;
 using Xunit;
-using static ThermalConsole.Tests.Part005.AdjustFanSpeedDataTests;
+using static ThermalConsole.Tests.Utilities.Fan.AdjustFanSpeedDataTests;
 
-namespace ThermalConsole.Tests.Part005
+namespace ThermalConsole.Tests.Utilities.Fan
 {
     public class FanSpeedDataConverterTests
     {

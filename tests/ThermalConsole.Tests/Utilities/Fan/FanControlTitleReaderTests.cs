@@ -4,7 +4,7 @@ using Norrano.EnvironmentControl.Common.CoolingDevice.Fan;
 using Norrano.SIV.Profile.CoolingDevice.Fan.MultiCurveDepositary;
 using Xunit;
 
-namespace ThermalConsole.Tests.Part003
+namespace ThermalConsole.Tests.Utilities.Fan
 {
     [Collection("DataFolder")]
     public class FanControlTitleReaderTests : DataFolderTest

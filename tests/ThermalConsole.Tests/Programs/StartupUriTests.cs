@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Resources;
 using Xunit;
 
-namespace ThermalConsole.Tests.Part014
+namespace ThermalConsole.Tests.Programs
 {
     public class StartupUriTests
     {

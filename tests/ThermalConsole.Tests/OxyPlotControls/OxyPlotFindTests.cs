@@ -4,7 +4,7 @@ using OxyPlot;
 using OxyPlot.Axes;
 using Xunit;
 
-namespace ThermalConsole.Tests.Part001
+namespace ThermalConsole.Tests.OxyPlotControls
 {
     public class OxyPlotFindTests
     {

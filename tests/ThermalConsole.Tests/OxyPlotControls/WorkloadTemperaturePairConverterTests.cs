@@ -5,7 +5,7 @@ using Norrano.EnvironmentControl.Common.CoolingDevice.Fan.CoordinateSystem;
 using Norrano.OxyPlotControls.Data.Fan;
 using Xunit;
 
-namespace ThermalConsole.Tests.Part001
+namespace ThermalConsole.Tests.OxyPlotControls
 {
     public class WorkloadTemperaturePairConverterTests
     {

@@ -2,9 +2,9 @@ using System.Linq;
 using Norrano.SIV.Profile.CoolingDevice.Fan;
 using Xunit;
 using AdjustFanSpeedData = ThermalConsole.Utilities.AdjustFanSpeedData;
-using static ThermalConsole.Tests.Part005.AdjustFanSpeedDataTests;
+using static ThermalConsole.Tests.Utilities.Fan.AdjustFanSpeedDataTests;
 
-namespace ThermalConsole.Tests.Part011
+namespace ThermalConsole.Tests.Utilities
 {
     // The older calibration window's cleaning of a sweep's table (PWM from 100 % down in steps of 10).
     public class AdjustFanSpeedDataTests
