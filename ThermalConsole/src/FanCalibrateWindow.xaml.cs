@@ -91,7 +91,6 @@ namespace ThermalConsole
             int myCalibratePwm = 0;
             int myStepPwmPercetage = 10;
             int pwmValue = 100;
-            bool isCancel = false;
             int waitTime = VAL_WAIT_TIME;
 
             fanControlCount = m_fanControlMgr.FanControlCount;
@@ -282,15 +281,13 @@ namespace ThermalConsole
             catch (Exception _ex)
             {
                 DebugConsole.WriteLine(_ex, EventLogEntryType.Error);
-                // The flag stays clear so the finally block still restores each fan. The rethrow
-                // makes the error reach RunWorkerCompleted, which still closes the window.
-                isCancel = false;
+                // The finally block still restores each fan. The rethrow makes the error reach
+                // RunWorkerCompleted, which still closes the window.
 
                 throw;
             }
             finally
             {
-                if (isCancel == false)
                 {
                     for (int fanControlIndex = 0; fanControlIndex < fanControlCount; fanControlIndex++)
                     {
