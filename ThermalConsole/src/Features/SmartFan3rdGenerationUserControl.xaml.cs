@@ -485,13 +485,20 @@ namespace ThermalConsole.Features
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(
                         () =>
                         {
-                            if (this.m_busyProgressDialogManager == null)
+                            try
                             {
-                                this.m_busyProgressDialogManager = new AsyncProgressDialogManager(this);
-                            }
+                                if (this.m_busyProgressDialogManager == null)
+                                {
+                                    this.m_busyProgressDialogManager = new AsyncProgressDialogManager(this);
+                                }
 
-                            // Init selected buttons
-                            this.InitFanWizardButton();
+                                // Init selected buttons
+                                this.InitFanWizardButton();
+                            }
+                            catch
+                            {
+                                this.EnableFanWizardButton(false);
+                            }
                         }
                         ));
                 }

@@ -462,12 +462,19 @@ namespace ThermalConsole.Features
                     // profile.
                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, ((System.Action)(delegate
                         {
-                            if (this.m_busyProgressDialogManager == null)
+                            try
                             {
-                                this.m_busyProgressDialogManager = new AsyncProgressDialogManager(this);
-                            }
+                                if (this.m_busyProgressDialogManager == null)
+                                {
+                                    this.m_busyProgressDialogManager = new AsyncProgressDialogManager(this);
+                                }
 
-                            InitFanWizardButton();
+                                InitFanWizardButton();
+                            }
+                            catch
+                            {
+                                EnableFanWizardButton(false);
+                            }
                         })));
                 }
                 else
