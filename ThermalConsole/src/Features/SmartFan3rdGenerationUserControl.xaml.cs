@@ -92,11 +92,12 @@ namespace ThermalConsole.Features
 
             this.HasLoaded = false;
             this.FanLevel = SmartFanLevels.None;
-            // When the hardware is unsupported or setup throws, the control is disabled and no
-            // Loaded or shutdown handler is attached, so the buttons are never initialized.
+            // When the hardware is unsupported or setup throws, the control is disabled and only
+            // the shutdown handler is attached, so the buttons are never initialized.
             if (this.InitObjects(oFanControlManager) == false)
             {
                 this.IsEnabled = false;
+                this.Dispatcher.ShutdownStarted += new EventHandler(Dispatcher_ShutdownStarted);
                 return;
             }
 

@@ -50,10 +50,11 @@ namespace ThermalConsole.Features
             this.FanLevel = SmartFanLevels.None;
 
             // If the fan module is unsupported or set-up throws, the whole control is disabled.
-            // Event handlers are never attached in that case, so it never loads data.
+            // Only the shutdown handler is attached in that case, so it never loads data.
             if (!InitObjects(oFanControlManager))
             {
                 this.IsEnabled = false;
+                this.Dispatcher.ShutdownStarted += Dispatcher_ShutdownStarted;
                 return;
             }
 
