@@ -3661,6 +3661,12 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                     t2 = t1 + TimeSpan.FromMinutes(2);
                     maxX = DateTimeAxis.ToDouble(t2);
                 }
+                else
+                {
+                    // A longer log is shown whole, from its first sample to its last.
+                    minX = timeArray.Min();
+                    maxX = timeArray.Max();
+                }
             }
 
             // Equal bounds or a reversed pair leave both outputs at 0.
