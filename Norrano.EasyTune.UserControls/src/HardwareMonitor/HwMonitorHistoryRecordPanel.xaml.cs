@@ -3462,6 +3462,11 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                     // it a definite value.
                     dt1 = DateTime.Now;
                     iRead = 0;
+                    // The log's own record interval: the smallest spacing of its samples, in whole
+                    // seconds.
+                    Int32 iLogInterval = Convert.ToInt32(Enumerable.Range(1, line.Points.Count - 1)
+                        .Select(k => (DateTimeAxis.ToDateTime(line.Points[k].X) - DateTimeAxis.ToDateTime(line.Points[k - 1].X)).TotalSeconds)
+                        .Where(s => s > 0).DefaultIfEmpty(0).Min());
 
                     for (int i = 0; i < line.Points.Count; i++)
                     {
@@ -3474,7 +3479,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                         }
                         else
                         {
-                            if (CheckExceedTolerance(dt2, dt1))
+                            if (CheckExceedTolerance(dt2, dt1, iLogInterval))
                             {
                                 iRead = i + 1;
 
@@ -3711,7 +3716,7 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
         /// gap. With a 5 s interval the tolerance is 6 s, so samples 6 s apart stay joined and
         /// samples 7 s apart are a gap.
         /// </summary>
-        private Boolean CheckExceedTolerance(DateTime t1, DateTime t2)
+        private Boolean CheckExceedTolerance(DateTime t1, DateTime t2, Int32 recordInterval)
         {
             Boolean bOut = false;
             Int32 iStatus = 0;
@@ -3736,9 +3741,8 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                 diff = t2 - t1;
             }
 
-            // The tolerance follows the RecordInterval selected now, not an interval stored with
-            // the log being drawn.
-            this.RetrieveRecordIntervalTolerance(this.RecordInterval, out iMaximumRecordInterval);
+            // The tolerance follows the interval the log was recorded at, not the one selected now.
+            this.RetrieveRecordIntervalTolerance(recordInterval, out iMaximumRecordInterval);
 
             if (iMaximumRecordInterval == 0)
             {
