@@ -325,7 +325,7 @@ namespace Norrano.OxyPlotControls.Fan
 
                 // Setting this bound property runs OnAutoFanStopStatusChanged if the value
                 // differs. When the value turns false, HandleOnAutoFanStopStatus moves points 0
-                // and 1 to X = 0, on the live series only.
+                // and 1 to X = the lower limit, on the live series only.
                 this.AutoFanStopStatus = this.AutoFanStopOriginalStatus;
 
                 // false redraws without refreshing axis data, so the view picks up the new points
@@ -431,7 +431,7 @@ namespace Norrano.OxyPlotControls.Fan
 
                     #region Take AutoFanStop status
                     // Restoring the flag can run HandleOnAutoFanStopStatus. If the restored value
-                    // is false, points 0 and 1 of the just-copied curve are set to X = 0.
+                    // is false, points 0 and 1 of the just-copied curve are set to X = the lower limit.
                     this.AutoFanStopStatus = this.AutoFanStopOriginalStatus;
                     #endregion
 
@@ -1813,8 +1813,8 @@ namespace Norrano.OxyPlotControls.Fan
         {
             #region Variables
             // Turning auto-stop on changes nothing. Turning it off moves the first two points to X
-            // = 0, so the curve starts with a vertical segment at zero. Example: (12, 0) and (12,
-            // 40) become (0, 0) and (0, 40). The value 0 is used in either unit.
+            // = the lower limit, so the curve starts with a vertical segment there. Example: (12, 0)
+            // and (12, 40) become (0, 0) and (0, 40); in Fahrenheit the limit is 32.
             LineSeries pSmartFanControlLineSeries = null;
             bool bIsChanged = false;
             #endregion
@@ -1866,10 +1866,10 @@ namespace Norrano.OxyPlotControls.Fan
 
             #region Setup to default value
             {
-                if (pSmartFanControlLineSeries.Points[0].X != 0)
+                if (pSmartFanControlLineSeries.Points[0].X != this.TemperatureValue4LowerLimit)
                 {
                     pSmartFanControlLineSeries.Points[0] = new DataPoint(
-                        0.0d, 
+                        this.TemperatureValue4LowerLimit, 
                         pSmartFanControlLineSeries.Points[0].Y);
 
                     // bIsChanged records whether either point actually moved, so an unchanged
@@ -1877,10 +1877,10 @@ namespace Norrano.OxyPlotControls.Fan
                     bIsChanged = true;
                 }
 
-                if (pSmartFanControlLineSeries.Points[1].X != 0)
+                if (pSmartFanControlLineSeries.Points[1].X != this.TemperatureValue4LowerLimit)
                 {
                     pSmartFanControlLineSeries.Points[1] = new DataPoint(
-                        0.0d, 
+                        this.TemperatureValue4LowerLimit, 
                         pSmartFanControlLineSeries.Points[1].Y);
 
                     bIsChanged = true;
