@@ -413,7 +413,7 @@ namespace ThermalConsole.Features
                     }
 
 
-                    if (this.m_fanControlManager != null)
+                    if (ea.Error == null && this.m_fanControlManager != null)
                     {
                         // The save to firmware runs here on the UI thread. It only happens after
                         // every header has been written and applied in DoWork, and after the busy
