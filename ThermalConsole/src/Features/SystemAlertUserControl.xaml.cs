@@ -660,8 +660,9 @@ namespace ThermalConsole.Features
         /// <summary>
         /// Marks fan rows whose cooling device type is not Normal as read-only and counts them. It
         /// returns without changes when the preference is off, the list is empty, no flow indicator
-        /// is present, or fan control indexes cannot be looked up. It only sets ReadOnly and never
-        /// clears it. Clearing happens in FanTachometerTypeManagement_Changed.
+        /// is present, or fan control indexes cannot be looked up. A fan row back at Normal is made
+        /// editable again; when no flow indicator remains, FanTachometerTypeManagement_Changed
+        /// clears every row.
         /// </summary>
         private void Patch4FlowIndicator(
                 ref SystemAlertControlDataConfigCollection pTargetSystemAlertControlDataConfigs,
@@ -734,6 +735,10 @@ namespace ThermalConsole.Features
                     {
                         oControlDataConfig.ReadOnly = true;
                         pCurrentFlowIndicatorCount++;
+                    }
+                    else
+                    {
+                        oControlDataConfig.ReadOnly = false;
                     }
                 }
             }
