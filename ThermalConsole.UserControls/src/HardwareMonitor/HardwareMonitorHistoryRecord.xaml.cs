@@ -1100,12 +1100,11 @@ namespace ThermalConsole.UserControls.HardwareMonitor
                 return;
             }
 
-            // Convert.ToInt32 can throw before the try block, for example on a non-numeric string.
-            duration = Convert.ToInt32(comboxItem.Content);
-            this.RecordDuration = duration;
-
             try
             {
+                duration = Convert.ToInt32(comboxItem.Content);
+                this.RecordDuration = duration;
+
                 itemString = comboxItem.Content as string;
                 // A non-numeric duration item falls back to 1 hour.
                 if (int.TryParse(itemString, out duration))
