@@ -3648,11 +3648,8 @@ namespace Norrano.EasyTune.UserControls.HardwareMonitor
                         iIndex = 4;
                         break;
                     default:
-                        // A spacing that matches no case falls back to the full range of the
-                        // collected times. iIndex stays 0 then, so the short-log check below never
-                        // applies.
-                        minX = timeArray.Min();
-                        maxX = timeArray.Max();
+                        // A spacing that matches no case leaves iIndex at 0, so the short-log check
+                        // below never applies and the full range of the collected times is shown.
                         break;
                 }
 
